@@ -1,0 +1,83 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using System.Data.OleDb;
+using System.Data;
+
+
+namespace SEPA_DD
+{
+    public partial class frmCustType : Form
+    {
+        private DataTable detailTable = null;
+        public frmCustType()
+        {
+            InitializeComponent();
+            OleDbConnection cn = new OleDbConnection(GVSEPA.StrCon);
+            cn.Open();
+            detailTable = new DataTable();
+            string sSQL = string.Format("SELECT * from tblCustType");
+            OleDbDataAdapter adapter = new OleDbDataAdapter(sSQL, cn);
+            if (adapter != null) adapter.Fill(detailTable);
+            dgvCustType.DataSource = detailTable;
+            cn.Close();
+        }
+
+        private void frmCustType_Load(object sender, EventArgs e)
+        {
+            DataGridViewButtonColumn dtbc = new DataGridViewButtonColumn();
+            dtbc.Name = "btnDelete";
+            dtbc.Text = "Delete";
+            dtbc.HeaderText = "Delete";
+
+            dgvCustType.Columns.Add(dtbc);
+            dtbc.UseColumnTextForButtonValue = true;
+
+            dgvCustType.Columns[0].Visible = false;
+            dgvCustType.Columns[0].HeaderText = "TID";
+            dgvCustType.Columns[0].Width = 0;
+            dgvCustType.Columns[1].HeaderText = "Customer Type";
+            dgvCustType.Columns[1].Width = 200;
+            dgvCustType.Columns[2].HeaderText = "Delete";
+            dgvCustType.Columns[2].Width = 50;
+        }
+
+        private void dgvCustType_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        {
+            try
+            {
+                //delete 
+                if (e.ColumnIndex == 2 && e.RowIndex >= 0)
+                {
+                    dgvCustType.Rows.RemoveAt(e.RowIndex);
+                    
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        private void cmdSave_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                OleDbConnection cn = new OleDbConnection(GVSEPA.StrCon);
+                cn.Open();
+
+                OleDbDataAdapter oOleDbDataAdapter = new OleDbDataAdapter();
+                oOleDbDataAdapter.SelectCommand = new OleDbCommand("SELECT * from tblCustType", cn);
+                OleDbCommandBuilder oOleDbCommandBuilder = new OleDbCommandBuilder(oOleDbDataAdapter);
+
+                oOleDbDataAdapter.Update(detailTable);
+                cn.Close();
+                MessageBox.Show("Customer types updated successfully");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+    }
+}
