@@ -88,6 +88,19 @@ namespace SEPA_DD
             }
             //end database initialization
 
+            //the SEPA XML folder saved in Preferences
+            if (File.Exists("C:\\SEPADD\\xmllocation.txt"))
+            {
+                FileStream fsxml = new FileStream("C:\\SEPADD\\xmllocation.txt", FileMode.Open, FileAccess.Read);
+                StreamReader srxml = new StreamReader(fsxml);
+                string xmlText = srxml.ReadToEnd();
+                srxml.Close();
+                if (xmlText.Length > 12)
+                {
+                    GVSEPA.SetXMLLoc(xmlText.Substring(12));
+                }
+            }
+
             //check sepa user id exits
             string uID = "0";
             string usname = "";
@@ -360,7 +373,7 @@ namespace SEPA_DD
             SepaCName = SepaCName.Replace("&", "%26");
             SepaCName = SepaCName.Replace("'", "z");
 
-            urlAddress = "http://www.vendor.example/licence/CustomerDetails.aspx?CName=" + SepaCID + "&PName=SEPA&SCom=" + SepaCName;
+            urlAddress = System.Configuration.ConfigurationManager.AppSettings["LicenceServer"] + "CustomerDetails.aspx?CName=" + SepaCID + "&PName=SEPA&SCom=" + SepaCName;
             WebRequest objRequest = WebRequest.Create(urlAddress);
             WebResponse objResponse = objRequest.GetResponse();
             Stream objStream = objResponse.GetResponseStream();
