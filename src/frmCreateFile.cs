@@ -105,8 +105,8 @@ namespace SEPA_DD
             }
             // Year, month and day are joined without padding, followed by RUN, the run number and
             // the kind of file.
-            RecFile = GVSEPA.XMLLoc + @"\" + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day + "RUN" + ID.ToString() + "RCURPAIN008.xml";
-            FirstFile = GVSEPA.XMLLoc + @"\" + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day + "RUN" + ID.ToString() + "FRSTPAIN008.xml";
+            RecFile = Path.Combine(GVSEPA.XMLLoc ?? "", "" + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day + "RUN" + ID.ToString() + "RCURPAIN008.xml");
+            FirstFile = Path.Combine(GVSEPA.XMLLoc ?? "", "" + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day + "RUN" + ID.ToString() + "FRSTPAIN008.xml");
 
             // Older files of the same name are removed first, so a kind with no transactions in
             // this run leaves no file behind. CreateFirst and CreateRecur write nothing when their
@@ -152,7 +152,7 @@ namespace SEPA_DD
             String SqlHeader = @"SELECT tblSEPA.SEPA_UserID, tblSEPA.SEPA_Name, tblSEPA.SEPA_IBAN, tblSEPA.SEPA_BIC, tblSEPA.SEPA_BankName, tblTrans.D_SEPARunNumber AS RunNo, 
                                 Sum(tblTrans.D_Value) AS DDTotal, Count(tblTrans.D_CCode) AS TotalTrans, tblSEPA.SEPA_ExportFile AS ExportFileName FROM 
                                 tblSEPA, tblTrans GROUP BY tblSEPA.SEPA_UserID, tblSEPA.SEPA_Name, tblSEPA.SEPA_IBAN, tblSEPA.SEPA_BIC, tblSEPA.SEPA_BankName, 
-                                tblTrans.D_SEPARunNumber, tblSEPA.SEPA_ExportFile, tblTrans.D_TransCode HAVING tblTrans.D_SEPARunNumber=" + ID+ "and tblTrans.D_TransCode='01'";
+                                tblTrans.D_SEPARunNumber, tblSEPA.SEPA_ExportFile, tblTrans.D_TransCode HAVING tblTrans.D_SEPARunNumber=" + ID+ " and tblTrans.D_TransCode='01'";
 
 
             // SEQ maps code '17' to RCUR and anything else to FRST. Because this query keeps only
@@ -399,7 +399,7 @@ namespace SEPA_DD
             String SqlHeader = @"SELECT tblSEPA.SEPA_UserID, tblSEPA.SEPA_Name, tblSEPA.SEPA_IBAN, tblSEPA.SEPA_BIC, tblSEPA.SEPA_BankName, tblTrans.D_SEPARunNumber AS RunNo, 
                                 Sum(tblTrans.D_Value) AS DDTotal, Count(tblTrans.D_CCode) AS TotalTrans, tblSEPA.SEPA_ExportFile AS ExportFileName FROM 
                                 tblSEPA, tblTrans GROUP BY tblSEPA.SEPA_UserID, tblSEPA.SEPA_Name, tblSEPA.SEPA_IBAN, tblSEPA.SEPA_BIC, tblSEPA.SEPA_BankName, 
-                                tblTrans.D_SEPARunNumber, tblSEPA.SEPA_ExportFile, tblTrans.D_TransCode HAVING tblTrans.D_SEPARunNumber=" + ID + "and tblTrans.D_TransCode='17'";
+                                tblTrans.D_SEPARunNumber, tblSEPA.SEPA_ExportFile, tblTrans.D_TransCode HAVING tblTrans.D_SEPARunNumber=" + ID + " and tblTrans.D_TransCode='17'";
 
 
             // With only code '17' kept, SEQ is always RCUR, so one SeqTp fits every transaction in

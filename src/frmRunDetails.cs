@@ -115,8 +115,9 @@ namespace SEPA_DD
         {
             try
             {
-                // RowIndex >= 0 skips clicks on the column header, which report -1.
-                if (e.ColumnIndex == 0 && e.RowIndex >= 0 && dgvSepaDetails.Rows[e.RowIndex].Cells[0].Value.ToString() == "Delete")
+                // RowIndex >= 0 skips clicks on the column header, which report -1. The Delete
+                // button is column 7; its cells hold no value, the text comes from the column.
+                if (e.ColumnIndex == 7 && e.RowIndex >= 0)
                 {
 
                     OleDbConnection conV = new OleDbConnection(GVSEPA.StrCon);
@@ -130,7 +131,7 @@ namespace SEPA_DD
                         return;
                     }
 
-                    String DeleteRow = dgvSepaDetails.Rows[e.RowIndex].Cells[1].Value.ToString();
+                    String DeleteRow = dgvSepaDetails.Rows[e.RowIndex].Cells[0].Value.ToString();
                     int ID;
                     int.TryParse(DeleteRow, out ID);
 
@@ -204,15 +205,16 @@ namespace SEPA_DD
         {
             if (fload)
             {
-                if (e.ColumnIndex == 7 )
+                // Balance (6) is the only editable column; the row's id is S_ID (0).
+                if (e.ColumnIndex == 6 )
                 {
                     OleDbConnection conV = new OleDbConnection(GVSEPA.StrCon);
                     conV.Open();
 
-                    String strD = dgvSepaDetails.Rows[e.RowIndex].Cells[1].Value.ToString();
+                    String strD = dgvSepaDetails.Rows[e.RowIndex].Cells[0].Value.ToString();
                     int ID;
                     int.TryParse(strD, out ID);
-                    String strV = dgvSepaDetails.Rows[e.RowIndex].Cells[7].Value.ToString();
+                    String strV = dgvSepaDetails.Rows[e.RowIndex].Cells[6].Value.ToString();
                     double NewBal;
                     Double.TryParse(strV, out NewBal);
 
