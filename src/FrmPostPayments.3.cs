@@ -1,6 +1,5 @@
 #region Using directives
 
-using ChilkatDotNet4;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using System;

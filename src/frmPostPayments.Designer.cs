@@ -72,6 +72,7 @@ namespace SEPA_DD
             this.Name = "frmPostPayments";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Post Payments to Accounting Software";
+            this.Load += new System.EventHandler(this.frmPostPayments_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 

@@ -1,4 +1,5 @@
 using System;
+using System.Data.OleDb;
 using System.Windows.Forms;
 
 namespace SEPA_DD
@@ -10,6 +11,35 @@ namespace SEPA_DD
         public frmPostPayments()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Fills the run list with the runs not yet processed, newest first.
+        /// </summary>
+        private void frmPostPayments_Load(object sender, EventArgs e)
+        {
+            try
+            {
+                string sql = "Select D_SEPARunNumber from tblTrans WHERE D_Processed=0 GROUP BY D_SEPARunNumber ORDER BY D_SEPARunNumber DESC";
+                OleDbConnection conn = new OleDbConnection(GVSEPA.StrCon);
+                conn.Open();
+                OleDbCommand command = new OleDbCommand(sql, conn);
+                OleDbDataReader DR = command.ExecuteReader();
+                while (DR.Read())
+                {
+                    cobRun.Items.Add(DR.GetInt32(0));
+                }
+                DR.Close();
+                conn.Close();
+            }
+            catch (OleDbException ex)
+            {
+                MessageBox.Show(ex.Message, "Oledb Error");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "General Error");
+            }
         }
 
         /// <summary>
