@@ -35,7 +35,6 @@ namespace SEPA_DD
 
             dgvCustType.Columns[0].Visible = false;
             dgvCustType.Columns[0].HeaderText = "TID";
-            dgvCustType.Columns[0].Width = 0;
             dgvCustType.Columns[1].HeaderText = "Customer Type";
             dgvCustType.Columns[1].Width = 200;
             dgvCustType.Columns[2].HeaderText = "Delete";
@@ -49,7 +48,9 @@ namespace SEPA_DD
                 //delete 
                 if (e.ColumnIndex == 2 && e.RowIndex >= 0)
                 {
-                    dgvCustType.Rows.RemoveAt(e.RowIndex);
+                    // The row is deleted from the bound table, so that Save deletes it: on Mono,
+                    // Rows.RemoveAt takes the row off the grid only.
+                    ((DataRowView)dgvCustType.Rows[e.RowIndex].DataBoundItem).Row.Delete();
                     
                 }
             }

@@ -153,7 +153,6 @@ namespace SEPA_DD
             if (icnt < 11)
             {
                 checkRegOnline(uID, usname);
-                this.Close();
                 this.DialogResult = DialogResult.OK;
             }
             else
@@ -207,7 +206,6 @@ namespace SEPA_DD
                         return;
                     }
 
-                    this.Close();
                     this.DialogResult = DialogResult.Abort;
 
                 }
@@ -264,13 +262,11 @@ namespace SEPA_DD
                                         Microsoft.VisualBasic.Interaction.SaveSetting("EMS", "SEPA", "7435",
                                                                                       GVSEPA.Encrypt(DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() +
                                                                                                      DateTime.Now.Second.ToString()));
-                                        this.Close();
                                         this.DialogResult = DialogResult.Abort;
                                         return;
                                     }
                                 }
 
-                                this.Close();
                                 this.DialogResult = DialogResult.OK;
                                 return;
                             }
@@ -299,7 +295,6 @@ namespace SEPA_DD
                                                                   Microsoft.VisualBasic.Interaction.GetSetting(
                                                                       "EMS", "SEPA", "7434", "0")) + 1).ToString());
 
-                this.Close();
                 this.DialogResult = DialogResult.Abort;
                 //file verification end  above: program verification ends 
 
