@@ -122,6 +122,7 @@ namespace SEPA_DD
             {
                 frmCustInfo ofrm = new frmCustInfo();
                 DialogResult dr = ofrm.ShowDialog(this);
+                ofrm.Dispose();
 
                 if (dr == DialogResult.OK)
                 {
