@@ -84,8 +84,8 @@ namespace SEPA_DD
 				"                 FROM (tblCustDD INNER JOIN tblSalTrans ON tblCustDD.Cust_Code = tblSalTrans.T_CCode) INNER JOIN tblCustomers ON tblCustDD.Cust_Code = tblCustomers.ACCOUNT_REF WHERE (((tblCustDD.Cust_Type) Like @Cust_Type) AND ((tblSalTrans.T_Date)<= @T_Date) AND ((tblCustDD.Cust_Active)=Yes)) GROUP BY tblSalTrans.T_CCode, tblCustomers.NAME, tblCustDD.Cust_FirstDD HAVING (((Sum(tblSalTrans.T_Balance))>0)) ORDER BY tblSalTrans.T_CCode";
 
 			reportViewer1.ProcessingMode = Microsoft.Reporting.WinForms.ProcessingMode.Local;
-			// A relative path is resolved against the current working directory.
-			reportViewer1.LocalReport.ReportPath = "RunPreview.rdlc";
+			// The report file lies beside the program, whatever the current working directory.
+			reportViewer1.LocalReport.ReportPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RunPreview.rdlc");
 
 			var data = GetData(query);
 			Microsoft.Reporting.WinForms.ReportDataSource reportDataSource =
