@@ -69,7 +69,7 @@ namespace SEPA_DD.Tests
             Assert.Equal(new[] { new object[] { 7L, "ABC01", new DateTime(2026, 3, 1), "1001", "March", "IN", 200.5, 50.25, 150.25 } },
                 Rows(Query("SELECT * FROM tblSalTrans")));
         }
-    
+
         /// <summary>
         /// Run 3 collects 150.25 from ABC01 against billings 7 and 8 and 60 from BRO01 against
         /// billing 9; run 4 (also offered) and run 2 (offered no longer) touch billing 7 too.
