@@ -186,7 +186,9 @@ namespace SEPA_DD
 
                     conV.Close();
 
-                    dgvSepaDetails.Rows.RemoveAt(e.RowIndex);
+                    // The row is deleted from the bound table: on Mono, Rows.RemoveAt takes the row off
+                    // the grid only, which then shows the wrong rows.
+                    ((DataRowView)dgvSepaDetails.Rows[e.RowIndex].DataBoundItem).Row.Delete();
                     Double Dtot;
                     // Substring(7) drops the "Total: " prefix, so "Total: 1,234.50" becomes
                     // "1,234.50", which TryParse reads as 1234.5. An empty total leaves Dtot at 0.

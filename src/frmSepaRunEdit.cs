@@ -221,7 +221,9 @@ namespace SEPA_DD
                         cmd2.ExecuteNonQuery();
 
                         conn.Close();
-                        dgvSEPARun.Rows.RemoveAt(e.RowIndex);
+                        // The row is deleted from the bound table: on Mono, Rows.RemoveAt takes the row off
+                        // the grid only, which then shows the wrong rows.
+                        ((DataRowView)dgvSEPARun.Rows[e.RowIndex].DataBoundItem).Row.Delete();
                     }
                 }
                 else if (e.ColumnIndex == 10 && e.RowIndex >= 0)
