@@ -68,6 +68,7 @@ namespace SEPA_DD.Tests
             var missing = main.MdiChildren.OfType<frmMissingInfo>().Single();
             var row = Find<DataGridView>(missing, "dgvMissing").Rows.Cast<DataGridViewRow>().Single();
             Assert.Equal(new object[] { "CAR01", "Carey Ltd", 30.0, "MANDATE-CAR01", System.DBNull.Value, "BOFIIE2D" }, row.Cells.Cast<DataGridViewCell>().Take(6).Select(c => c.Value));
+            Assert.NotEqual(0, row.Cells[0].InheritedStyle.ForeColor.A);
 
             ClickCell(grid, 11, 1);
             Application.DoEvents();
