@@ -30,8 +30,8 @@ namespace SEPA_DD
             dtbc.Text = "Delete";
             dtbc.HeaderText = "Delete";
 
-            dgvCustType.Columns.Add(dtbc);
             dtbc.UseColumnTextForButtonValue = true;
+            dgvCustType.Columns.Add(dtbc);
 
             dgvCustType.Columns[0].Visible = false;
             dgvCustType.Columns[0].HeaderText = "TID";
@@ -49,7 +49,9 @@ namespace SEPA_DD
                 if (e.ColumnIndex == 2 && e.RowIndex >= 0)
                 {
                     // The row is deleted from the bound table, so that Save deletes it: on Mono,
-                    // Rows.RemoveAt takes the row off the grid only.
+                    // Rows.RemoveAt takes the row off the grid only, and a current cell left on
+                    // the new row's Delete column breaks the next click.
+                    dgvCustType.CurrentCell = null;
                     ((DataRowView)dgvCustType.Rows[e.RowIndex].DataBoundItem).Row.Delete();
                     
                 }

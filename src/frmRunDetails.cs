@@ -67,9 +67,9 @@ namespace SEPA_DD
                 buttonColumn.Name = "btnDelete";
                 buttonColumn.Text = "Delete";
                 buttonColumn.HeaderText = "Delete";
-                dgvSepaDetails.Columns.Add(buttonColumn);
                 // This makes every button cell show "Delete" instead of a per-row value.
                 buttonColumn.UseColumnTextForButtonValue = true;
+                dgvSepaDetails.Columns.Add(buttonColumn);
 
                 conV.Close();
 

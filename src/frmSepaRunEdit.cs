@@ -102,15 +102,15 @@ namespace SEPA_DD
             btnDetails.Name = "Details";
             btnDetails.Text = "Details";
             btnDetails.HeaderText = "Details";
-            this.dgvSEPARun.Columns.Add(btnDetails);
             btnDetails.UseColumnTextForButtonValue = true;
+            this.dgvSEPARun.Columns.Add(btnDetails);
 
             DataGridViewButtonColumn btnDelete = new DataGridViewButtonColumn();
             btnDelete.Name = "btnDelete";
             btnDelete.Text = "Delete";
             btnDelete.HeaderText = "Delete";
-            this.dgvSEPARun.Columns.Add(btnDelete);
             btnDelete.UseColumnTextForButtonValue = true;
+            this.dgvSEPARun.Columns.Add(btnDelete);
             
         
             dgvSEPARun.Columns[0].Visible = false;
