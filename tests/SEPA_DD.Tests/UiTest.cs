@@ -140,18 +140,19 @@ namespace SEPA_DD.Tests
                 .Invoke(grid, new object[] { new DataGridViewCellEventArgs(column, row) });
         }
 
-        protected void Exec(string sql)
+        /// <summary>Runs SQL on the test's database, or on the database at path.</summary>
+        protected void Exec(string sql, string path = null)
         {
-            using (var cn = new SqliteConnection("Data Source=" + DbPath))
+            using (var cn = new SqliteConnection("Data Source=" + (path ?? DbPath)))
             {
                 cn.Open();
                 new SqliteCommand(sql, cn).ExecuteNonQuery();
             }
         }
 
-        protected DataTable Query(string sql)
+        protected DataTable Query(string sql, string path = null)
         {
-            using (var cn = new SqliteConnection("Data Source=" + DbPath))
+            using (var cn = new SqliteConnection("Data Source=" + (path ?? DbPath)))
             {
                 cn.Open();
                 var table = new DataTable();

@@ -3,7 +3,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Mono.Data.Sqlite;
 using Xunit;
 
 namespace SEPA_DD.Tests
@@ -14,29 +13,9 @@ namespace SEPA_DD.Tests
         string MakeBillingDb(string preference, string sql)
         {
             string path = Path.Combine(Dir, preference.Replace(' ', '_') + ".mdb");
-            ExecOn(path, File.ReadAllText(Path.Combine(LicenceServer.Root, "stubs", "WRAP", "billing.sql")) + sql);
+            Exec(File.ReadAllText(Path.Combine(LicenceServer.Root, "stubs", "WRAP", "billing.sql")) + sql, path);
             Exec("UPDATE tblPreferences SET DataText='" + path + "' WHERE Name='" + preference + "'");
             return path;
-        }
-
-        static DataTable QueryOn(string path, string sql)
-        {
-            using (var cn = new SqliteConnection("Data Source=" + path))
-            {
-                cn.Open();
-                var table = new DataTable();
-                table.Load(new SqliteCommand(sql, cn).ExecuteReader());
-                return table;
-            }
-        }
-
-        static void ExecOn(string path, string sql)
-        {
-            using (var cn = new SqliteConnection("Data Source=" + path))
-            {
-                cn.Open();
-                new SqliteCommand(sql, cn).ExecuteNonQuery();
-            }
         }
 
         static object[][] Rows(DataTable table)
@@ -104,9 +83,9 @@ namespace SEPA_DD.Tests
                 new object[] { 9L, "BRO01", 0.0, 60.0, 1002, false },
                 new object[] { 10L, "ABC01", 0.0, -150.25, 0, false },
                 new object[] { 11L, "BRO01", 0.0, -60.0, 0, false } },
-                Rows(QueryOn(path, "SELECT BID, CCode, IBalance, Value, Ref, AR_Processed FROM tblBillings ORDER BY BID")));
+                Rows(Query("SELECT BID, CCode, IBalance, Value, Ref, AR_Processed FROM tblBillings ORDER BY BID", path)));
             Assert.Equal(new[] { new object[] { "PD", "SEPA Run No: 3", new DateTime(2026, 3, 10) }, new object[] { "PD", "SEPA Run No: 3", new DateTime(2026, 3, 10) } },
-                Rows(QueryOn(path, "SELECT Type, Details, TDate FROM tblBillings WHERE BID > 9")));
+                Rows(Query("SELECT Type, Details, TDate FROM tblBillings WHERE BID > 9", path)));
             Assert.Equal(new object[] { true, true, false, false },
                 Query("SELECT AR_Porcessed FROM tblTrans ORDER BY D_ID").Rows.Cast<DataRow>().Select(r => r[0]));
         }
