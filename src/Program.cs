@@ -22,7 +22,9 @@ namespace SEPA_DD
             else if (dr == DialogResult.Abort)
             {
                 frmRegister r = new frmRegister();
-                if (r.ShowDialog() == DialogResult.OK)
+                DialogResult rr = r.ShowDialog();
+                r.Dispose();
+                if (rr == DialogResult.OK)
                 {
                     Application.Run(new frmMain());
                 }
