@@ -7,8 +7,9 @@
 // Only what the program calls is here, and it keeps the Jet behaviour the program relies on:
 // parameters bind by position, whatever their names; values are converted by their OleDbType;
 // integers come back as Int32, as Jet has no 64-bit integer; column names match without regard to
-// case; a reader reads all its rows at once and holds no lock; and the Access SQL in the program
-// is translated where SQLite lacks it.
+// case; a reader reads all its rows at once and holds no lock; a command on a connection with a
+// pending transaction must name it, and closing the connection rolls it back; and the Access SQL
+// in the program is translated where SQLite lacks it.
 
 using System.Collections.Generic;
 using System.Data.Common;
@@ -49,6 +50,19 @@ namespace System.Data.OleDb
 
         internal bool IsOpen => Sqlite != null;
 
+        /// <summary>The pending transaction, if any.</summary>
+        internal OleDbTransaction Pending;
+
+        /// <summary>Starts a transaction; a second one while one is pending is refused, as in Jet.</summary>
+        public OleDbTransaction BeginTransaction()
+        {
+            if (!IsOpen)
+                throw new InvalidOperationException("BeginTransaction requires an open and available Connection.");
+            if (Pending != null)
+                throw new InvalidOperationException("OleDbConnection does not support parallel transactions.");
+            return Pending = new OleDbTransaction(this, Sqlite.BeginTransaction());
+        }
+
         public void Open()
         {
             if (IsOpen)
@@ -76,12 +90,39 @@ namespace System.Data.OleDb
 
         public void Close()
         {
+            Pending?.Rollback();
             if (Sqlite != null)
                 Sqlite.Dispose();
             Sqlite = null;
         }
 
         public void Dispose() => Close();
+    }
+
+    public sealed class OleDbTransaction
+    {
+        readonly OleDbConnection connection;
+        internal readonly SqliteTransaction Sqlite;
+
+        internal OleDbTransaction(OleDbConnection connection, SqliteTransaction sqlite)
+        {
+            this.connection = connection;
+            Sqlite = sqlite;
+        }
+
+        internal bool IsPending => connection.Pending == this;
+
+        public void Commit() => End(Sqlite.Commit);
+
+        public void Rollback() => End(Sqlite.Rollback);
+
+        void End(Action end)
+        {
+            if (!IsPending)
+                throw new InvalidOperationException("This OleDbTransaction has completed; it is no longer usable.");
+            connection.Pending = null;
+            end();
+        }
     }
 
     public sealed class OleDbParameter
@@ -194,8 +235,15 @@ namespace System.Data.OleDb
             Connection = connection;
         }
 
+        public OleDbCommand(string cmdText, OleDbConnection connection, OleDbTransaction transaction)
+            : this(cmdText, connection)
+        {
+            Transaction = transaction;
+        }
+
         public string CommandText { get; set; }
         public OleDbConnection Connection { get; set; }
+        public OleDbTransaction Transaction { get; set; }
         public OleDbParameterCollection Parameters { get; } = new OleDbParameterCollection();
 
         public int ExecuteNonQuery() => Execute(command => command.ExecuteNonQuery());
@@ -211,6 +259,9 @@ namespace System.Data.OleDb
         {
             if (Connection == null || !Connection.IsOpen)
                 throw new InvalidOperationException("The command requires an open and available Connection.");
+            // A completed transaction counts as none.
+            if (Connection.Pending != (Transaction?.IsPending == true ? Transaction : null))
+                throw new InvalidOperationException("Execute requires the command to have a transaction when the connection assigned to the command is in a pending local transaction.");
             string sql = Translate(CommandText, out int placeholders);
             // The n-th placeholder takes the n-th parameter, whatever the names; parameters
             // beyond the placeholders are ignored.
