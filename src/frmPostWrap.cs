@@ -34,96 +34,108 @@ namespace SEPA_DD
                 return;
             }
             System.Data.OleDb.OleDbConnection ConWrap = new System.Data.OleDb.OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;" + "Data Source=" + WrapDB + ";" + "Persist Security Info=True");
-            ConWrap.Open();
-
-            string strSQL;
-            System.Data.OleDb.OleDbDataReader ReadTran;
-            System.Data.OleDb.OleDbDataReader ReadBT;
-            System.Data.OleDb.OleDbCommand cmdUpdate = new System.Data.OleDb.OleDbCommand();
-            System.Data.OleDb.OleDbCommand cmdUpdate2 = new System.Data.OleDb.OleDbCommand();
-
-            strSQL = "Select * from tblTrans Where D_SEPARunNumber = @D_SEPARunNumber and AR_Porcessed = @AR_Porcessed";
-            System.Data.OleDb.OleDbCommand cmdread = new System.Data.OleDb.OleDbCommand(strSQL, ConSepa);
-            // OLE DB binds parameters by position, not by name, so they must be added in the same
-            // order as their placeholders in the SQL.
-            cmdread.Parameters.Add("@D_SEPARunNumber", System.Data.OleDb.OleDbType.Integer);
-            cmdread.Parameters.Add("@AR_Porcessed", System.Data.OleDb.OleDbType.Boolean);
-            cmdread.Parameters["@D_SEPARunNumber"].Value = cobRun.Text;
-            cmdread.Parameters["@AR_Porcessed"].Value = false;
-
-            ReadTran = cmdread.ExecuteReader();
-
-            while (ReadTran.Read())
+            try
             {
-                var CCode = ReadTran["D_CCode"].ToString();
+                ConWrap.Open();
 
+                string strSQL;
+                System.Data.OleDb.OleDbDataReader ReadTran;
+                System.Data.OleDb.OleDbDataReader ReadBT;
+                System.Data.OleDb.OleDbCommand cmdUpdate = new System.Data.OleDb.OleDbCommand();
+                System.Data.OleDb.OleDbCommand cmdUpdate2 = new System.Data.OleDb.OleDbCommand();
+                System.Data.OleDb.OleDbTransaction TranWrap;
 
-                strSQL = "Select * from tblSEPATrans Where S_CCode = @S_CCode and S_RunNumber = @S_RunNumber";
-                cmdread = new System.Data.OleDb.OleDbCommand(strSQL, ConSepa);
-                cmdread.Parameters.Add("@S_CCode", System.Data.OleDb.OleDbType.VarChar, 50);
-                cmdread.Parameters.Add("@S_RunNumber", System.Data.OleDb.OleDbType.Integer);
-                cmdread.Parameters["@S_CCode"].Value = CCode;
-                cmdread.Parameters["@S_RunNumber"].Value = cobRun.Text;
-                ReadBT = cmdread.ExecuteReader();
+                strSQL = "Select * from tblTrans Where D_SEPARunNumber = @D_SEPARunNumber and AR_Porcessed = @AR_Porcessed";
+                System.Data.OleDb.OleDbCommand cmdread = new System.Data.OleDb.OleDbCommand(strSQL, ConSepa);
+                // OLE DB binds parameters by position, not by name, so they must be added in the same
+                // order as their placeholders in the SQL.
+                cmdread.Parameters.Add("@D_SEPARunNumber", System.Data.OleDb.OleDbType.Integer);
+                cmdread.Parameters.Add("@AR_Porcessed", System.Data.OleDb.OleDbType.Boolean);
+                cmdread.Parameters["@D_SEPARunNumber"].Value = cobRun.Text;
+                cmdread.Parameters["@AR_Porcessed"].Value = false;
 
+                ReadTran = cmdread.ExecuteReader();
 
-                while (ReadBT.Read())
+                while (ReadTran.Read())
                 {
-                    // Each run row for the customer lowers one billing, found by BID and CCode, by
-                    // its S_IBalance. A balance of 200.00 with an S_IBalance of 150.00 becomes
-                    // 50.00.
-                    strSQL = "Update tblBillings set IBalance = IBalance - @IBalance Where BID=@BID and CCode=@CCode";
-                    cmdread = new System.Data.OleDb.OleDbCommand(strSQL, ConWrap);
-                    // These are added in the order IBalance, BID, CCode to match the placeholders.
-                    // Reordering them would subtract the wrong value or change the wrong row.
-                    cmdread.Parameters.Add("@IBalance", System.Data.OleDb.OleDbType.Double);
-                    cmdread.Parameters.Add("@BID", System.Data.OleDb.OleDbType.Integer);
-                    cmdread.Parameters.Add("@CCode", System.Data.OleDb.OleDbType.VarChar, 50);
-                    cmdread.Parameters["@IBalance"].Value = (double)ReadBT["S_IBalance"];
-                    cmdread.Parameters["@BID"].Value = (int)ReadBT["S_BIB"];
-                    cmdread.Parameters["@CCode"].Value = CCode;
-                    cmdread.ExecuteNonQuery();
+                    var CCode = ReadTran["D_CCode"].ToString();
+                    // The customer's billing changes are one transaction, committed below only
+                    // once the row is marked posted; a failure before that undoes them all.
+                    TranWrap = ConWrap.BeginTransaction();
+
+                    strSQL = "Select * from tblSEPATrans Where S_CCode = @S_CCode and S_RunNumber = @S_RunNumber";
+                    cmdread = new System.Data.OleDb.OleDbCommand(strSQL, ConSepa);
+                    cmdread.Parameters.Add("@S_CCode", System.Data.OleDb.OleDbType.VarChar, 50);
+                    cmdread.Parameters.Add("@S_RunNumber", System.Data.OleDb.OleDbType.Integer);
+                    cmdread.Parameters["@S_CCode"].Value = CCode;
+                    cmdread.Parameters["@S_RunNumber"].Value = cobRun.Text;
+                    ReadBT = cmdread.ExecuteReader();
+
+
+                    while (ReadBT.Read())
+                    {
+                        // Each run row for the customer lowers one billing, found by BID and CCode, by
+                        // its S_IBalance. A balance of 200.00 with an S_IBalance of 150.00 becomes
+                        // 50.00.
+                        strSQL = "Update tblBillings set IBalance = IBalance - @IBalance Where BID=@BID and CCode=@CCode";
+                        cmdread = new System.Data.OleDb.OleDbCommand(strSQL, ConWrap, TranWrap);
+                        // These are added in the order IBalance, BID, CCode to match the placeholders.
+                        // Reordering them would subtract the wrong value or change the wrong row.
+                        cmdread.Parameters.Add("@IBalance", System.Data.OleDb.OleDbType.Double);
+                        cmdread.Parameters.Add("@BID", System.Data.OleDb.OleDbType.Integer);
+                        cmdread.Parameters.Add("@CCode", System.Data.OleDb.OleDbType.VarChar, 50);
+                        cmdread.Parameters["@IBalance"].Value = (double)ReadBT["S_IBalance"];
+                        cmdread.Parameters["@BID"].Value = (int)ReadBT["S_BIB"];
+                        cmdread.Parameters["@CCode"].Value = CCode;
+                        cmdread.ExecuteNonQuery();
+                    }
+                    ReadBT.Close();
+
+                    //Insert Payment record in Sage's Billings
+                    strSQL = "Insert into tblBillings (CCode, TDate, Ref, Type, Details, [Value], IBalance, AR_Processed) Values (@CCode, @TDate, @Ref, @Type, @Details, @Value, @IBalance, @AR_Processed)";
+                    cmdUpdate = new System.Data.OleDb.OleDbCommand(strSQL, ConWrap, TranWrap);
+                    cmdUpdate.Parameters.Add("@CCode", System.Data.OleDb.OleDbType.VarChar, 50);
+                    cmdUpdate.Parameters.Add("@TDate", System.Data.OleDb.OleDbType.Date);
+                    cmdUpdate.Parameters.Add("@Ref", System.Data.OleDb.OleDbType.Integer);
+                    cmdUpdate.Parameters.Add("@Type", System.Data.OleDb.OleDbType.VarChar, 50);
+                    cmdUpdate.Parameters.Add("@Details", System.Data.OleDb.OleDbType.VarChar, 100);
+                    cmdUpdate.Parameters.Add("@Value", System.Data.OleDb.OleDbType.Double);
+                    cmdUpdate.Parameters.Add("@IBalance", System.Data.OleDb.OleDbType.Double);
+                    cmdUpdate.Parameters.Add("@AR_Processed", System.Data.OleDb.OleDbType.Boolean);
+                    cmdUpdate.Parameters["@CCode"].Value = CCode;
+                    cmdUpdate.Parameters["@TDate"].Value = (DateTime)ReadTran["D_TDate"];
+                    cmdUpdate.Parameters["@Ref"].Value = 0;
+                    cmdUpdate.Parameters["@Type"].Value = "PD";
+                    cmdUpdate.Parameters["@Details"].Value = "SEPA Run No: " + cobRun.Text;
+                    // The collected amount is stored negated as a payment. For example, a D_Value of
+                    // 120.50 is written as -120.50.
+                    cmdUpdate.Parameters["@Value"].Value = -(double)ReadTran["D_Value"];
+                    // The payment row carries no open balance of its own, because the invoices were
+                    // already lowered above.
+                    cmdUpdate.Parameters["@IBalance"].Value = 0;
+                    cmdUpdate.Parameters["@AR_Processed"].Value = false;
+                    cmdUpdate.ExecuteNonQuery();
+
+                    // Marking the row lets the AR_Porcessed = false filter skip it on a later click,
+                    // so balances are not lowered a second time. This runs only after this customer's
+                    // updates and insert.
+                    strSQL = "Update tblTrans set AR_Porcessed=true where D_ID=@D_ID";
+                    cmdUpdate2 = new System.Data.OleDb.OleDbCommand(strSQL, ConSepa);
+                    cmdUpdate2.Parameters.Add("@D_ID", System.Data.OleDb.OleDbType.Integer);
+                    cmdUpdate2.Parameters["@D_ID"].Value = (int)ReadTran["D_ID"];
+                    cmdUpdate2.ExecuteNonQuery();
+                    TranWrap.Commit();
                 }
-                ReadBT.Close();
-
-                //Insert Payment record in Sage's Billings
-                strSQL = "Insert into tblBillings (CCode, TDate, Ref, Type, Details, [Value], IBalance, AR_Processed) Values (@CCode, @TDate, @Ref, @Type, @Details, @Value, @IBalance, @AR_Processed)";
-                cmdUpdate = new System.Data.OleDb.OleDbCommand(strSQL, ConWrap);
-                cmdUpdate.Parameters.Add("@CCode", System.Data.OleDb.OleDbType.VarChar, 50);
-                cmdUpdate.Parameters.Add("@TDate", System.Data.OleDb.OleDbType.Date);
-                cmdUpdate.Parameters.Add("@Ref", System.Data.OleDb.OleDbType.Integer);
-                cmdUpdate.Parameters.Add("@Type", System.Data.OleDb.OleDbType.VarChar, 50);
-                cmdUpdate.Parameters.Add("@Details", System.Data.OleDb.OleDbType.VarChar, 100);
-                cmdUpdate.Parameters.Add("@Value", System.Data.OleDb.OleDbType.Double);
-                cmdUpdate.Parameters.Add("@IBalance", System.Data.OleDb.OleDbType.Double);
-                cmdUpdate.Parameters.Add("@AR_Processed", System.Data.OleDb.OleDbType.Boolean);
-                cmdUpdate.Parameters["@CCode"].Value = CCode;
-                cmdUpdate.Parameters["@TDate"].Value = (DateTime)ReadTran["D_TDate"];
-                cmdUpdate.Parameters["@Ref"].Value = 0;
-                cmdUpdate.Parameters["@Type"].Value = "PD";
-                cmdUpdate.Parameters["@Details"].Value = "SEPA Run No: " + cobRun.Text;
-                // The collected amount is stored negated as a payment. For example, a D_Value of
-                // 120.50 is written as -120.50.
-                cmdUpdate.Parameters["@Value"].Value = -(double)ReadTran["D_Value"];
-                // The payment row carries no open balance of its own, because the invoices were
-                // already lowered above.
-                cmdUpdate.Parameters["@IBalance"].Value = 0;
-                cmdUpdate.Parameters["@AR_Processed"].Value = false;
-                cmdUpdate.ExecuteNonQuery();
-
-                // Marking the row lets the AR_Porcessed = false filter skip it on a later click,
-                // so balances are not lowered a second time. This runs only after this customer's
-                // updates and insert.
-                strSQL = "Update tblTrans set AR_Porcessed=true where D_ID=@D_ID";
-                cmdUpdate2 = new System.Data.OleDb.OleDbCommand(strSQL, ConSepa);
-                cmdUpdate2.Parameters.Add("@D_ID", System.Data.OleDb.OleDbType.Integer);
-                cmdUpdate2.Parameters["@D_ID"].Value = (int)ReadTran["D_ID"];
-                cmdUpdate2.ExecuteNonQuery();
+                ReadTran.Close();
+                ConSepa.Close();
+                ConWrap.Close();
+                MessageBox.Show("Finished Payments");
             }
-            ReadTran.Close();
-            ConSepa.Close();
-            ConWrap.Close();
-            MessageBox.Show("Finished Payments");
+            finally
+            {
+                ConSepa.Close();
+                ConWrap.Close();
+            }
         }
 
         /// <summary>
