@@ -94,6 +94,7 @@ namespace SEPA_DD
                                 {
                                     frmMain.SendStatusMessage("Posting Receipt " + Trans["D_ID"].ToString());
                                     
+                                    cmdUp.Parameters.Clear();
                                     cmdUp.Parameters.Add("@D_ID", OleDbType.Integer);
                                     cmdUp.Parameters["@D_ID"].Value = (int)Trans["D_ID"];
 

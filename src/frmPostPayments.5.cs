@@ -89,8 +89,9 @@ namespace SEPA_DD
                                 if (ret) //Saved to Repository
                                 {
                                     frmMain.SendStatusMessage("Posting Receipt " + results["D_ID"].ToString());
-                                    // The parameter is added on every successful row to the same
-                                    // command; by position the first @D_ID added is the one bound.
+                                    // The parameter is cleared and added again on every successful
+                                    // row, because the same command is reused.
+                                    CmdUpdate.Parameters.Clear();
                                     CmdUpdate.Parameters.Add("@D_ID", OleDbType.Integer);
                                     CmdUpdate.Parameters["@D_ID"].Value = (int)results["D_ID"];
                                     CmdUpdate.ExecuteNonQuery();

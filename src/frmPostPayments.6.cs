@@ -73,6 +73,7 @@ namespace SEPA_DD
                                     frmMain.SendStatusMessage("Posting Receipt " + rsBank["D_ID"]);
                                     // The D_ID parameter is marked processed only after the post
                                     // succeeds, so a failed post leaves the row to be retried.
+                                    cmd2.Parameters.Clear();
                                     cmd2.Parameters.Add("@D_ID", System.Data.OleDb.OleDbType.Integer);
                                     cmd2.Parameters["@D_ID"].Value = (int)rsBank["D_ID"];
                                     cmd2.ExecuteNonQuery();
