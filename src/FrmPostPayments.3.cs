@@ -119,7 +119,7 @@ namespace SEPA_DD
                                 }
                                 else
                                 {
-                                    frmMain.SendStatusMessage("Posting Receipt Failed " + myReader["BID"].ToString());
+                                    frmMain.SendStatusMessage("Posting Receipt Failed " + myReader["D_ID"].ToString());
                                 }
                             }
                         }

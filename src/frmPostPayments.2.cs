@@ -82,7 +82,7 @@ namespace SEPA_DD
                                 }
                                 else
                                 {
-                                    frmMain.SendStatusMessage("Posting Receipt Failed " + myReader7["BID"].ToString());
+                                    frmMain.SendStatusMessage("Posting Receipt Failed " + myReader7["D_ID"].ToString());
                                 }
                             }
                         }

@@ -102,7 +102,7 @@ namespace SEPA_DD
                                 }
                                 else
                                 {
-                                    frmMain.SendStatusMessage("Posting Receipt Failed " + Trans["BID"].ToString());
+                                    frmMain.SendStatusMessage("Posting Receipt Failed " + Trans["D_ID"].ToString());
                                 }
                             }
                         }

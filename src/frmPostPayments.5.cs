@@ -99,7 +99,7 @@ namespace SEPA_DD
                                 else
                                 {
 
-                                    frmMain.SendStatusMessage("Posting Receipt Failed " + results["BID"].ToString());
+                                    frmMain.SendStatusMessage("Posting Receipt Failed " + results["D_ID"].ToString());
 
                                 }
 

@@ -80,7 +80,7 @@ namespace SEPA_DD
                                 }
                                 else
                                 {
-                                    frmMain.SendStatusMessage("Posting Receipt Failed " + rsBank["BID"]);
+                                    frmMain.SendStatusMessage("Posting Receipt Failed " + rsBank["D_ID"]);
                                 }
                             }
                         }

@@ -108,7 +108,7 @@ namespace SEPA_DD
                                 }
                                 else
                                 {
-                                    frmMain.SendStatusMessage("Posting Receipt Failed " + RS["BID"].ToString());
+                                    frmMain.SendStatusMessage("Posting Receipt Failed " + RS["D_ID"].ToString());
                                 }
                             }
                         }

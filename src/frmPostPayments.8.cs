@@ -97,7 +97,7 @@ namespace SEPA_DD
 								}
 								else
 								{
-									frmMain.SendStatusMessage("Posting Receipt Failed "+ objRecordset["BID"].ToString());
+									frmMain.SendStatusMessage("Posting Receipt Failed "+ objRecordset["D_ID"].ToString());
 								}
 							}
 						}
