@@ -17,16 +17,17 @@ namespace SEPA_DD
 
         public bool PostSage22(string SageCompany, string SageUser, string SagePassword, string SageBankCode)
         {
+            OleDbConnection myConnection = new OleDbConnection(GVSEPA.StrCon);
+            dynamic objSage = null;
             try
             {
                 //Starte Sage Objekt...
                 dynamic objSageEngine = Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("822F6971-7E17-4C51-9CBC-A01B25D534C1")));
 
                 //Starte Sage Programm...
-                dynamic objSage = objSageEngine.Workspaces.Add("Example");
+                objSage = objSageEngine.Workspaces.Add("Example");
 
                 //Suche offene Forderungen...
-                OleDbConnection myConnection = new OleDbConnection(GVSEPA.StrCon);
                 myConnection.Open();
 
                 //进行Sage方面处理，去除录数已经入帐的记录
@@ -138,6 +139,12 @@ namespace SEPA_DD
                 // marked before the failure stay marked.
                 MessageBox.Show(((ex.Message + Environment.NewLine) + ex.StackTrace), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, 0);
                 return false;
+            }
+            finally
+            {
+                myConnection.Close();
+                if (objSage != null)
+                    objSage.Disconnect();
             }
 
         }

@@ -9,11 +9,12 @@ namespace SEPA_DD
         /// </summary>
         public bool PostSage21(string SageCompany, string SageUser, string SagePassword, string SageBankCode)
         {
+            System.Data.OleDb.OleDbConnection SQLConnection = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
+            SageDataObject210.WorkSpace objWorkspace = null;
             try
             {
                 SageDataObject210.SDOEngine objEngine = new SageDataObject210.SDOEngine();
-                SageDataObject210.WorkSpace objWorkspace = objEngine.Workspaces.Add("Example");
-                System.Data.OleDb.OleDbConnection SQLConnection = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
+                objWorkspace = objEngine.Workspaces.Add("Example");
                 SQLConnection.Open();
                 string sSQLString = "Select * from tblTrans Where D_SEPARunNumber = @D_SEPARunNumber and AR_Porcessed = @AR_Porcessed";
                 System.Data.OleDb.OleDbCommand edition7 = new System.Data.OleDb.OleDbCommand(sSQLString, SQLConnection);
@@ -103,6 +104,12 @@ namespace SEPA_DD
                 // flag.
                 System.Windows.Forms.MessageBox.Show(ex.Message + System.Environment.NewLine + ex.StackTrace, this.Text, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 return false;
+            }
+            finally
+            {
+                SQLConnection.Close();
+                if (objWorkspace != null)
+                    objWorkspace.Disconnect();
             }
         }
     }

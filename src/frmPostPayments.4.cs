@@ -13,13 +13,14 @@ namespace SEPA_DD
         /// </summary>
         public bool PostSage20(string SageCompany, string SageUser, string SagePassword, string SageBankCode)
         {
+            OleDbConnection con = new OleDbConnection(GVSEPA.StrCon);
+            SageDataObject200.WorkSpace WS = null;
             try
             {
                 SageDataObject200.SDOEngine Sage =  new SageDataObject200.SDOEngine();
                 
-                SageDataObject200.WorkSpace WS =  Sage.Workspaces.Add("Example");
+                WS =  Sage.Workspaces.Add("Example");
 
-                OleDbConnection con = new OleDbConnection(GVSEPA.StrCon);
                 con.Open();
                 string sql = "Select * from tblTrans Where D_SEPARunNumber = @D_SEPARunNumber and AR_Porcessed = @AR_Porcessed";
 
@@ -122,6 +123,12 @@ namespace SEPA_DD
                 // left for a later attempt.
                 MessageBox.Show(ex.Message + Environment.NewLine + ex.StackTrace, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
+            }
+            finally
+            {
+                con.Close();
+                if (WS != null)
+                    WS.Disconnect();
             }
         }
     }

@@ -14,12 +14,13 @@ namespace SEPA_DD
         /// </summary>
         public bool PostSage19(string SageCompany, string SageUser, string SagePassword, string SageBankCode)
         {
+            OleDbConnection cSEPA = new OleDbConnection(GVSEPA.StrCon);
+            WorkSpace WrkSpace = null;
             try
             {
 
                 SDOEngine SDOEng = new SDOEngine();
-                WorkSpace WrkSpace = SDOEng.Workspaces.Add("Example");
-                OleDbConnection cSEPA = new OleDbConnection(GVSEPA.StrCon);
+                WrkSpace = SDOEng.Workspaces.Add("Example");
                 cSEPA.Open();
                 // OLE DB binds parameters by position, not name, so the run number must be added
                 // before the processed flag to match the order of the placeholders.
@@ -122,6 +123,12 @@ namespace SEPA_DD
             {
                 MessageBox.Show(ex.Message + Environment.NewLine + ex.StackTrace, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
+            }
+            finally
+            {
+                cSEPA.Close();
+                if (WrkSpace != null)
+                    WrkSpace.Disconnect();
             }
 
         }

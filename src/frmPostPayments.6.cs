@@ -12,11 +12,12 @@ namespace SEPA_DD
         /// </summary>
         public bool PostSage18(string SageCompany, string SageUser, string SagePassword, string SageBankCode)
         {
+            System.Data.OleDb.OleDbConnection cnn = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
+            SageDataObject180.WorkSpace ws = null;
             try
             {
                 SageDataObject180.SDOEngine sdo = new SageDataObject180.SDOEngine();
-                SageDataObject180.WorkSpace ws = sdo.Workspaces.Add("Example");
-                System.Data.OleDb.OleDbConnection cnn = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
+                ws = sdo.Workspaces.Add("Example");
                 cnn.Open();
                 string sqlstring = "Select * from tblTrans Where D_SEPARunNumber = @D_SEPARunNumber and AR_Porcessed = @AR_Porcessed";
                 System.Data.OleDb.OleDbCommand cmd1 = new System.Data.OleDb.OleDbCommand(sqlstring, cnn);
@@ -88,8 +89,8 @@ namespace SEPA_DD
                 }
                 rsBank.Close();
                 frmMain.SendStatusMessage("Post back Finished");
-                // The database connection closes before the workspace disconnects; an exception
-                // before this point leaves both open.
+                // The database connection closes before the workspace disconnects; after an
+                // exception before this point the finally below closes both.
                 cnn.Close();
                 ws.Disconnect();
                 MessageBox.Show("Post back Finished");
@@ -99,6 +100,12 @@ namespace SEPA_DD
             {
                 MessageBox.Show(Ex.Message + Environment.NewLine + Ex.StackTrace, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
+            }
+            finally
+            {
+                cnn.Close();
+                if (ws != null)
+                    ws.Disconnect();
             }
         }
     }

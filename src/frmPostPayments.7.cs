@@ -15,10 +15,11 @@ namespace SEPA_DD
         {
             bool Flag;
             bool result;
+            SageDataObject170.WorkSpace WorkSpace1 = null;
+            OleDbConnection AccessCon = new OleDbConnection(GVSEPA.StrCon);
             try 
 	{
                 SageDataObject170.SDOEngine SDOEngine1;
-                SageDataObject170.WorkSpace WorkSpace1;
                 SageDataObject170.SalesRecord SalesRecordDataObject;
                 SageDataObject170.TransactionPost TransactionPostDataObject; ;
                 SageDataObject170.SplitData SplitDataObject;
@@ -27,8 +28,6 @@ namespace SEPA_DD
                 SDOEngine1 = new SageDataObject170.SDOEngine ();
                 WorkSpace1 = SDOEngine1.Workspaces.Add("Example");
                 double decTransAmount;
-                OleDbConnection AccessCon;
-                AccessCon = new OleDbConnection(GVSEPA.StrCon);
                 AccessCon.Open();
                 string strSQL;
                 OleDbDataReader RS;
@@ -125,6 +124,12 @@ namespace SEPA_DD
             {
                 MessageBox.Show(ex.Message + Environment.NewLine + ex.StackTrace, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 result = false;
+            }
+            finally
+            {
+                AccessCon.Close();
+                if (WorkSpace1 != null)
+                    WorkSpace1.Disconnect();
             }
             Flag = result;
             return Flag;

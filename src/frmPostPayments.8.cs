@@ -12,20 +12,20 @@ namespace SEPA_DD
 		public bool PostSage16(string SageCompany, string SageUser, string SagePassword,string SageBankCode)
 		{
 			SageDataObject160.SDOEngine SageEngine;
-			SageDataObject160.WorkSpace SageWorkSpace;
+			SageDataObject160.WorkSpace SageWorkSpace = null;
             SageDataObject160.SalesRecord SageSalesRecord;
 			SageDataObject160.TransactionPost SageTransPost;
 			SageDataObject160.SplitData SageSplitData;
 			bool rc=false;
 			bool bUpdate;
 			double ulValue;
+			System.Data.OleDb.OleDbConnection con = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
 
             try
             {
                 SageEngine = new SageDataObject160.SDOEngine();
                 SageWorkSpace = SageEngine.Workspaces.Add("Example");
 
-                System.Data.OleDb.OleDbConnection con = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
                 con.Open();
                 // Only rows of the chosen run not yet flagged processed are read, so a rerun of
                 // the same run posts only payments that were not marked by an earlier pass.
@@ -116,6 +116,12 @@ namespace SEPA_DD
 			{
                 System.Windows.Forms.MessageBox.Show(ex.Message + Environment.NewLine + ex.StackTrace, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				rc = false;
+			}
+			finally
+			{
+				con.Close();
+				if (SageWorkSpace != null)
+					SageWorkSpace.Disconnect();
 			}
 			return (rc);
 		}
