@@ -144,6 +144,7 @@ namespace SEPA_DD
         /// </summary>
         private void frmPostWrap_Load(object sender, EventArgs e)
         {
+            System.Data.OleDb.OleDbConnection reportConnection = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
             try
             {
                 //Populate combobox with all runs from tblTrans that are not processed
@@ -153,7 +154,6 @@ namespace SEPA_DD
                 // listed run may have nothing left to post.
                 strSQL = "Select D_SEPARunNumber from tblTrans WHERE D_Processed=0 GROUP BY D_SEPARunNumber ORDER BY D_SEPARunNumber DESC";
 
-                System.Data.OleDb.OleDbConnection reportConnection = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
                 reportConnection.Open();
                 System.Data.OleDb.OleDbCommand cmdRun = new System.Data.OleDb.OleDbCommand(strSQL, reportConnection);
                 System.Data.OleDb.OleDbDataReader drRun = cmdRun.ExecuteReader();
@@ -175,6 +175,10 @@ namespace SEPA_DD
             catch (System.Exception throwException)
             {
                 MessageBox.Show(throwException.Message, "General Error");
+            }
+            finally
+            {
+                reportConnection.Close();
             }
         }
     }
