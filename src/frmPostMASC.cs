@@ -137,12 +137,12 @@ namespace SEPA_DD
 
         private void frmPostMASC_Load(object sender, EventArgs e)
         {
+            OleDbConnection conn = new OleDbConnection(GVSEPA.StrCon);
             try
             {
                 string sql = null;
                 // Runs are offered by D_Processed, while posting filters rows by AR_Porcessed.
                 sql = "Select D_SEPARunNumber from tblTrans WHERE D_Processed=0 GROUP BY D_SEPARunNumber ORDER BY D_SEPARunNumber DESC";
-                OleDbConnection conn = new OleDbConnection(GVSEPA.StrCon);
                 conn.Open();
                 OleDbCommand command = new OleDbCommand(sql, conn);
                 OleDbDataReader DR = command.ExecuteReader();
@@ -163,6 +163,10 @@ namespace SEPA_DD
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "General Error");
+            }
+            finally
+            {
+                conn.Close();
             }
         }
     }

@@ -13,20 +13,20 @@ namespace SEPA_DD
 		public bool PostSage15(string SageCompany, string SageUser, string SagePassword, string SageBankCode)
 		{
 			SageDataObject150.SDOEngine SageEngine;
-			SageDataObject150.WorkSpace SageWorkSpace;
+			SageDataObject150.WorkSpace SageWorkSpace = null;
 			SageDataObject150.SalesRecord SageSalesRecord;
 			SageDataObject150.TransactionPost SageTransPost;
 			SageDataObject150.SplitData SageSplitData;
 			bool rc = false;
 			bool bUpdate;
 			double dValue;
+			System.Data.OleDb.OleDbConnection con = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
 
 			try
 			{
 				SageEngine = new SageDataObject150.SDOEngine();
 				SageWorkSpace = SageEngine.Workspaces.Add("Example");
 
-				System.Data.OleDb.OleDbConnection con = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
 				con.Open();
 				string strS = "Select * from tblTrans Where D_SEPARunNumber = @D_SEPARunNumber and AR_Porcessed = @AR_Porcessed";
 				System.Data.OleDb.OleDbCommand cmdSelect = new System.Data.OleDb.OleDbCommand(strS, con);
@@ -100,6 +100,12 @@ namespace SEPA_DD
 			{
 				MessageBox.Show(ex.Message + Environment.NewLine + ex.StackTrace, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				rc = false;
+			}
+			finally
+			{
+				con.Close();
+				if (SageWorkSpace != null)
+					SageWorkSpace.Disconnect();
 			}
 			return rc;
 		}

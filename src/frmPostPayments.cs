@@ -18,10 +18,10 @@ namespace SEPA_DD
         /// </summary>
         private void frmPostPayments_Load(object sender, EventArgs e)
         {
+            OleDbConnection conn = new OleDbConnection(GVSEPA.StrCon);
             try
             {
                 string sql = "Select D_SEPARunNumber from tblTrans WHERE D_Processed=0 GROUP BY D_SEPARunNumber ORDER BY D_SEPARunNumber DESC";
-                OleDbConnection conn = new OleDbConnection(GVSEPA.StrCon);
                 conn.Open();
                 OleDbCommand command = new OleDbCommand(sql, conn);
                 OleDbDataReader DR = command.ExecuteReader();
@@ -39,6 +39,10 @@ namespace SEPA_DD
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "General Error");
+            }
+            finally
+            {
+                conn.Close();
             }
         }
 
