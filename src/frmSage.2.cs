@@ -15,15 +15,19 @@ namespace SEPA_DD
 		/// </summary>
 		public bool RefreshSage21(string SageCompany, string SageUser, string SagePassword)
 		{
+			// Create connection to DB
+			OleDbConnection connection = new OleDbConnection(GVSEPA.StrCon);
+			SageDataObject210.WorkSpace workspace = null;
 			try
 			{
-				// Create connection to DB
-				OleDbConnection connection = new OleDbConnection(GVSEPA.StrCon);
 				connection.Open();
+				OleDbTransaction transaction = connection.BeginTransaction();
 				OleDbCommand insertCommand = new OleDbCommand();
 				insertCommand.Connection = connection;
+				insertCommand.Transaction = transaction;
 				// Both tables are emptied before reading, so the reload replaces the earlier rows
-				// rather than merging with them.
+				// rather than merging with them. The transaction keeps the earlier rows if any
+				// later step throws.
 				insertCommand.CommandText = "Delete * from tblCustomers";
 				insertCommand.ExecuteNonQuery();
 
@@ -32,7 +36,7 @@ namespace SEPA_DD
 
 				// create SageEngine and connect to workspace.
 				SageDataObject210.SDOEngine sageEngine = new SageDataObject210.SDOEngine();
-				SageDataObject210.WorkSpace workspace = sageEngine.Workspaces.Add("Example");
+				workspace = sageEngine.Workspaces.Add("Example");
 				workspace.Connect(SageCompany, SageUser, SagePassword, "Example");
 
 				SageDataObject210.SalesRecord salesRecord = workspace.CreateObject("SalesRecord");
@@ -40,13 +44,13 @@ namespace SEPA_DD
 				SageDataObject210.HeaderData salesHeaderData = workspace.CreateObject("HeaderData");
 
 
-				salesRecord.MoveFirst();
+				bool hasCustomers = salesRecord.MoveFirst();
 
 				//Sage Customers
 				string sqlInsert;
 				string sqlSelect;
 				sqlInsert = "INSERT INTO tblCustomers(ACCOUNT_REF, NAME, ADDRESS_1, ADDRESS_2, ADDRESS_3, ADDRESS_4, ADDRESS_5) VALUES(@ACCOUNT_REF, @NAME, @ADDRESS_1, @ADDRESS_2, @ADDRESS_3, @ADDRESS_4, @ADDRESS_5)";
-				insertCommand = new OleDbCommand(sqlInsert, connection);
+				insertCommand = new OleDbCommand(sqlInsert, connection, transaction);
 				insertCommand.Parameters.Add("@ACCOUNT_REF", OleDbType.VarChar, 8);
 				insertCommand.Parameters.Add("@NAME", OleDbType.VarChar, 60);
 				insertCommand.Parameters.Add("@ADDRESS_1", OleDbType.VarChar, 60);
@@ -55,7 +59,8 @@ namespace SEPA_DD
 				insertCommand.Parameters.Add("@ADDRESS_4", OleDbType.VarChar, 60);
 				insertCommand.Parameters.Add("@ADDRESS_5", OleDbType.VarChar, 60);
 				// The do/while loop processes the record that MoveFirst landed on before MoveNext
-				// is called.
+				// is called, and runs only when MoveFirst found one.
+				if (hasCustomers)
 				do
 				{
 					frmMain.SendStatusMessage("Refreshing Customer: " + salesRecord.Fields["ACCOUNT_REF"].Value);
@@ -75,12 +80,12 @@ namespace SEPA_DD
 				while (salesRecord.MoveNext());
 
 				//Sage Transactions Query
-				salesHeaderData.MoveFirst();
+				bool hasHeaders = salesHeaderData.MoveFirst();
 
 				//Customer, Date, Ref, Description
 				sqlInsert = "INSERT INTO tblSalTrans(T_CCode, T_Date, T_InvRef, T_Desc, T_Type, T_Amount, T_AmountPaid, T_Balance) VALUES(@T_Date, @NAME, @T_InvRef, @T_Desc, @T_Type, @T_Amount, @T_AmountPaid, @T_Balance)";
 				//Net Amount, Tax Amount, Type, Gross, Amount Paid
-				insertCommand = new OleDbCommand(sqlInsert, connection);
+				insertCommand = new OleDbCommand(sqlInsert, connection, transaction);
 				// OLE DB binds parameters by their position, not their name. The order of these
 				// Add calls decides which value goes to which column.
 				insertCommand.Parameters.Add("@T_CCode", OleDbType.VarChar, 50);
@@ -91,6 +96,7 @@ namespace SEPA_DD
 				insertCommand.Parameters.Add("@T_Amount", OleDbType.Double);
 				insertCommand.Parameters.Add("@T_AmountPaid", OleDbType.Double);
 				insertCommand.Parameters.Add("@T_Balance", OleDbType.Double);
+				if (hasHeaders)
 				do
 				{
 					double tbGross = salesHeaderData.Fields["NET_AMOUNT"].Value;
@@ -140,7 +146,9 @@ namespace SEPA_DD
 				while (salesHeaderData.MoveNext());
 
 				frmMain.SendStatusMessage("Refresh Finished");
-				// The connection and workspace are closed only on the success path.
+				// The connection and workspace are closed here on success, and by the finally
+				// below, which rolls the deletes back, on failure.
+				transaction.Commit();
 				connection.Close();
 				workspace.Disconnect();
 				MessageBox.Show("Refresh Finished");
@@ -153,6 +161,11 @@ namespace SEPA_DD
 				// message and stack trace.
 				MessageBox.Show(ex.Message + Environment.NewLine + ex.StackTrace, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return false;
+			}
+			finally
+			{
+				connection.Close();
+				if (workspace != null) workspace.Disconnect();
 			}
 		}
 		#endregion

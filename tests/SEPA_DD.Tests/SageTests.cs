@@ -53,11 +53,15 @@ namespace SEPA_DD.Tests
 
             Click(form, "btmRefresh");
             Assert.Equal(1L, Scalar("SELECT count(*) FROM tblCustomers"));
+            SetSage(Path.Combine(Dir, "wrong company"));   // connect fails after the deletes
+            Click(form, "btmRefresh");
+            Assert.Equal(2L, Scalar("SELECT (SELECT count(*) FROM tblCustomers) + (SELECT count(*) FROM tblSalTrans)"));
+            Assert.StartsWith("Sage company folder not found", Messages[1]);
 
             SetSage(company);
             Click(form, "btmRefresh");
 
-            Assert.Equal(new[] { "Please set Sage details in Preferences", "Refresh Finished" }, Messages);
+            Assert.Equal(new[] { "Please set Sage details in Preferences", Messages[1], "Sage Refresh not Completed Successfully", "Refresh Finished" }, Messages);
             Assert.Equal(new[] { "A001|Abbey Stores|1 Main St|Cork|null|null|null", "B002| |null|null|null|null|null" },
                 Rows("SELECT * FROM tblCustomers ORDER BY ACCOUNT_REF"));
             Assert.Equal(new[] {
@@ -65,6 +69,12 @@ namespace SEPA_DD.Tests
                 "A001|20/01/2026 00:00:00|0|null|Sales Receipt|-30|-10|-20",
                 "B002|25/01/2026 00:00:00|CR1|Credit|Sales Credit|-6|0|-6" },
                 Rows("SELECT T_CCode, T_Date, T_InvRef, T_Desc, T_Type, T_Amount, T_AmountPaid, T_Balance FROM tblSalTrans ORDER BY T_Date"));
+
+            string customers = Path.Combine(company, "customers.tsv");
+            File.WriteAllLines(customers, File.ReadLines(customers).Take(1).ToArray());   // no customers
+            Click(form, "btmRefresh");
+            Assert.Equal("Refresh Finished", Messages.Last());
+            Assert.Equal(0L, Scalar("SELECT count(*) FROM tblCustomers"));
         }
 
         [Fact]
