@@ -15,35 +15,37 @@ namespace SEPA_DD
         #region Sage 17.0 Routines
         public bool RefreshSage17(string SageCompany, string SageUser, string SagePassword)
         {
+            OleDbConnection thisConnection = new OleDbConnection(GVSEPA.StrCon);
+            WorkSpace objWorkSpace = null;
             try
             {
                 /* Sage code */
-                OleDbConnection thisConnection = new OleDbConnection(GVSEPA.StrCon);
                 thisConnection.Open();
+                OleDbTransaction thisTransaction = thisConnection.BeginTransaction();
                 OleDbCommand DeleteCommand = new OleDbCommand();
                 DeleteCommand.Connection = thisConnection;
-                // Both tables are emptied before the Sage connection opens. Any exception from
-                // here on leaves them empty or only partly reloaded, because nothing runs inside a
-                // transaction.
+                DeleteCommand.Transaction = thisTransaction;
+                // Both tables are emptied before the Sage connection opens, inside a transaction
+                // that is committed only after both are reloaded, so any exception from here on
+                // leaves the old rows in place.
                 DeleteCommand.CommandText = "Delete * from tblCustomers";
                 DeleteCommand.ExecuteNonQuery();
                 DeleteCommand.CommandText = "Delete * from tblSalTrans";
                 DeleteCommand.ExecuteNonQuery();
                 SDOEngine mySDOEngine = new SDOEngine();
-                WorkSpace objWorkSpace = mySDOEngine.Workspaces.Add("Example");
+                objWorkSpace = mySDOEngine.Workspaces.Add("Example");
                 // Open a company and connect to a datasource
                 ((IWorkSpace)objWorkSpace).Connect(SageCompany, SageUser, SagePassword, "Example");
                 SalesRecord CustRecord = objWorkSpace.CreateObject("SalesRecord");
                 SalesDeliveryRecord CustDelRecord = objWorkSpace.CreateObject("SalesDeliveryRecord");
                 HeaderData HeaderDataObject = objWorkSpace.CreateObject("HeaderData");
-                // The do-while loop runs its body once before MoveNext is checked, so the current
-                // record after MoveFirst is always written, even when the ledger holds no
-                // customers.
-                CustRecord.MoveFirst();
+                // The do-while loop runs only when MoveFirst finds a customer, and then writes the
+                // record at MoveFirst before MoveNext is checked.
+                bool HasCustomers = CustRecord.MoveFirst();
                 string StrSQL = "INSERT INTO tblCustomers(ACCOUNT_REF, NAME, ADDRESS_1, ADDRESS_2, ADDRESS_3, ADDRESS_4, ADDRESS_5) VALUES(@ACCOUNT_REF, @NAME, @ADDRESS_1, @ADDRESS_2, @ADDRESS_3, @ADDRESS_4, @ADDRESS_5)";
                 // One command is prepared once and reused for every customer, with only the
                 // parameter values changing. The sizes 8 and 60 limit the values sent.
-                OleDbCommand SQLCommand = new OleDbCommand(StrSQL, thisConnection);
+                OleDbCommand SQLCommand = new OleDbCommand(StrSQL, thisConnection, thisTransaction);
                 SQLCommand.Parameters.Add("@ACCOUNT_REF", OleDbType.VarChar, 8);
                 SQLCommand.Parameters.Add("@NAME", OleDbType.VarChar, 60);
                 SQLCommand.Parameters.Add("@ADDRESS_1", OleDbType.VarChar, 60);
@@ -51,6 +53,7 @@ namespace SEPA_DD
                 SQLCommand.Parameters.Add("@ADDRESS_3", OleDbType.VarChar, 60);
                 SQLCommand.Parameters.Add("@ADDRESS_4", OleDbType.VarChar, 60);
                 SQLCommand.Parameters.Add("@ADDRESS_5", OleDbType.VarChar, 60);
+                if (HasCustomers)
                 do
                 {
                     frmMain.SendStatusMessage("Refreshing Customer: " + CustRecord.Fields["ACCOUNT_REF"].Value);
@@ -66,13 +69,13 @@ namespace SEPA_DD
                     SQLCommand.ExecuteNonQuery();
                 } while (CustRecord.MoveNext());
                 // The do-while loop processes the record at MoveFirst before testing MoveNext, the
-                // same as the customer loop.
-                HeaderDataObject.MoveFirst();
+                // same as the customer loop, and likewise runs only when there is one.
+                bool HasHeaders = HeaderDataObject.MoveFirst();
                 // OleDb binds parameters by position, not by name, so the Add calls below must
                 // follow the column order in the INSERT list. The names used in VALUES do not
                 // decide which value lands in which column.
                 StrSQL = "INSERT INTO tblSalTrans(T_CCode, T_Date, T_InvRef, T_Desc, T_Type, T_Amount, T_AmountPaid, T_Balance) VALUES(@T_Date, @NAME, @T_InvRef, @T_Desc, @T_Type, @T_Amount, @T_AmountPaid, @T_Balance)";
-                SQLCommand = new OleDbCommand(StrSQL, thisConnection);
+                SQLCommand = new OleDbCommand(StrSQL, thisConnection, thisTransaction);
                 SQLCommand.Parameters.Add("@T_CCode", OleDbType.VarChar, 50);
                 SQLCommand.Parameters.Add("@T_Date", OleDbType.Date);
                 SQLCommand.Parameters.Add("@T_InvRef", OleDbType.VarChar, 50);
@@ -84,6 +87,7 @@ namespace SEPA_DD
                 Double dblOnInvoice, dblPayments;
                 int intDelFlag, intType;
                 double dblVAT, dblBalance;
+                if (HasHeaders)
                 do
                 {
                     dblOnInvoice = HeaderDataObject.Fields["NET_AMOUNT"].Value;
@@ -124,6 +128,7 @@ namespace SEPA_DD
                     }
                 } while (HeaderDataObject.MoveNext());
                 frmMain.SendStatusMessage("Refresh Finished");
+                thisTransaction.Commit();
                 thisConnection.Close();
                 objWorkSpace.Disconnect();
                 /* End of Sage code */
@@ -132,10 +137,15 @@ namespace SEPA_DD
             }
             catch (Exception ex)
             {
-                // Every failure is reported with its stack trace and returns false. The connection
-                // is not closed on this path.
+                // Every failure is reported with its stack trace and returns false. The finally
+                // below closes the connection, which rolls the deletes back.
                 MessageBox.Show(ex.Message + Environment.NewLine + ex.StackTrace, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return false;
+            }
+            finally
+            {
+                thisConnection.Close();
+                if (objWorkSpace != null) objWorkSpace.Disconnect();
             }
         }
         #endregion
