@@ -17,17 +17,20 @@ namespace SEPA_DD
         public bool RefreshSage22(string SageCompany, string SageUser, string SagePassword)
         {
 
+            OleDbConnection objConRead = new OleDbConnection(GVSEPA.StrCon);
+            SageDataObject220.WorkSpace workspace = null;
             try
             {
-                OleDbConnection objConRead = new OleDbConnection(GVSEPA.StrCon);
                 objConRead.Open();
+                OleDbTransaction objTransaction = objConRead.BeginTransaction();
 
                 OleDbCommand objCmdCreate = new OleDbCommand();
                 objCmdCreate.Connection = objConRead;
+                objCmdCreate.Transaction = objTransaction;
 
-                // Both tables are emptied before the accounting connection is attempted, so a
-                // failed login or read afterwards leaves them empty until the next successful
-                // refresh.
+                // Both tables are emptied before the accounting connection is attempted, inside a
+                // transaction committed only after the reload, so a failed login or read
+                // afterwards leaves the old rows in place.
                 objCmdCreate.CommandText = "Delete * from tblCustomers";
                 objCmdCreate.ExecuteNonQuery();
 
@@ -35,7 +38,7 @@ namespace SEPA_DD
                 objCmdCreate.ExecuteNonQuery();
 
                 SageDataObject220.SDOEngine SDOEngine = new SageDataObject220.SDOEngine();
-                SageDataObject220.WorkSpace workspace = SDOEngine.Workspaces.Add("Example");
+                workspace = SDOEngine.Workspaces.Add("Example");
                 ((SageDataObject220.IWorkSpace)(workspace)).Connect(SageCompany, SageUser, SagePassword, "Example");
 
                 SageDataObject220.SalesRecord objCus = workspace.CreateObject("SalesRecord");
@@ -43,12 +46,12 @@ namespace SEPA_DD
                 SageDataObject220.HeaderData objTrans = workspace.CreateObject("HeaderData");
 
 
-                objCus.MoveFirst();
+                bool hasCustomers = objCus.MoveFirst();
 
                 string StrSQLCustomer = "INSERT INTO tblCustomers(ACCOUNT_REF, NAME, ADDRESS_1, ADDRESS_2, ADDRESS_3, ADDRESS_4, ADDRESS_5) " +
                 "VALUES(@ACCOUNT_REF, @NAME, @ADDRESS_1, @ADDRESS_2, @ADDRESS_3, @ADDRESS_4, @ADDRESS_5)";
 
-                OleDbCommand cmdInsert = new OleDbCommand(StrSQLCustomer, objConRead);
+                OleDbCommand cmdInsert = new OleDbCommand(StrSQLCustomer, objConRead, objTransaction);
                 cmdInsert.Parameters.Add("@ACCOUNT_REF", OleDbType.VarChar, 8);
                 cmdInsert.Parameters.Add("@NAME", OleDbType.VarChar, 60);
                 cmdInsert.Parameters.Add("@ADDRESS_1", OleDbType.VarChar, 60);
@@ -57,6 +60,8 @@ namespace SEPA_DD
                 cmdInsert.Parameters.Add("@ADDRESS_4", OleDbType.VarChar, 60);
                 cmdInsert.Parameters.Add("@ADDRESS_5", OleDbType.VarChar, 60);
 
+                // The loops run only when MoveFirst finds a record.
+                if (hasCustomers)
                 do
                 {
 
@@ -79,12 +84,12 @@ namespace SEPA_DD
                 // The VALUES list is matched to the parameters in the order they are added, not by
                 // name, because OleDb binds positionally; the first added (@T_CCode) fills
                 // T_CCode.
-                objTrans.MoveFirst();
+                bool hasTrans = objTrans.MoveFirst();
 
                 StrSQLCustomer = "INSERT INTO tblSalTrans(T_CCode, T_Date, T_InvRef, T_Desc, T_Type, T_Amount, T_AmountPaid, T_Balance) " +
                  "VALUES(@T_Date, @NAME, @T_InvRef, @T_Desc, @T_Type, @T_Amount, @T_AmountPaid, @T_Balance)";
 
-                cmdInsert = new OleDbCommand(StrSQLCustomer, objConRead);
+                cmdInsert = new OleDbCommand(StrSQLCustomer, objConRead, objTransaction);
                 cmdInsert.Parameters.Add("@T_CCode", OleDbType.VarChar, 50);
                 cmdInsert.Parameters.Add("@T_Date", OleDbType.Date);
                 cmdInsert.Parameters.Add("@T_InvRef", OleDbType.VarChar, 50);
@@ -97,6 +102,7 @@ namespace SEPA_DD
                 double TB, TC, TT, TD;
                 int IsPaid, TrType;
 
+                if (hasTrans)
                 do
                 {
                     // The gross amount is net plus tax, e.g. 100.00 net + 20.00 tax = 120.00.
@@ -150,7 +156,9 @@ namespace SEPA_DD
 
                 frmMain.SendStatusMessage(("Refresh Finished"));
 
-                // The local connection and the accounting workspace are closed only on this path.
+                // The local connection and the accounting workspace are closed here on success,
+                // and by the finally below, which rolls the deletes back, on failure.
+                objTransaction.Commit();
                 objConRead.Close();
                 workspace.Disconnect();
 
@@ -163,6 +171,11 @@ namespace SEPA_DD
 
                 MessageBox.Show(ex.Message + Environment.NewLine + ex.StackTrace, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
+            }
+            finally
+            {
+                objConRead.Close();
+                if (workspace != null) workspace.Disconnect();
             }
 
         }
