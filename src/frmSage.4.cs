@@ -14,38 +14,41 @@ namespace SEPA_DD
         /// </summary>
         public bool RefreshSage20(string SageCompany, string SageUser, string SagePassword)
         {
+            OleDbConnection conn = new OleDbConnection(GVSEPA.StrCon);
+            WorkSpace _workspace = null;
             try
             {
-                OleDbConnection conn = new OleDbConnection(GVSEPA.StrCon);
                 conn.Open();
+                OleDbTransaction tran = conn.BeginTransaction();
                 OleDbCommand cmd = new OleDbCommand();
 
                 cmd.Connection = conn;
+                cmd.Transaction = tran;
 
-                // Both tables are emptied before the company is connected, so an exception later
-                // on leaves them partly or wholly empty.
+                // Both tables are emptied before the company is connected, inside a transaction
+                // committed only after the reload, so an exception later on leaves the old rows.
                 cmd.CommandText = "Delete * from tblCustomers";
                 cmd.ExecuteNonQuery();
                 cmd.CommandText = "Delete * from tblSalTrans";
                 cmd.ExecuteNonQuery();
 
                 var _engine = new SDOEngine();
-                WorkSpace _workspace = _engine.Workspaces.Add("Example");
+                _workspace = _engine.Workspaces.Add("Example");
                 _workspace.Connect(SageCompany, SageUser, SagePassword, "Example");
                 SalesRecord cus = _workspace.CreateObject("SalesRecord");
                 SalesDeliveryRecord _sordelrec = _workspace.CreateObject("SalesDeliveryRecord");
                 HeaderData sls = _workspace.CreateObject("HeaderData");
 
                 // The do/while processes the current record before the first MoveNext, so the
-                // record reached by MoveFirst is included.
-                cus.MoveFirst();
+                // record reached by MoveFirst is included; it runs only when there is one.
+                bool anyCus = cus.MoveFirst();
 
 
                 String sql = "INSERT INTO tblCustomers(ACCOUNT_REF, NAME, ADDRESS_1, ADDRESS_2, ADDRESS_3, ADDRESS_4, ADDRESS_5) " +
                              "VALUES(@ACCOUNT_REF, @NAME, @ADDRESS_1, @ADDRESS_2, @ADDRESS_3, @ADDRESS_4, @ADDRESS_5)";
                 // OleDb binds parameters by position, not by name, so the Add calls must follow
                 // the placeholder order in the SQL.
-                cmd = new OleDbCommand(sql, conn);
+                cmd = new OleDbCommand(sql, conn, tran);
                 cmd.Parameters.Add("@ACCOUNT_REF", OleDbType.VarChar, 8);
                 cmd.Parameters.Add("@NAME", OleDbType.VarChar, 60);
                 cmd.Parameters.Add("@ADDRESS_1", OleDbType.VarChar, 60);
@@ -53,6 +56,7 @@ namespace SEPA_DD
                 cmd.Parameters.Add("@ADDRESS_3", OleDbType.VarChar, 60);
                 cmd.Parameters.Add("@ADDRESS_4", OleDbType.VarChar, 60);
                 cmd.Parameters.Add("@ADDRESS_5", OleDbType.VarChar, 60);
+                if (anyCus)
                 do
                 {
                     frmMain.SendStatusMessage("Refreshing Customer: " + cus.Fields.Item("ACCOUNT_REF").Value);
@@ -70,11 +74,11 @@ namespace SEPA_DD
                     cmd.ExecuteNonQuery();
                 }  while (cus.MoveNext());
 
-                sls.MoveFirst();
+                bool anySls = sls.MoveFirst();
 
                 sql = "INSERT INTO tblSalTrans(T_CCode, T_Date, T_InvRef, T_Desc, T_Type, T_Amount, T_AmountPaid, T_Balance) " +
                              "VALUES(@T_Date, @NAME, @T_InvRef, @T_Desc, @T_Type, @T_Amount, @T_AmountPaid, @T_Balance)";
-                cmd = new OleDbCommand(sql, conn);
+                cmd = new OleDbCommand(sql, conn, tran);
                 cmd.Parameters.Add("@T_CCode", OleDbType.VarChar, 50);
                 cmd.Parameters.Add("@T_Date", OleDbType.Date);
                 cmd.Parameters.Add("@T_InvRef", OleDbType.VarChar, 50);
@@ -84,6 +88,7 @@ namespace SEPA_DD
                 cmd.Parameters.Add("@T_AmountPaid", OleDbType.Double);
                 cmd.Parameters.Add("@T_Balance", OleDbType.Double);
 
+                if (anySls)
                 do
                 {
                     // The stored amount is gross: net plus tax.
@@ -132,6 +137,7 @@ namespace SEPA_DD
                     
                 } while (sls.MoveNext());
                 frmMain.SendStatusMessage("Refresh Finished");
+                tran.Commit();
                 conn.Close();
 
                 _workspace.Disconnect();
@@ -145,6 +151,11 @@ namespace SEPA_DD
                 // Any failure from either connection ends up here, and the method then returns
                 // false.
                 MessageBox.Show(ex.Message + Environment.NewLine + ex.StackTrace, this.Text, MessageBoxButtons.OK);
+            }
+            finally
+            {
+                conn.Close();
+                if (_workspace != null) _workspace.Disconnect();
             }
             return false;
         }
