@@ -9,16 +9,19 @@ namespace SEPA_DD
     {
         public bool RefreshSage19(String SageCompany, String SageUser, String SagePassword)
         {
+            System.Data.OleDb.OleDbConnection Conn = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
+            WorkSpace objWSpace = null;
             try
             {
                 // First Delete Whole of the tblCustomers and refresh with new data
-                System.Data.OleDb.OleDbConnection Conn = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
                 Conn.Open();
+                System.Data.OleDb.OleDbTransaction Transaction = Conn.BeginTransaction();
 
                 System.Data.OleDb.OleDbCommand Command = new System.Data.OleDb.OleDbCommand();
                 Command.Connection = Conn;
+                Command.Transaction = Transaction;
                 // Both tables are emptied before reloading, so running the refresh again does not
-                // duplicate rows.
+                // duplicate rows. The transaction keeps the old rows if any later step throws.
                 Command.CommandText = "Delete * from tblCustomers";
                 Command.ExecuteNonQuery();
 
@@ -28,21 +31,21 @@ namespace SEPA_DD
 
                 // Setup Required Variables for Sage Connections and Searching.
                 SDOEngine objSDO = new SDOEngine();
-                WorkSpace objWSpace = objSDO.Workspaces.Add("Example");
+                objWSpace = objSDO.Workspaces.Add("Example");
                 objWSpace.Connect(SageCompany, SageUser, SagePassword, "Example"); // Connect to Sage
 
                 SalesRecord objSalesView = objWSpace.CreateObject("SalesRecord");
                 SalesDeliveryRecord objSalesViewDel = objWSpace.CreateObject("SalesDeliveryRecord");
                 HeaderData objSalesViewHdr = objWSpace.CreateObject("HeaderData");
 
-                objSalesView.MoveFirst();
+                bool HasCustomers = objSalesView.MoveFirst();
 
                 // Load all of the Customers from Sage
                 String MySQLText = "INSERT INTO tblCustomers(ACCOUNT_REF, NAME, " +
                     "ADDRESS_1, ADDRESS_2, ADDRESS_3, ADDRESS_4, ADDRESS_5) VALUES(@ACCOUNT_REF, @NAME, " +
                     "@ADDRESS_1, @ADDRESS_2, @ADDRESS_3, @ADDRESS_4, @ADDRESS_5)";
 
-                Command = new System.Data.OleDb.OleDbCommand(MySQLText, Conn);
+                Command = new System.Data.OleDb.OleDbCommand(MySQLText, Conn, Transaction);
                 // OLE DB ignores parameter names and binds by position, so the order of these Add
                 // calls must match the column order in the INSERT text.
                 Command.Parameters.Add("@ACCOUNT_REF", OleDbType.VarChar, 8);
@@ -53,8 +56,9 @@ namespace SEPA_DD
                 Command.Parameters.Add("@ADDRESS_4", OleDbType.VarChar, 60);
                 Command.Parameters.Add("@ADDRESS_5", OleDbType.VarChar, 60);
 
-                // The body runs once before MoveNext is first tested, so the record reached by
-                // MoveFirst is always written.
+                // When MoveFirst finds a record, the body runs once before MoveNext is first
+                // tested, so the record reached by MoveFirst is written.
+                if (HasCustomers)
                 do
                 {
                     frmMain.SendStatusMessage("Refreshing Customer: " + objSalesView.Fields["ACCOUNT_REF"].Value);
@@ -72,11 +76,11 @@ namespace SEPA_DD
                 while (objSalesView.MoveNext());
 
                 // Refresh Sage Transactions
-                objSalesViewHdr.MoveFirst();
+                bool HasHeaders = objSalesViewHdr.MoveFirst();
 
                 MySQLText = "INSERT INTO tblSalTrans(T_CCode, T_Date, T_InvRef, T_Desc, T_Type, T_Amount, T_AmountPaid, T_Balance) VALUES(@T_Date, @NAME, @T_InvRef, @T_Desc, @T_Type, @T_Amount, @T_AmountPaid, @T_Balance)";
 
-                Command = new System.Data.OleDb.OleDbCommand(MySQLText, Conn);
+                Command = new System.Data.OleDb.OleDbCommand(MySQLText, Conn, Transaction);
                 // These parameters are bound by position, not by name, so this Add order is what
                 // decides which value lands in which column.
                 Command.Parameters.Add("@T_CCode", OleDbType.VarChar, 50);
@@ -97,6 +101,7 @@ namespace SEPA_DD
 
                 // Every header record is read, and the filter below decides which ones are
                 // written.
+                if (HasHeaders)
                 do
                 {
                     T_Amount = objSalesViewHdr.Fields["NET_AMOUNT"].Value;
@@ -153,8 +158,9 @@ namespace SEPA_DD
                 // Close Up	
                 frmMain.SendStatusMessage("Refresh Finished");
 
-                // The local connection is closed before the Sage workspace is disconnected. Both
-                // calls are skipped if any earlier step throws.
+                // The local connection is closed before the Sage workspace is disconnected. If any
+                // earlier step throws, the finally below does both instead.
+                Transaction.Commit();
                 Conn.Close();
                 objWSpace.Disconnect();
 
@@ -165,11 +171,16 @@ namespace SEPA_DD
             }
             catch (System.Exception ErrorMessage)
             {
-                // Any failure in deleting, connecting or inserting ends up here. Rows written
-                // before the failure are left in place.
+                // Any failure in deleting, connecting or inserting ends up here. Closing the
+                // connection in the finally below rolls back everything done before the failure.
                 MessageBox.Show(ErrorMessage.Message + Environment.NewLine + ErrorMessage.StackTrace, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                 return false;
+            }
+            finally
+            {
+                Conn.Close();
+                if (objWSpace != null) objWSpace.Disconnect();
             }
         }
     }
