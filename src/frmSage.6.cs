@@ -9,15 +9,18 @@ namespace SEPA_DD
     {
         public bool RefreshSage18(string SageCompany, string SageUser, string SagePassword)
         {
+            OleDbConnection con = new OleDbConnection(GVSEPA.StrCon);
+            WorkSpace space = null;
             try
             {
-                OleDbConnection con = new OleDbConnection(GVSEPA.StrCon);
                 con.Open();
+                OleDbTransaction tran = con.BeginTransaction();
                 OleDbCommand cmd = new OleDbCommand();
                 cmd.Connection = con;
-                // Both tables are emptied before the company connection is opened. If the connect
-                // or a later read throws, the tables stay empty or partly loaded until the next
-                // successful refresh.
+                cmd.Transaction = tran;
+                // Both tables are emptied before the company connection is opened, inside a
+                // transaction committed only after the reload. If the connect or a later read
+                // throws, the old rows stay.
                 cmd.CommandText = "Delete * from tblCustomers";
                 cmd.ExecuteNonQuery(); // this clears Customers before loading with new data
 
@@ -27,13 +30,13 @@ namespace SEPA_DD
                 // The data engine is a COM object created from its class id. This fails if that
                 // engine is not registered on the machine.
                 SDOEngine engine = (SDOEngine)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("3CCA7768-E5C4-420E-B75D-754E0477A028")));
-                WorkSpace space = engine.Workspaces.Add("Example");
+                space = engine.Workspaces.Add("Example");
                 space.Connect(SageCompany, SageUser, SagePassword, "Example");
                 SalesRecord customer = space.CreateObject("SalesRecord");
                 SalesDeliveryRecord salesDel = space.CreateObject("SalesDeliveryRecord");
                 HeaderData salTrans = space.CreateObject("HeaderData");
 
-                customer.MoveFirst();
+                bool hasCustomer = customer.MoveFirst();
 
                 string sqlstr;
                 sqlstr = "INSERT INTO tblCustomers";
@@ -42,7 +45,7 @@ namespace SEPA_DD
 
                 // Parameters are bound in the order they are added, which matches the column list
                 // above.
-                OleDbCommand cmdInsCus = new OleDbCommand(sqlstr, con);
+                OleDbCommand cmdInsCus = new OleDbCommand(sqlstr, con, tran);
                 cmdInsCus.Parameters.Add("@ACCOUNT_REF", OleDbType.VarChar, 8);
                 cmdInsCus.Parameters.Add("@NAME", OleDbType.VarChar, 60);
                 cmdInsCus.Parameters.Add("@ADDRESS_1", OleDbType.VarChar, 60);
@@ -52,7 +55,8 @@ namespace SEPA_DD
                 cmdInsCus.Parameters.Add("@ADDRESS_5", OleDbType.VarChar, 60);
 
                 // The loop body runs for the current record before MoveNext is checked, so the
-                // first record is always processed.
+                // first record is processed; it runs only when MoveFirst found one.
+                if (hasCustomer)
                 do
                 {
                     frmMain.SendStatusMessage("Refreshing Customer: " + customer.Fields.Item("ACCOUNT_REF").Value);
@@ -71,7 +75,7 @@ namespace SEPA_DD
 
                 } while (customer.MoveNext()); // moves to next record in table
 
-                salTrans.MoveFirst();
+                bool hasTrans = salTrans.MoveFirst();
 
                 sqlstr = "INSERT INTO tblSalTrans";
                 sqlstr = sqlstr + "(T_CCode, T_Date, T_InvRef, T_Desc, T_Type, T_Amount, T_AmountPaid, T_Balance)";
@@ -79,7 +83,7 @@ namespace SEPA_DD
 
                 // OLE DB binds parameters by position, not by name. The order of the
                 // Parameters.Add calls below must follow the column list.
-                OleDbCommand cmdInsSalTrans = new OleDbCommand(sqlstr, con);
+                OleDbCommand cmdInsSalTrans = new OleDbCommand(sqlstr, con, tran);
                 cmdInsSalTrans.Parameters.Add("@T_CCode", OleDbType.VarChar, 50);
                 cmdInsSalTrans.Parameters.Add("@T_Date", OleDbType.Date);
                 cmdInsSalTrans.Parameters.Add("@T_InvRef", OleDbType.VarChar, 50);
@@ -89,6 +93,7 @@ namespace SEPA_DD
                 cmdInsSalTrans.Parameters.Add("@T_AmountPaid", OleDbType.Double);
                 cmdInsSalTrans.Parameters.Add("@T_Balance", OleDbType.Double);
 
+                if (hasTrans)
                 do
                 {
                     double TranAmt = salTrans.Fields.Item("NET_AMOUNT").Value;
@@ -141,6 +146,7 @@ namespace SEPA_DD
                 } while (salTrans.MoveNext()); // moves to next transaction in table
 
                 frmMain.SendStatusMessage("Refresh Finished");
+                tran.Commit();
                 con.Close();
                 space.Disconnect();
                 MessageBox.Show("Refresh Finished");
@@ -153,6 +159,11 @@ namespace SEPA_DD
                 // value tells the caller whether the reload completed.
                 MessageBox.Show(e.Message + Environment.NewLine + e.StackTrace, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
+            }
+            finally
+            {
+                con.Close();
+                if (space != null) space.Disconnect();
             }
         }
     }
