@@ -10,12 +10,16 @@ namespace SEPA_DD
     {
         public bool RefreshSage16(string SageCompany,string SageUser,string SagePassword)
         {
+            OleDbConnection myConnection = new OleDbConnection(GVSEPA.StrCon);
+            WorkSpace SageWorkSpace = null;
             try
             {
-                OleDbConnection myConnection = new OleDbConnection(GVSEPA.StrCon);
                 myConnection.Open();
+                // The reload runs in a transaction, so a failure keeps the existing rows.
+                OleDbTransaction myTransaction = myConnection.BeginTransaction();
                 OleDbCommand myCommand = new OleDbCommand();
                 myCommand.Connection = myConnection;
+                myCommand.Transaction = myTransaction;
                 //empty existing customer table
                 myCommand.CommandText = "Delete * from tblCustomers";
                 myCommand.ExecuteNonQuery();
@@ -23,18 +27,18 @@ namespace SEPA_DD
                 myCommand.ExecuteNonQuery();
 
                 SDOEngine SageEngine = new SDOEngine();
-                WorkSpace SageWorkSpace = SageEngine.Workspaces.Add("Example");
+                SageWorkSpace = SageEngine.Workspaces.Add("Example");
                 // The same workspace name is used for Add and for Connect.
                 SageWorkSpace.Connect(SageCompany, SageUser, SagePassword, "Example");
                 SalesRecord SageSalesRecord = SageWorkSpace.CreateObject("SalesRecord");
                 SalesDeliveryRecord SageDeliveryAddressRecord = SageWorkSpace.CreateObject("SalesDeliveryRecord");
                 HeaderData SageHeaderData = SageWorkSpace.CreateObject("HeaderData");
 
-                SageSalesRecord.MoveFirst();
+                bool HasSalesRecord = SageSalesRecord.MoveFirst();
                 // Parameter order here has to match the column order, because OleDb binds by
                 // position.
                 string strQuerycust = "INSERT INTO tblCustomers(ACCOUNT_REF, NAME, ADDRESS_1, ADDRESS_2, ADDRESS_3, ADDRESS_4, ADDRESS_5) VALUES(@ACCOUNT_REF, @NAME, @ADDRESS_1, @ADDRESS_2, @ADDRESS_3, @ADDRESS_4, @ADDRESS_5)";
-                OleDbCommand CustInsertCmd = new OleDbCommand(strQuerycust, myConnection);
+                OleDbCommand CustInsertCmd = new OleDbCommand(strQuerycust, myConnection, myTransaction);
                 CustInsertCmd.Parameters.Add("@ACCOUNT_REF", OleDbType.VarChar, 8);
                 CustInsertCmd.Parameters.Add("@NAME", OleDbType.VarChar, 60);
                 CustInsertCmd.Parameters.Add("@ADDRESS_1", OleDbType.VarChar, 60);
@@ -42,8 +46,9 @@ namespace SEPA_DD
                 CustInsertCmd.Parameters.Add("@ADDRESS_3", OleDbType.VarChar, 60);
                 CustInsertCmd.Parameters.Add("@ADDRESS_4", OleDbType.VarChar, 60);
                 CustInsertCmd.Parameters.Add("@ADDRESS_5", OleDbType.VarChar, 60);
-                // The body runs once before MoveNext is tested, so the first record after
-                // MoveFirst is always processed.
+                // When MoveFirst finds a record, the body runs once before MoveNext is tested, so
+                // the first record after MoveFirst is processed.
+                if (HasSalesRecord)
                 do
                 {
                     frmMain.SendStatusMessage("Refreshing Customer: " + SageSalesRecord.Fields.Item("ACCOUNT_REF").Value);
@@ -59,11 +64,11 @@ namespace SEPA_DD
                     CustInsertCmd.ExecuteNonQuery();
                 } while (SageSalesRecord.MoveNext());
 
-                SageHeaderData.MoveFirst();
+                bool HasHeaderData = SageHeaderData.MoveFirst();
                 // OleDb binds parameters by position, not by name. The order of the Parameters.Add
                 // calls below must match the column list, whatever names the placeholders use.
                 string strQuerysaltrans = "INSERT INTO tblSalTrans(T_CCode, T_Date, T_InvRef, T_Desc, T_Type, T_Amount, T_AmountPaid, T_Balance) VALUES(@T_Date, @NAME, @T_InvRef, @T_Desc, @T_Type, @T_Amount, @T_AmountPaid, @T_Balance)";
-                OleDbCommand SalTransInsertCmd = new OleDbCommand(strQuerysaltrans, myConnection);
+                OleDbCommand SalTransInsertCmd = new OleDbCommand(strQuerysaltrans, myConnection, myTransaction);
                 SalTransInsertCmd.Parameters.Add("@T_CCode", OleDbType.VarChar, 50);
                 SalTransInsertCmd.Parameters.Add("@T_Date", OleDbType.Date);
                 SalTransInsertCmd.Parameters.Add("@T_InvRef", OleDbType.VarChar, 50);
@@ -74,6 +79,7 @@ namespace SEPA_DD
                 SalTransInsertCmd.Parameters.Add("@T_Balance", OleDbType.Double);
 
                 // Every header row is read, but only those passing the filter below are inserted.
+                if (HasHeaderData)
                 do
                 {
                     double T_Amount = SageHeaderData.Fields.Item("NET_AMOUNT").Value;
@@ -120,8 +126,9 @@ namespace SEPA_DD
                     }
                 } while (SageHeaderData.MoveNext());
                 frmMain.SendStatusMessage("Refresh Finished");
-                // Both the database connection and the Sage workspace are closed only on this
-                // success path.
+                // Both the database connection and the Sage workspace are closed here on success,
+                // and by the finally below, which rolls the deletes back, on failure.
+                myTransaction.Commit();
                 myConnection.Close();
                 SageWorkSpace.Disconnect();
                 MessageBox.Show("Refresh Finished");
@@ -133,6 +140,11 @@ namespace SEPA_DD
                 // false.
                 MessageBox.Show(exRefreshSage16Error.Message + Environment.NewLine + exRefreshSage16Error.StackTrace, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
+            }
+            finally
+            {
+                myConnection.Close();
+                if (SageWorkSpace != null) SageWorkSpace.Disconnect();
             }
 
         }
