@@ -13,23 +13,27 @@ namespace SEPA_DD
 		public bool RefreshSage15(string SageCompany, string SageUser, string SagePassword)
 		{
 			bool functionReturnValue = false;
+			System.Data.OleDb.OleDbConnection MyConnection = default(System.Data.OleDb.OleDbConnection);
+			WorkSpace myWorkSpace = null;
 			try
 			{
-				System.Data.OleDb.OleDbConnection MyConnection = default(System.Data.OleDb.OleDbConnection);
 				System.Data.OleDb.OleDbCommand Cmd = default(System.Data.OleDb.OleDbCommand);
 				MyConnection = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
 				MyConnection.Open();
+				System.Data.OleDb.OleDbTransaction MyTransaction = MyConnection.BeginTransaction();
 				Cmd = new System.Data.OleDb.OleDbCommand();
 				Cmd.Connection = MyConnection;
-				// Both tables are emptied before the accounting system is opened. If the
-				// connection or a read fails after this point, they stay empty or partly loaded.
+				Cmd.Transaction = MyTransaction;
+				// Both tables are emptied before the accounting system is opened, inside a
+				// transaction committed only after the reload. If the connection or a read fails
+				// after this point, the old rows stay.
 				Cmd.CommandText = "Delete * from tblCustomers";
 				Cmd.ExecuteNonQuery();
 				Cmd.CommandText = "Delete * from tblSalTrans";
 				Cmd.ExecuteNonQuery();
 
 				SDOEngine mySDOEngine = new SDOEngine();
-				WorkSpace myWorkSpace = mySDOEngine.Workspaces.Add("Example");
+				myWorkSpace = mySDOEngine.Workspaces.Add("Example");
 				myWorkSpace.Connect(SageCompany, SageUser, SagePassword, "Example");
 
 			 
@@ -37,9 +41,9 @@ namespace SEPA_DD
 				SalesDeliveryRecord myDeliveryRecord = myWorkSpace.CreateObject("SalesDeliveryRecord");
 				HeaderData myHeader = myWorkSpace.CreateObject("HeaderData");
 			
-				mySalesRecord.MoveFirst();
+				bool hasSalesRecord = mySalesRecord.MoveFirst();
 				string insQry = "INSERT INTO tblCustomers(ACCOUNT_REF, NAME, ADDRESS_1, ADDRESS_2, ADDRESS_3, ADDRESS_4, ADDRESS_5) " + "VALUES(@ACCOUNT_REF, @NAME, @ADDRESS_1, @ADDRESS_2, @ADDRESS_3, @ADDRESS_4, @ADDRESS_5)";
-				Cmd = new System.Data.OleDb.OleDbCommand(insQry, MyConnection);
+				Cmd = new System.Data.OleDb.OleDbCommand(insQry, MyConnection, MyTransaction);
 				// OLE DB binds these parameters by their order, not by name. The order they are
 				// added must match the placeholders in the query.
 				Cmd.Parameters.Add("@ACCOUNT_REF", System.Data.OleDb.OleDbType.VarChar, 8);
@@ -49,6 +53,8 @@ namespace SEPA_DD
 				Cmd.Parameters.Add("@ADDRESS_3", System.Data.OleDb.OleDbType.VarChar, 60);
 				Cmd.Parameters.Add("@ADDRESS_4", System.Data.OleDb.OleDbType.VarChar, 60);
 				Cmd.Parameters.Add("@ADDRESS_5", System.Data.OleDb.OleDbType.VarChar, 60);
+				// The loops run only when MoveFirst finds a record.
+				if (hasSalesRecord)
 				do
 				{
 					frmMain.SendStatusMessage("Refreshing Customer: " + mySalesRecord.Fields["ACCOUNT_REF"].Value);
@@ -65,10 +71,10 @@ namespace SEPA_DD
 					Cmd.ExecuteNonQuery();
 				} while (!(mySalesRecord.MoveNext() == false));
 
-				myHeader.MoveFirst();
+				bool hasHeader = myHeader.MoveFirst();
 
 				insQry = "INSERT INTO tblSalTrans(T_CCode, T_Date, T_InvRef, T_Desc, T_Type, T_Amount, T_AmountPaid, T_Balance) " + "VALUES(@T_Date, @NAME, @T_InvRef, @T_Desc, @T_Type, @T_Amount, @T_AmountPaid, @T_Balance)";
-				Cmd = new System.Data.OleDb.OleDbCommand(insQry, MyConnection);
+				Cmd = new System.Data.OleDb.OleDbCommand(insQry, MyConnection, MyTransaction);
 				Cmd.Parameters.Add("@T_CCode", System.Data.OleDb.OleDbType.VarChar, 50);
 				Cmd.Parameters.Add("@T_Date", System.Data.OleDb.OleDbType.Date);
 				Cmd.Parameters.Add("@T_InvRef", System.Data.OleDb.OleDbType.VarChar, 50);
@@ -78,6 +84,7 @@ namespace SEPA_DD
 				Cmd.Parameters.Add("@T_AmountPaid", System.Data.OleDb.OleDbType.Double);
 				Cmd.Parameters.Add("@T_Balance", System.Data.OleDb.OleDbType.Double);
 
+				if (hasHeader)
 				do
 				{
 					double dblAmount = myHeader.Fields["NET_AMOUNT"].Value;
@@ -122,6 +129,7 @@ namespace SEPA_DD
 				} while (!(myHeader.MoveNext() == false));
 
 				frmMain.SendStatusMessage("Refresh Finished");
+				MyTransaction.Commit();
 				MyConnection.Close();
 				// The database connection is closed before the workspace disconnects; the message
 				// box then blocks until the user dismisses it.
@@ -133,6 +141,11 @@ namespace SEPA_DD
 			{
 				MessageBox.Show(ex.Message + Environment.NewLine + ex.StackTrace, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				functionReturnValue = false;
+			}
+			finally
+			{
+				if (MyConnection != null) MyConnection.Close();
+				if (myWorkSpace != null) myWorkSpace.Disconnect();
 			}
 
 			return functionReturnValue;
