@@ -11,21 +11,25 @@ namespace SEPA_DD
         }
         private void btnWRAP_Click(object sender, EventArgs e)
         {
+            OleDbConnection myConnection = new OleDbConnection(GVSEPA.StrCon);
+            OleDbConnection sageCon = null;
             try
             {
-                OleDbConnection myConnection = new OleDbConnection(GVSEPA.StrCon);
                 myConnection.Open();
+                // The reload runs in a transaction, so a failure keeps the existing rows.
+                OleDbTransaction myTransaction = myConnection.BeginTransaction();
                 string strSage = GVSEPA.GetPrefs("WRAP Database");
                 if(strSage.Length<3)
                     {
                         MessageBox.Show("Please set the WRAP Database location in Preference");
                         return;
                     }
-                OleDbConnection sageCon = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + strSage + ";Persist Security Info=True");
+                sageCon = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + strSage + ";Persist Security Info=True");
                 sageCon.Open();
  
                 OleDbCommand myCommand = new OleDbCommand();
                 myCommand.Connection = myConnection;
+                myCommand.Transaction = myTransaction;
                 myCommand.CommandText = "Delete * from tblCustomers";
                 myCommand.ExecuteNonQuery();
                 myCommand.CommandText = "Delete * from tblSalTrans";
@@ -37,7 +41,7 @@ namespace SEPA_DD
                 if (rdCust.HasRows)
                 {
                     string strInsertCust = "INSERT INTO tblCustomers(ACCOUNT_REF, NAME, ADDRESS_1, ADDRESS_2, ADDRESS_3, ADDRESS_4, ADDRESS_5) VALUES(@ACCOUNT_REF, @NAME, @ADDRESS_1, @ADDRESS_2, @ADDRESS_3, @ADDRESS_4, @ADDRESS_5)";
-                    OleDbCommand cmdInsertCust = new OleDbCommand(strInsertCust, myConnection);
+                    OleDbCommand cmdInsertCust = new OleDbCommand(strInsertCust, myConnection, myTransaction);
                     cmdInsertCust.Parameters.Add("@ACCOUNT_REF", OleDbType.VarChar, 8);
                     cmdInsertCust.Parameters.Add("@NAME", OleDbType.VarChar, 60);
                     cmdInsertCust.Parameters.Add("@ADDRESS_1", OleDbType.VarChar, 60);
@@ -62,7 +66,7 @@ namespace SEPA_DD
                 rdCust.Close();
 
                 string strCustList = "SELECT Cust_Code from tblCustDD Where Cust_Active=True";
-                OleDbCommand cmdCustList = new OleDbCommand(strCustList, myConnection);
+                OleDbCommand cmdCustList = new OleDbCommand(strCustList, myConnection, myTransaction);
                 OleDbDataReader rdCustList = cmdCustList.ExecuteReader();
                 string strTrans = "SELECT * from tblBillings Where CCode=@CCode and IBalance <> 0";
                 while (rdCustList.Read())
@@ -75,7 +79,7 @@ namespace SEPA_DD
                     if (rdTrans.HasRows)
                     {
                         string strInsertTrans = "INSERT INTO tblSalTrans(T_CCode, T_BID, T_Date, T_InvRef, T_Desc, T_Type, T_Amount, T_AmountPaid, T_Balance) VALUES(@T_Date, @T_BID, @NAME, @T_InvRef, @T_Desc, @T_Type, @T_Amount, @T_AmountPaid, @T_Balance)";
-                        OleDbCommand cmdInsertTrans = new OleDbCommand(strInsertTrans, myConnection);
+                        OleDbCommand cmdInsertTrans = new OleDbCommand(strInsertTrans, myConnection, myTransaction);
                         cmdInsertTrans.Parameters.Add("@T_CCode", OleDbType.VarChar, 50);
                         cmdInsertTrans.Parameters.Add("@T_BID", OleDbType.Integer);
                         cmdInsertTrans.Parameters.Add("@T_Date", OleDbType.Date);
@@ -112,6 +116,7 @@ namespace SEPA_DD
                     rdTrans.Close();
                 }
                 rdCustList.Close();
+                myTransaction.Commit();
                 myConnection.Close();
  
                 rdCust.Close();
@@ -123,6 +128,11 @@ namespace SEPA_DD
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message + Environment.NewLine + ex.StackTrace, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                myConnection.Close();
+                if (sageCon != null) sageCon.Close();
             }
         }
     }
