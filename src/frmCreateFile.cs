@@ -87,11 +87,12 @@ namespace SEPA_DD
 
             // The LEFT JOINs keep transactions whose customer has no tblCustDD row. Those come
             // back with every bank field null and so block the run. Any transaction of the run,
-            // first or recurring, stops both files if it has a missing bank name, IBAN, BIC or
-            // mandate date, an IBAN under 22 characters, a BIC under 8, or a mandate date under 6.
+            // first or recurring, stops both files if it has a missing customer name, bank name,
+            // IBAN, BIC or mandate date, an IBAN under 22 characters, a BIC under 8, or a mandate
+            // date under 6.
             String Chkmissing = @"SELECT tblCustDD.Cust_Code AS CustCode, tblCustomers.NAME AS CustName, tblTrans.D_Value AS Balance, tblCustDD.Cust_BankName AS SEPACode, tblCustDD.Cust_IBAN AS IBAN, tblCustDD.Cust_BIC AS BIC, tblCustDD.Cust_ManDate AS Mandate
                             FROM (tblTrans LEFT JOIN tblCustomers ON tblTrans.D_CCode = tblCustomers.ACCOUNT_REF) LEFT JOIN tblCustDD ON tblTrans.D_CCode = tblCustDD.Cust_Code
-                            WHERE tblTrans.D_SEPARunNumber=" + ID + " AND (tblCustDD.Cust_BankName Is Null OR tblCustDD.Cust_IBAN Is Null OR tblCustDD.Cust_BIC Is Null or Len(tblCustDD.Cust_IBAN) < 22 or len(tblCustDD.Cust_BIC) < 8 or tblCustDD.Cust_ManDate Is Null  or len(tblCustDD.Cust_ManDate) <6)";
+                            WHERE tblTrans.D_SEPARunNumber=" + ID + " AND (tblCustomers.NAME Is Null OR tblCustDD.Cust_BankName Is Null OR tblCustDD.Cust_IBAN Is Null OR tblCustDD.Cust_BIC Is Null or Len(tblCustDD.Cust_IBAN) < 22 or len(tblCustDD.Cust_BIC) < 8 or tblCustDD.Cust_ManDate Is Null  or len(tblCustDD.Cust_ManDate) <6)";
 
             OleDbCommand IXVARIXCom = new OleDbCommand(Chkmissing, IXVARIXCon);
             OleDbDataReader qry = IXVARIXCom.ExecuteReader();
@@ -305,8 +306,8 @@ namespace SEPA_DD
                         MndtRltdInf = MndtRltdInfo.NewChild("MndtRltdInf", "");
 
                         // MndtId is filled from Cust_BankName, aliased MandateID. The check in
-                        // btnCreate_Click rejects a run where it is null, as it does for the IBAN
-                        // and BIC read below, and the string casts here rely on that check.
+                        // btnCreate_Click rejects a run where it is null, as it does for the BIC,
+                        // name and IBAN read below, and the string casts here rely on that check.
                         MndtRltdInf.NewChild("MndtId", (string)rdrDetail["MandateId"]);
 
                         // The stored mandate date is parsed from its text in the current culture

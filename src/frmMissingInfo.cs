@@ -28,7 +28,7 @@ namespace SEPA_DD
                 conV.Open();
                 String strV = @"SELECT tblTrans.D_CCode AS CustCode, tblCustomers.NAME AS CustName, tblTrans.D_Value AS Amount, tblCustDD.Cust_BankName AS SEPACode, tblCustDD.Cust_IBAN AS IBAN, tblCustDD.Cust_BIC AS BIC, tblCustDD.Cust_ManDate AS Mandate
                             FROM (tblTrans LEFT JOIN tblCustomers ON tblTrans.D_CCode = tblCustomers.ACCOUNT_REF) LEFT JOIN tblCustDD ON tblTrans.D_CCode = tblCustDD.Cust_Code
-                            WHERE tblTrans.D_SEPARunNumber=@D_SEPARunNumber AND (tblCustDD.Cust_BankName Is Null OR tblCustDD.Cust_IBAN Is Null OR tblCustDD.Cust_BIC Is Null or Len(tblCustDD.Cust_IBAN) < 22 or len(tblCustDD.Cust_BIC) < 8 or tblCustDD.Cust_ManDate Is Null  or len(tblCustDD.Cust_ManDate) <6)
+                            WHERE tblTrans.D_SEPARunNumber=@D_SEPARunNumber AND (tblCustomers.NAME Is Null OR tblCustDD.Cust_BankName Is Null OR tblCustDD.Cust_IBAN Is Null OR tblCustDD.Cust_BIC Is Null or Len(tblCustDD.Cust_IBAN) < 22 or len(tblCustDD.Cust_BIC) < 8 or tblCustDD.Cust_ManDate Is Null  or len(tblCustDD.Cust_ManDate) <6)
                             ORDER BY tblTrans.D_CCode";
                 OleDbCommand cmdV = new OleDbCommand(strV, conV);
                 cmdV.Parameters.Add("@D_SEPARunNumber", OleDbType.Integer);

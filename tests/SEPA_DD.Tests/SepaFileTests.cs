@@ -168,8 +168,10 @@ namespace SEPA_DD.Tests
             var create = Show(new frmCreateFile());
             ChooseRun(create, 5);
             Click(create, "btnCreate");
+            Exec("UPDATE tblCustDD SET Cust_IBAN='IE02BOFI90001712345679' WHERE Cust_Code='CAR01'; UPDATE tblCustomers SET NAME=NULL WHERE ACCOUNT_REF='CAR01'");
+            Click(create, "btnCreate");
 
-            Assert.Equal("Essential Information missing please review the report under SEPA -> SEPA Maintenance", Messages.Single());
+            Assert.Equal(Enumerable.Repeat("Essential Information missing please review the report under SEPA -> SEPA Maintenance", 2), Messages);
             Assert.Empty(Directory.GetFiles(GVSEPA.XMLLoc));
         }
     }
