@@ -151,7 +151,7 @@ namespace SEPA_DD
                             {
                                 cmdText = "INSERT INTO tblCustomers(ACCOUNT_REF, NAME) VALUES(@ACCOUNT_REF, @NAME)";
                                 command = new OleDbCommand(cmdText, connection);
-                                command.Parameters.Add("@ACCOUNT_REF", OleDbType.VarChar, 8);
+                                command.Parameters.Add("@ACCOUNT_REF", OleDbType.VarChar, 50);
                                 command.Parameters.Add("@NAME", OleDbType.VarChar, 60);
                                 command.Parameters["@ACCOUNT_REF"].Value = this.txtCustCode.Text;
                                 command.Parameters["@NAME"].Value = (this.txtCustName.Text != "") ? ((object) this.txtCustName.Text) : ((object) DBNull.Value);

@@ -97,12 +97,18 @@ namespace SEPA_DD.Tests
             Find<TextBox>(form, "txtIBAN").Text = "IE29AIBK93115212345678";
             Find<TextBox>(form, "txtBIC").Text = "AIBKIE2D";
             Click(form, "btnAddNew");
+            Find<TextBox>(form, "txtCustCode").Text = "NEWCUST001";
+            Find<TextBox>(form, "txtBankName").Text = "MANDATE-NEW";
+            Find<TextBox>(form, "txtIBAN").Text = "IE29AIBK93115212345678";
+            Find<TextBox>(form, "txtBIC").Text = "AIBKIE2D";
+            Click(form, "btnAddNew");
 
-            Assert.Equal(new[] { "Please enter customer code", "Please enter SEPA customer code", "New Customer added", "Entered customer code already exists in the system" }, Messages);
+            Assert.Equal(new[] { "Please enter customer code", "Please enter SEPA customer code", "New Customer added", "Entered customer code already exists in the system", "New Customer added" }, Messages);
+            Assert.Equal(1L, Scalar("SELECT count(*) FROM tblCustomers WHERE ACCOUNT_REF='NEWCUST001'"));
             var added = Query("SELECT Cust_BankName, Cust_IBAN, Cust_Type, Cust_Active, Cust_FirstDD FROM tblCustDD WHERE Cust_Code='BRO01'").Rows.Cast<DataRow>().Single();
             Assert.Equal(new object[] { "MANDATE-BRO01", "IE29AIBK93115212345678", "Retail", true, true }, added.ItemArray);
             Assert.Equal("ABC01", grid.Rows.Cast<DataGridViewRow>().Single().Cells[0].Value);
-            Assert.Contains("Currently you have 2 customers", Find<Label>(form, "lblNote").Text);
+            Assert.Contains("Currently you have 3 customers", Find<Label>(form, "lblNote").Text);
         }
     }
 }
