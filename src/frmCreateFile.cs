@@ -185,6 +185,7 @@ namespace SEPA_DD
                 {
                     rdrHead.Read();
                     bool success = false;
+                    decimal CtrlSum = 0;
 
                     Chilkat.Xml XMLDoc = new Chilkat.Xml();
                     Chilkat.Xml CstmrDrctDbtInit = null;
@@ -229,8 +230,9 @@ namespace SEPA_DD
                     // CreDtTm is local time with no offset, on the 24-hour clock.
                     GrpHdr.NewChild("CreDtTm", (DateTime.Now.ToString("yyyy-MM-dd") + "T" + DateTime.Now.ToString("HH:mm:ss")));
                     GrpHdr.NewChild("NbOfTxs", Convert.ToString(rdrHead["TotalTrans"]));
-                    // CtrlSum is the run's summed D_Value for this transaction code, formatted to
-                    // two decimals like each InstdAmt.
+                    // CtrlSum is first the run's summed D_Value for this transaction code. Once the
+                    // file is saved, both CtrlSums are set to the sum of the InstdAmt values as
+                    // written, which can differ from it when a value has more than two decimals.
                     GrpHdr.NewChild("CtrlSum", Convert.ToDecimal(rdrHead["DDTotal"].ToString()).ToString("F"));
 
                     InitgPty = GrpHdr.NewChild("InitgPty", "");
@@ -300,7 +302,9 @@ namespace SEPA_DD
                         // Format "F" gives two decimals, so 12.5 becomes "12.50" and 12.345
                         // becomes "12.35". Convert.ToDecimal parses the value's text in the
                         // current culture.
-                        InstdAmt = DrctDbtTx.NewChild("InstdAmt", Convert.ToDecimal(rdrDetail["Amount"].ToString()).ToString("F"));
+                        string Amount = Convert.ToDecimal(rdrDetail["Amount"].ToString()).ToString("F");
+                        CtrlSum += Convert.ToDecimal(Amount);
+                        InstdAmt = DrctDbtTx.NewChild("InstdAmt", Amount);
                         InstdAmt.AddAttribute("Ccy", "EUR");
                         MndtRltdInfo = DrctDbtTx.NewChild("DrctDbtTx", "");
                         MndtRltdInf = MndtRltdInfo.NewChild("MndtRltdInf", "");
@@ -350,9 +354,12 @@ namespace SEPA_DD
                         // The file Chilkat wrote is reloaded so its declaration can name utf-8.
                         // XmlDocument.Save writes the file in the encoding its declaration names,
                         // so the label and the bytes agree. Without a declaration the document is
-                        // still saved again.
+                        // still saved again. The control sums are set here to the total of the
+                        // amounts written.
                         System.Xml.XmlDocument xNode = new System.Xml.XmlDocument();
                         xNode.Load(FirstFile);
+                        foreach (XmlNode Sum in xNode.GetElementsByTagName("CtrlSum"))
+                            Sum.InnerText = CtrlSum.ToString("F");
 
                         if (xNode.FirstChild.NodeType == XmlNodeType.XmlDeclaration)
                         {
@@ -430,6 +437,7 @@ namespace SEPA_DD
                 {
                     rdrHead.Read();
                     bool success = false;
+                    decimal CtrlSum = 0;
 
                     Chilkat.Xml XMLDoc = new Chilkat.Xml();
                     Chilkat.Xml CstmrDrctDbtInit = null;
@@ -530,7 +538,9 @@ namespace SEPA_DD
                         // add unique ID 
                         PmtID.NewChild("EndToEndId", DateTime.Now.ToString("yyyyMMdd") + "T" + rdrDetail["TransID"].ToString() + DateTime.Now.ToString("hhmmss"));
 
-                        InstdAmt = DrctDbtTx.NewChild("InstdAmt", Convert.ToDecimal(rdrDetail["Amount"].ToString()).ToString("F"));
+                        string Amount = Convert.ToDecimal(rdrDetail["Amount"].ToString()).ToString("F");
+                        CtrlSum += Convert.ToDecimal(Amount);
+                        InstdAmt = DrctDbtTx.NewChild("InstdAmt", Amount);
                         InstdAmt.AddAttribute("Ccy", "EUR");
                         MndtRltdInfo = DrctDbtTx.NewChild("DrctDbtTx", "");
                         MndtRltdInf = MndtRltdInfo.NewChild("MndtRltdInf", "");
@@ -567,9 +577,12 @@ namespace SEPA_DD
                     }
                     else
                     {
-                        // Same re-save as in CreateFirst, so the declaration names utf-8.
+                        // Same re-save as in CreateFirst, so the declaration names utf-8 and the
+                        // control sums total the amounts written.
                         System.Xml.XmlDocument xNode = new System.Xml.XmlDocument();
                         xNode.Load(RecFile);
+                        foreach (XmlNode Sum in xNode.GetElementsByTagName("CtrlSum"))
+                            Sum.InnerText = CtrlSum.ToString("F");
 
                         if (xNode.FirstChild.NodeType == XmlNodeType.XmlDeclaration)
                         {
