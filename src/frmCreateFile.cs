@@ -104,6 +104,8 @@ namespace SEPA_DD
                 IXVARIXCon.Close();
                 return;
             }
+            qry.Close();
+            IXVARIXCon.Close();
             // Year, month and day are joined without padding, followed by RUN, the run number and
             // the kind of file.
             RecFile = Path.Combine(GVSEPA.XMLLoc ?? "", "" + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day + "RUN" + ID.ToString() + "RCURPAIN008.xml");
@@ -146,247 +148,254 @@ namespace SEPA_DD
             OleDbConnection IXVARIXCon = new OleDbConnection(GVSEPA.StrCon);
             IXVARIXCon.Open();
 
-            // tblSEPA is joined to tblTrans with no condition, so every tblSEPA row yields its own
-            // group and only the first row read is used. The run number and transaction code
-            // filter must stay the same as in SqlDetail, so that NbOfTxs and CtrlSum describe the
-            // transactions written below.
-            String SqlHeader = @"SELECT tblSEPA.SEPA_UserID, tblSEPA.SEPA_Name, tblSEPA.SEPA_IBAN, tblSEPA.SEPA_BIC, tblSEPA.SEPA_BankName, tblTrans.D_SEPARunNumber AS RunNo, 
-                                Sum(tblTrans.D_Value) AS DDTotal, Count(tblTrans.D_CCode) AS TotalTrans, tblSEPA.SEPA_ExportFile AS ExportFileName FROM 
-                                tblSEPA, tblTrans GROUP BY tblSEPA.SEPA_UserID, tblSEPA.SEPA_Name, tblSEPA.SEPA_IBAN, tblSEPA.SEPA_BIC, tblSEPA.SEPA_BankName, 
-                                tblTrans.D_SEPARunNumber, tblSEPA.SEPA_ExportFile, tblTrans.D_TransCode HAVING tblTrans.D_SEPARunNumber=" + ID+ " and tblTrans.D_TransCode='01'";
-
-
-            // SEQ maps code '17' to RCUR and anything else to FRST. Because this query keeps only
-            // code '01', every row gives FRST, so the SeqTp taken from the first row holds for the
-            // whole file.
-            String SqlDetail = @"SELECT tblTrans.D_ID AS TransID, tblCustomers.NAME AS DebtorsName, tblTrans.D_Value AS Amount, tblTrans.D_BankName, tblTrans.D_SEPARunNumber AS RunNo, 
-                              IIf([D_TransCode]='17','RCUR','FRST') AS SEQ, tblCustDD.Cust_BankName AS MandateID, tblCustDD.Cust_IBAN AS IBAN, tblCustDD.Cust_BIC AS BIC, tblCustDD.Cust_ManDate AS MandateDate
-                              FROM (tblTrans LEFT JOIN tblCustomers ON tblTrans.D_CCode = tblCustomers.ACCOUNT_REF) LEFT JOIN tblCustDD ON tblTrans.D_CCode = tblCustDD.Cust_Code
-                              WHERE tblTrans.D_SEPARunNumber=@D_SEPARunNumber and tblTrans.D_TransCode='01'
-                              ORDER BY tblTrans.D_CCode";
-
-            OleDbCommand ComHeader = new OleDbCommand(SqlHeader, IXVARIXCon);
-            OleDbCommand ComDetail = new OleDbCommand(SqlDetail, IXVARIXCon);
-            ComDetail.Parameters.Add("@D_SEPARunNumber", OleDbType.Integer);
-            ComDetail.Parameters["@D_SEPARunNumber"].Value = ID;
-
-            OleDbDataReader rdrHead = ComHeader.ExecuteReader();
-
-            OleDbDataReader rdrDetail = ComDetail.ExecuteReader();
-
-            if(rdrDetail.HasRows)
+            try
             {
-                // The first row is read here so its TransID and SEQ can fill the PmtInf header.
-                // The do-while below then starts with this same row, so no transaction is skipped.
-                // A plain while loop there would drop the first transaction.
-                rdrDetail.Read();
+                // tblSEPA is joined to tblTrans with no condition, so every tblSEPA row yields its own
+                // group and only the first row read is used. The run number and transaction code
+                // filter must stay the same as in SqlDetail, so that NbOfTxs and CtrlSum describe the
+                // transactions written below.
+                String SqlHeader = @"SELECT tblSEPA.SEPA_UserID, tblSEPA.SEPA_Name, tblSEPA.SEPA_IBAN, tblSEPA.SEPA_BIC, tblSEPA.SEPA_BankName, tblTrans.D_SEPARunNumber AS RunNo, 
+                                    Sum(tblTrans.D_Value) AS DDTotal, Count(tblTrans.D_CCode) AS TotalTrans, tblSEPA.SEPA_ExportFile AS ExportFileName FROM 
+                                    tblSEPA, tblTrans GROUP BY tblSEPA.SEPA_UserID, tblSEPA.SEPA_Name, tblSEPA.SEPA_IBAN, tblSEPA.SEPA_BIC, tblSEPA.SEPA_BankName, 
+                                    tblTrans.D_SEPARunNumber, tblSEPA.SEPA_ExportFile, tblTrans.D_TransCode HAVING tblTrans.D_SEPARunNumber=" + ID+ " and tblTrans.D_TransCode='01'";
 
-                if (rdrHead.HasRows)
+
+                // SEQ maps code '17' to RCUR and anything else to FRST. Because this query keeps only
+                // code '01', every row gives FRST, so the SeqTp taken from the first row holds for the
+                // whole file.
+                String SqlDetail = @"SELECT tblTrans.D_ID AS TransID, tblCustomers.NAME AS DebtorsName, tblTrans.D_Value AS Amount, tblTrans.D_BankName, tblTrans.D_SEPARunNumber AS RunNo, 
+                                  IIf([D_TransCode]='17','RCUR','FRST') AS SEQ, tblCustDD.Cust_BankName AS MandateID, tblCustDD.Cust_IBAN AS IBAN, tblCustDD.Cust_BIC AS BIC, tblCustDD.Cust_ManDate AS MandateDate
+                                  FROM (tblTrans LEFT JOIN tblCustomers ON tblTrans.D_CCode = tblCustomers.ACCOUNT_REF) LEFT JOIN tblCustDD ON tblTrans.D_CCode = tblCustDD.Cust_Code
+                                  WHERE tblTrans.D_SEPARunNumber=@D_SEPARunNumber and tblTrans.D_TransCode='01'
+                                  ORDER BY tblTrans.D_CCode";
+
+                OleDbCommand ComHeader = new OleDbCommand(SqlHeader, IXVARIXCon);
+                OleDbCommand ComDetail = new OleDbCommand(SqlDetail, IXVARIXCon);
+                ComDetail.Parameters.Add("@D_SEPARunNumber", OleDbType.Integer);
+                ComDetail.Parameters["@D_SEPARunNumber"].Value = ID;
+
+                OleDbDataReader rdrHead = ComHeader.ExecuteReader();
+
+                OleDbDataReader rdrDetail = ComDetail.ExecuteReader();
+
+                if(rdrDetail.HasRows)
                 {
-                    rdrHead.Read();
-                    bool success = false;
-                    decimal CtrlSum = 0;
+                    // The first row is read here so its TransID and SEQ can fill the PmtInf header.
+                    // The do-while below then starts with this same row, so no transaction is skipped.
+                    // A plain while loop there would drop the first transaction.
+                    rdrDetail.Read();
 
-                    Chilkat.Xml XMLDoc = new Chilkat.Xml();
-                    Chilkat.Xml CstmrDrctDbtInit = null;
-                    Chilkat.Xml GrpHdr = null;
-                    Chilkat.Xml PmtInf = null;
-                    Chilkat.Xml DrctDbtTx = null;
-                    Chilkat.Xml InitgPty = null;
-                    Chilkat.Xml ID2 = null;
-                    Chilkat.Xml OrgId = null;
-                    Chilkat.Xml Othr = null;
-                    Chilkat.Xml PmtTpInf = null;
-                    Chilkat.Xml SvcLvl = null;
-                    Chilkat.Xml LclInstrm = null;
-                    Chilkat.Xml Cdtr = null;
-                    Chilkat.Xml CdtrAcct = null;
-                    Chilkat.Xml ID1 = null;
-                    Chilkat.Xml CdtrAgt = null;
-                    Chilkat.Xml FinInstnId = null;
-                    Chilkat.Xml PmtID = null;
-                    Chilkat.Xml InstdAmt = null;
-                    Chilkat.Xml MndtRltdInfo = null;
-                    Chilkat.Xml MndtRltdInf = null;
-                    Chilkat.Xml CdtrSchmeId = null;
-                    Chilkat.Xml Id1 = null;
-                    Chilkat.Xml PrvtId = null;
-                    Chilkat.Xml othr = null;
-                    Chilkat.Xml SchmeNm = null;
-                    Chilkat.Xml DbtrAgt = null;
-                    Chilkat.Xml Dbtr = null;
-                    Chilkat.Xml DbtrAcct = null;
-
-                    XMLDoc.Tag = "Document";
-                    XMLDoc.AddAttribute("xmlns", "urn:iso:std:iso:20022:tech:xsd:pain.008.001.02");
-                    XMLDoc.AddAttribute("xmlns:xsi", "http://www.w3.org/2001/XMLSchema-instance");
-
-                    CstmrDrctDbtInit = XMLDoc.NewChild("CstmrDrctDbtInitn", "");
-                    GrpHdr = CstmrDrctDbtInit.NewChild("GrpHdr", "");
-                    // The -F suffix keeps this MsgId apart from the recurring file's -R one, even
-                    // when both are made in the same millisecond. For run 12 it reads
-                    // <yyyyMMdd>-12-<hhmmssfff>-F, where hh is the 12-hour clock.
-                    GrpHdr.NewChild("MsgId", DateTime.Now.ToString("yyyyMMdd")+"-"+(int)rdrHead["RunNo"]+"-" + DateTime.Now.ToString("hhmmssfff")+"-F");
-                    // CreDtTm is local time with no offset, on the 24-hour clock.
-                    GrpHdr.NewChild("CreDtTm", (DateTime.Now.ToString("yyyy-MM-dd") + "T" + DateTime.Now.ToString("HH:mm:ss")));
-                    GrpHdr.NewChild("NbOfTxs", Convert.ToString(rdrHead["TotalTrans"]));
-                    // CtrlSum is first the run's summed D_Value for this transaction code. Once the
-                    // file is saved, both CtrlSums are set to the sum of the InstdAmt values as
-                    // written, which can differ from it when a value has more than two decimals.
-                    GrpHdr.NewChild("CtrlSum", Convert.ToDecimal(rdrHead["DDTotal"].ToString()).ToString("F"));
-
-                    InitgPty = GrpHdr.NewChild("InitgPty", "");
-                    ID2 = InitgPty.NewChild("Id", "");
-
-                    string SEPA = rdrHead["SEPA_BankName"] is System.DBNull ? "" : (string)rdrHead["SEPA_BankName"];
-
-                    // Only the exact, case-sensitive name "Bank of Ireland" puts the initiating
-                    // party's ID under PrvtId. "AIB", any other name and a null name, which
-                    // becomes "" above, all use OrgId.
-                    switch(SEPA)
-                    {                        
-                        case "AIB":
-                            OrgId = ID2.NewChild("OrgId", "");
-                            Othr = OrgId.NewChild("Othr", "");
-                            Othr.NewChild("Id", (string)rdrHead["SEPA_UserID"]);
-                            break;
-                            case "Bank of Ireland":
-                            OrgId = ID2.NewChild("PrvtId", "");
-                            Othr = OrgId.NewChild("Othr", "");
-                            Othr.NewChild("Id", (string)rdrHead["SEPA_UserID"]);
-                            break;
-                        default:
-                            OrgId = ID2.NewChild("OrgId", "");
-                            Othr = OrgId.NewChild("Othr", "");
-                            Othr.NewChild("Id", (string)rdrHead["SEPA_UserID"]);
-                            break;
-                    }
-
-
-                    PmtInf = CstmrDrctDbtInit.NewChild("PmtInf", "");
-                    // PmtInfId is the TransID of the first transaction by customer code, because
-                    // SqlDetail orders by D_CCode.
-                    PmtInf.NewChild("PmtInfId", rdrDetail["TransID"].ToString());
-                    PmtInf.NewChild("PmtMtd", "DD");
-                    PmtInf.NewChild("BtchBookg", "true");
-                    PmtInf.NewChild("NbOfTxs", rdrHead["TotalTrans"].ToString());
-                    PmtInf.NewChild("CtrlSum", Convert.ToDecimal(rdrHead["DDTotal"].ToString()).ToString("F"));
-                    PmtTpInf = PmtInf.NewChild("PmtTpInf", "");
-                    SvcLvl = PmtTpInf.NewChild("SvcLvl", "");
-                    SvcLvl.NewChild("Cd", "SEPA");
-                    LclInstrm = PmtTpInf.NewChild("LclInstrm", "");
-                    LclInstrm.NewChild("Cd", "CORE");
-                    PmtTpInf.NewChild("SeqTp", (string)rdrDetail["Seq"]);
-                    // The picker's short-date text is parsed back in the current culture and
-                    // written as yyyy-MM-dd.
-                    PmtInf.NewChild("ReqdColltnDt", DateTime.Parse(CollectionDate).ToString("yyyy-MM-dd"));
-                    Cdtr = PmtInf.NewChild("Cdtr", "");
-                    Cdtr.NewChild("Nm", (string)rdrHead["SEPA_Name"]);
-                    CdtrAcct = PmtInf.NewChild("CdtrAcct", "");
-                    ID1 = CdtrAcct.NewChild("Id", "");
-                    ID1.NewChild("IBAN", (string)rdrHead["SEPA_IBAN"]);
-                    CdtrAgt = PmtInf.NewChild("CdtrAgt", "");
-                    FinInstnId = CdtrAgt.NewChild("FinInstnId", "");
-                    FinInstnId.NewChild("BIC", (string)rdrHead["SEPA_BIC"]);
-
-                    do
+                    if (rdrHead.HasRows)
                     {
-                        DrctDbtTx = PmtInf.NewChild("DrctDbtTxInf", "");
-                        // The EndToEndId below differs between rows only through TransID. For
-                        // TransID 4711 it reads <yyyyMMdd>T4711<hhmmss>.
-                        PmtID = DrctDbtTx.NewChild("PmtId", "");
+                        rdrHead.Read();
+                        bool success = false;
+                        decimal CtrlSum = 0;
 
-                        // add unique ID 
-                        PmtID.NewChild("EndToEndId",  DateTime.Now.ToString("yyyyMMdd") + "T" + rdrDetail["TransID"].ToString() + DateTime.Now.ToString("hhmmss"));
+                        Chilkat.Xml XMLDoc = new Chilkat.Xml();
+                        Chilkat.Xml CstmrDrctDbtInit = null;
+                        Chilkat.Xml GrpHdr = null;
+                        Chilkat.Xml PmtInf = null;
+                        Chilkat.Xml DrctDbtTx = null;
+                        Chilkat.Xml InitgPty = null;
+                        Chilkat.Xml ID2 = null;
+                        Chilkat.Xml OrgId = null;
+                        Chilkat.Xml Othr = null;
+                        Chilkat.Xml PmtTpInf = null;
+                        Chilkat.Xml SvcLvl = null;
+                        Chilkat.Xml LclInstrm = null;
+                        Chilkat.Xml Cdtr = null;
+                        Chilkat.Xml CdtrAcct = null;
+                        Chilkat.Xml ID1 = null;
+                        Chilkat.Xml CdtrAgt = null;
+                        Chilkat.Xml FinInstnId = null;
+                        Chilkat.Xml PmtID = null;
+                        Chilkat.Xml InstdAmt = null;
+                        Chilkat.Xml MndtRltdInfo = null;
+                        Chilkat.Xml MndtRltdInf = null;
+                        Chilkat.Xml CdtrSchmeId = null;
+                        Chilkat.Xml Id1 = null;
+                        Chilkat.Xml PrvtId = null;
+                        Chilkat.Xml othr = null;
+                        Chilkat.Xml SchmeNm = null;
+                        Chilkat.Xml DbtrAgt = null;
+                        Chilkat.Xml Dbtr = null;
+                        Chilkat.Xml DbtrAcct = null;
 
-                        // Format "F" gives two decimals, so 12.5 becomes "12.50" and 12.345
-                        // becomes "12.35". Convert.ToDecimal parses the value's text in the
-                        // current culture.
-                        string Amount = Convert.ToDecimal(rdrDetail["Amount"].ToString()).ToString("F");
-                        CtrlSum += Convert.ToDecimal(Amount);
-                        InstdAmt = DrctDbtTx.NewChild("InstdAmt", Amount);
-                        InstdAmt.AddAttribute("Ccy", "EUR");
-                        MndtRltdInfo = DrctDbtTx.NewChild("DrctDbtTx", "");
-                        MndtRltdInf = MndtRltdInfo.NewChild("MndtRltdInf", "");
+                        XMLDoc.Tag = "Document";
+                        XMLDoc.AddAttribute("xmlns", "urn:iso:std:iso:20022:tech:xsd:pain.008.001.02");
+                        XMLDoc.AddAttribute("xmlns:xsi", "http://www.w3.org/2001/XMLSchema-instance");
 
-                        // MndtId is filled from Cust_BankName, aliased MandateID. The check in
-                        // btnCreate_Click rejects a run where it is null, as it does for the BIC,
-                        // name and IBAN read below, and the string casts here rely on that check.
-                        MndtRltdInf.NewChild("MndtId", (string)rdrDetail["MandateId"]);
+                        CstmrDrctDbtInit = XMLDoc.NewChild("CstmrDrctDbtInitn", "");
+                        GrpHdr = CstmrDrctDbtInit.NewChild("GrpHdr", "");
+                        // The -F suffix keeps this MsgId apart from the recurring file's -R one, even
+                        // when both are made in the same millisecond. For run 12 it reads
+                        // <yyyyMMdd>-12-<hhmmssfff>-F, where hh is the 12-hour clock.
+                        GrpHdr.NewChild("MsgId", DateTime.Now.ToString("yyyyMMdd")+"-"+(int)rdrHead["RunNo"]+"-" + DateTime.Now.ToString("hhmmssfff")+"-F");
+                        // CreDtTm is local time with no offset, on the 24-hour clock.
+                        GrpHdr.NewChild("CreDtTm", (DateTime.Now.ToString("yyyy-MM-dd") + "T" + DateTime.Now.ToString("HH:mm:ss")));
+                        GrpHdr.NewChild("NbOfTxs", Convert.ToString(rdrHead["TotalTrans"]));
+                        // CtrlSum is first the run's summed D_Value for this transaction code. Once the
+                        // file is saved, both CtrlSums are set to the sum of the InstdAmt values as
+                        // written, which can differ from it when a value has more than two decimals.
+                        GrpHdr.NewChild("CtrlSum", Convert.ToDecimal(rdrHead["DDTotal"].ToString()).ToString("F"));
 
-                        // The stored mandate date is parsed from its text in the current culture
-                        // and written as yyyy-MM-dd.
-                        MndtRltdInf.NewChild("DtOfSgntr", DateTime.Parse(rdrDetail["MandateDate"].ToString()).ToString("yyyy-MM-dd"));
+                        InitgPty = GrpHdr.NewChild("InitgPty", "");
+                        ID2 = InitgPty.NewChild("Id", "");
 
-                        // The creditor scheme ID reuses SEPA_UserID, the same value sent as the
-                        // initiating party's ID.
-                        CdtrSchmeId = MndtRltdInfo.NewChild("CdtrSchmeId", "");
-                        Id1 = CdtrSchmeId.NewChild("Id", "");
-                        PrvtId = Id1.NewChild("PrvtId", "");
-                        othr = PrvtId.NewChild("Othr", "");
-                        othr.NewChild("Id", (string)rdrHead["SEPA_UserID"]);
-                        SchmeNm = othr.NewChild("SchmeNm", "");
-                        SchmeNm.NewChild("Prtry", "SEPA");
+                        string SEPA = rdrHead["SEPA_BankName"] is System.DBNull ? "" : (string)rdrHead["SEPA_BankName"];
 
-                        DbtrAgt = DrctDbtTx.NewChild("DbtrAgt", "");
-                        FinInstnId = DbtrAgt.NewChild("FinInstnId", "");
-                        FinInstnId.NewChild("BIC", (string)rdrDetail["BIC"]);
-                        Dbtr = DrctDbtTx.NewChild("Dbtr", "");
-                        // Every '&' in the debtor name becomes '+', so "A & B Ltd" is written as
-                        // "A + B Ltd".
-                        Dbtr.NewChild("Nm", ((string)rdrDetail["DebtorsName"]).Replace("&", "+"));
-                        DbtrAcct = DrctDbtTx.NewChild("DbtrAcct", "");
-                        ID1 = DbtrAcct.NewChild("Id", "");
-                        ID1.NewChild("IBAN", (string)rdrDetail["IBAN"]);
-                    }
-                    while (rdrDetail.Read());
-
-
-                    success = XMLDoc.SaveXml(FirstFile);
-                    if (success != true)
-                    {
-                        MessageBox.Show(XMLDoc.LastErrorText);
-                        Success = false;
-                    }
-                    else
-                    {
-
-                        // The file Chilkat wrote is reloaded so its declaration can name utf-8.
-                        // XmlDocument.Save writes the file in the encoding its declaration names,
-                        // so the label and the bytes agree. Without a declaration the document is
-                        // still saved again. The control sums are set here to the total of the
-                        // amounts written.
-                        System.Xml.XmlDocument xNode = new System.Xml.XmlDocument();
-                        xNode.Load(FirstFile);
-                        foreach (XmlNode Sum in xNode.GetElementsByTagName("CtrlSum"))
-                            Sum.InnerText = CtrlSum.ToString("F");
-
-                        if (xNode.FirstChild.NodeType == XmlNodeType.XmlDeclaration)
-                        {
-                            XmlDeclaration xFirstNode1 = (XmlDeclaration)xNode.FirstChild;
-
-                            xFirstNode1.Encoding = "utf-8";
+                        // Only the exact, case-sensitive name "Bank of Ireland" puts the initiating
+                        // party's ID under PrvtId. "AIB", any other name and a null name, which
+                        // becomes "" above, all use OrgId.
+                        switch(SEPA)
+                        {                        
+                            case "AIB":
+                                OrgId = ID2.NewChild("OrgId", "");
+                                Othr = OrgId.NewChild("Othr", "");
+                                Othr.NewChild("Id", (string)rdrHead["SEPA_UserID"]);
+                                break;
+                                case "Bank of Ireland":
+                                OrgId = ID2.NewChild("PrvtId", "");
+                                Othr = OrgId.NewChild("Othr", "");
+                                Othr.NewChild("Id", (string)rdrHead["SEPA_UserID"]);
+                                break;
+                            default:
+                                OrgId = ID2.NewChild("OrgId", "");
+                                Othr = OrgId.NewChild("Othr", "");
+                                Othr.NewChild("Id", (string)rdrHead["SEPA_UserID"]);
+                                break;
                         }
 
-                        xNode.Save(FirstFile);
 
-                        Success = true;
+                        PmtInf = CstmrDrctDbtInit.NewChild("PmtInf", "");
+                        // PmtInfId is the TransID of the first transaction by customer code, because
+                        // SqlDetail orders by D_CCode.
+                        PmtInf.NewChild("PmtInfId", rdrDetail["TransID"].ToString());
+                        PmtInf.NewChild("PmtMtd", "DD");
+                        PmtInf.NewChild("BtchBookg", "true");
+                        PmtInf.NewChild("NbOfTxs", rdrHead["TotalTrans"].ToString());
+                        PmtInf.NewChild("CtrlSum", Convert.ToDecimal(rdrHead["DDTotal"].ToString()).ToString("F"));
+                        PmtTpInf = PmtInf.NewChild("PmtTpInf", "");
+                        SvcLvl = PmtTpInf.NewChild("SvcLvl", "");
+                        SvcLvl.NewChild("Cd", "SEPA");
+                        LclInstrm = PmtTpInf.NewChild("LclInstrm", "");
+                        LclInstrm.NewChild("Cd", "CORE");
+                        PmtTpInf.NewChild("SeqTp", (string)rdrDetail["Seq"]);
+                        // The picker's short-date text is parsed back in the current culture and
+                        // written as yyyy-MM-dd.
+                        PmtInf.NewChild("ReqdColltnDt", DateTime.Parse(CollectionDate).ToString("yyyy-MM-dd"));
+                        Cdtr = PmtInf.NewChild("Cdtr", "");
+                        Cdtr.NewChild("Nm", (string)rdrHead["SEPA_Name"]);
+                        CdtrAcct = PmtInf.NewChild("CdtrAcct", "");
+                        ID1 = CdtrAcct.NewChild("Id", "");
+                        ID1.NewChild("IBAN", (string)rdrHead["SEPA_IBAN"]);
+                        CdtrAgt = PmtInf.NewChild("CdtrAgt", "");
+                        FinInstnId = CdtrAgt.NewChild("FinInstnId", "");
+                        FinInstnId.NewChild("BIC", (string)rdrHead["SEPA_BIC"]);
+
+                        do
+                        {
+                            DrctDbtTx = PmtInf.NewChild("DrctDbtTxInf", "");
+                            // The EndToEndId below differs between rows only through TransID. For
+                            // TransID 4711 it reads <yyyyMMdd>T4711<hhmmss>.
+                            PmtID = DrctDbtTx.NewChild("PmtId", "");
+
+                            // add unique ID 
+                            PmtID.NewChild("EndToEndId",  DateTime.Now.ToString("yyyyMMdd") + "T" + rdrDetail["TransID"].ToString() + DateTime.Now.ToString("hhmmss"));
+
+                            // Format "F" gives two decimals, so 12.5 becomes "12.50" and 12.345
+                            // becomes "12.35". Convert.ToDecimal parses the value's text in the
+                            // current culture.
+                            string Amount = Convert.ToDecimal(rdrDetail["Amount"].ToString()).ToString("F");
+                            CtrlSum += Convert.ToDecimal(Amount);
+                            InstdAmt = DrctDbtTx.NewChild("InstdAmt", Amount);
+                            InstdAmt.AddAttribute("Ccy", "EUR");
+                            MndtRltdInfo = DrctDbtTx.NewChild("DrctDbtTx", "");
+                            MndtRltdInf = MndtRltdInfo.NewChild("MndtRltdInf", "");
+
+                            // MndtId is filled from Cust_BankName, aliased MandateID. The check in
+                            // btnCreate_Click rejects a run where it is null, as it does for the BIC,
+                            // name and IBAN read below, and the string casts here rely on that check.
+                            MndtRltdInf.NewChild("MndtId", (string)rdrDetail["MandateId"]);
+
+                            // The stored mandate date is parsed from its text in the current culture
+                            // and written as yyyy-MM-dd.
+                            MndtRltdInf.NewChild("DtOfSgntr", DateTime.Parse(rdrDetail["MandateDate"].ToString()).ToString("yyyy-MM-dd"));
+
+                            // The creditor scheme ID reuses SEPA_UserID, the same value sent as the
+                            // initiating party's ID.
+                            CdtrSchmeId = MndtRltdInfo.NewChild("CdtrSchmeId", "");
+                            Id1 = CdtrSchmeId.NewChild("Id", "");
+                            PrvtId = Id1.NewChild("PrvtId", "");
+                            othr = PrvtId.NewChild("Othr", "");
+                            othr.NewChild("Id", (string)rdrHead["SEPA_UserID"]);
+                            SchmeNm = othr.NewChild("SchmeNm", "");
+                            SchmeNm.NewChild("Prtry", "SEPA");
+
+                            DbtrAgt = DrctDbtTx.NewChild("DbtrAgt", "");
+                            FinInstnId = DbtrAgt.NewChild("FinInstnId", "");
+                            FinInstnId.NewChild("BIC", (string)rdrDetail["BIC"]);
+                            Dbtr = DrctDbtTx.NewChild("Dbtr", "");
+                            // Every '&' in the debtor name becomes '+', so "A & B Ltd" is written as
+                            // "A + B Ltd".
+                            Dbtr.NewChild("Nm", ((string)rdrDetail["DebtorsName"]).Replace("&", "+"));
+                            DbtrAcct = DrctDbtTx.NewChild("DbtrAcct", "");
+                            ID1 = DbtrAcct.NewChild("Id", "");
+                            ID1.NewChild("IBAN", (string)rdrDetail["IBAN"]);
+                        }
+                        while (rdrDetail.Read());
+
+
+                        success = XMLDoc.SaveXml(FirstFile);
+                        if (success != true)
+                        {
+                            MessageBox.Show(XMLDoc.LastErrorText);
+                            Success = false;
+                        }
+                        else
+                        {
+
+                            // The file Chilkat wrote is reloaded so its declaration can name utf-8.
+                            // XmlDocument.Save writes the file in the encoding its declaration names,
+                            // so the label and the bytes agree. Without a declaration the document is
+                            // still saved again. The control sums are set here to the total of the
+                            // amounts written.
+                            System.Xml.XmlDocument xNode = new System.Xml.XmlDocument();
+                            xNode.Load(FirstFile);
+                            foreach (XmlNode Sum in xNode.GetElementsByTagName("CtrlSum"))
+                                Sum.InnerText = CtrlSum.ToString("F");
+
+                            if (xNode.FirstChild.NodeType == XmlNodeType.XmlDeclaration)
+                            {
+                                XmlDeclaration xFirstNode1 = (XmlDeclaration)xNode.FirstChild;
+
+                                xFirstNode1.Encoding = "utf-8";
+                            }
+
+                            xNode.Save(FirstFile);
+
+                            Success = true;
+                        }
+
                     }
-
                 }
+                else
+                {
+                    Success = false;
+                }
+
+                rdrHead.Close();
+
+                rdrDetail.Close();
+
+                IXVARIXCon.Close();
+
+                return Success;
             }
-            else
+            finally
             {
-                Success = false;
+                IXVARIXCon.Close();
             }
-
-            rdrHead.Close();
-
-            rdrDetail.Close();
-
-            IXVARIXCon.Close();
-
-            return Success;
         }
 
         /// <summary>
@@ -402,213 +411,220 @@ namespace SEPA_DD
             OleDbConnection IXVARIXCon = new OleDbConnection(GVSEPA.StrCon);
             IXVARIXCon.Open();
 
-            // Same header query as in CreateFirst, filtered on code '17'. Keep its filter in step
-            // with SqlDetail below.
-            String SqlHeader = @"SELECT tblSEPA.SEPA_UserID, tblSEPA.SEPA_Name, tblSEPA.SEPA_IBAN, tblSEPA.SEPA_BIC, tblSEPA.SEPA_BankName, tblTrans.D_SEPARunNumber AS RunNo, 
-                                Sum(tblTrans.D_Value) AS DDTotal, Count(tblTrans.D_CCode) AS TotalTrans, tblSEPA.SEPA_ExportFile AS ExportFileName FROM 
-                                tblSEPA, tblTrans GROUP BY tblSEPA.SEPA_UserID, tblSEPA.SEPA_Name, tblSEPA.SEPA_IBAN, tblSEPA.SEPA_BIC, tblSEPA.SEPA_BankName, 
-                                tblTrans.D_SEPARunNumber, tblSEPA.SEPA_ExportFile, tblTrans.D_TransCode HAVING tblTrans.D_SEPARunNumber=" + ID + " and tblTrans.D_TransCode='17'";
-
-
-            // With only code '17' kept, SEQ is always RCUR, so one SeqTp fits every transaction in
-            // this file.
-            String SqlDetail = @"SELECT tblTrans.D_ID AS TransID, tblCustomers.NAME AS DebtorsName, tblTrans.D_Value AS Amount, tblTrans.D_BankName, tblTrans.D_SEPARunNumber AS RunNo, 
-                              IIf([D_TransCode]='17','RCUR','FRST') AS SEQ, tblCustDD.Cust_BankName AS MandateID, tblCustDD.Cust_IBAN AS IBAN, tblCustDD.Cust_BIC AS BIC, tblCustDD.Cust_ManDate AS MandateDate
-                              FROM (tblTrans LEFT JOIN tblCustomers ON tblTrans.D_CCode = tblCustomers.ACCOUNT_REF) LEFT JOIN tblCustDD ON tblTrans.D_CCode = tblCustDD.Cust_Code
-                              WHERE tblTrans.D_SEPARunNumber=@D_SEPARunNumber and tblTrans.D_TransCode='17'
-                              ORDER BY tblTrans.D_CCode";
-
-            OleDbCommand ComHeader = new OleDbCommand(SqlHeader, IXVARIXCon);
-            OleDbCommand ComDetail = new OleDbCommand(SqlDetail, IXVARIXCon);
-            ComDetail.Parameters.Add("@D_SEPARunNumber", OleDbType.Integer);
-            ComDetail.Parameters["@D_SEPARunNumber"].Value = ID;
-
-            OleDbDataReader rdrHead = ComHeader.ExecuteReader();
-
-            OleDbDataReader rdrDetail = ComDetail.ExecuteReader();
-
-            if (rdrDetail.HasRows)
+            try
             {
-                // As in CreateFirst, this read feeds the PmtInf header and the do-while begins
-                // with the same row. A while loop here would lose the first transaction.
-                rdrDetail.Read();
+                // Same header query as in CreateFirst, filtered on code '17'. Keep its filter in step
+                // with SqlDetail below.
+                String SqlHeader = @"SELECT tblSEPA.SEPA_UserID, tblSEPA.SEPA_Name, tblSEPA.SEPA_IBAN, tblSEPA.SEPA_BIC, tblSEPA.SEPA_BankName, tblTrans.D_SEPARunNumber AS RunNo, 
+                                    Sum(tblTrans.D_Value) AS DDTotal, Count(tblTrans.D_CCode) AS TotalTrans, tblSEPA.SEPA_ExportFile AS ExportFileName FROM 
+                                    tblSEPA, tblTrans GROUP BY tblSEPA.SEPA_UserID, tblSEPA.SEPA_Name, tblSEPA.SEPA_IBAN, tblSEPA.SEPA_BIC, tblSEPA.SEPA_BankName, 
+                                    tblTrans.D_SEPARunNumber, tblSEPA.SEPA_ExportFile, tblTrans.D_TransCode HAVING tblTrans.D_SEPARunNumber=" + ID + " and tblTrans.D_TransCode='17'";
 
-                if (rdrHead.HasRows)
+
+                // With only code '17' kept, SEQ is always RCUR, so one SeqTp fits every transaction in
+                // this file.
+                String SqlDetail = @"SELECT tblTrans.D_ID AS TransID, tblCustomers.NAME AS DebtorsName, tblTrans.D_Value AS Amount, tblTrans.D_BankName, tblTrans.D_SEPARunNumber AS RunNo, 
+                                  IIf([D_TransCode]='17','RCUR','FRST') AS SEQ, tblCustDD.Cust_BankName AS MandateID, tblCustDD.Cust_IBAN AS IBAN, tblCustDD.Cust_BIC AS BIC, tblCustDD.Cust_ManDate AS MandateDate
+                                  FROM (tblTrans LEFT JOIN tblCustomers ON tblTrans.D_CCode = tblCustomers.ACCOUNT_REF) LEFT JOIN tblCustDD ON tblTrans.D_CCode = tblCustDD.Cust_Code
+                                  WHERE tblTrans.D_SEPARunNumber=@D_SEPARunNumber and tblTrans.D_TransCode='17'
+                                  ORDER BY tblTrans.D_CCode";
+
+                OleDbCommand ComHeader = new OleDbCommand(SqlHeader, IXVARIXCon);
+                OleDbCommand ComDetail = new OleDbCommand(SqlDetail, IXVARIXCon);
+                ComDetail.Parameters.Add("@D_SEPARunNumber", OleDbType.Integer);
+                ComDetail.Parameters["@D_SEPARunNumber"].Value = ID;
+
+                OleDbDataReader rdrHead = ComHeader.ExecuteReader();
+
+                OleDbDataReader rdrDetail = ComDetail.ExecuteReader();
+
+                if (rdrDetail.HasRows)
                 {
-                    rdrHead.Read();
-                    bool success = false;
-                    decimal CtrlSum = 0;
+                    // As in CreateFirst, this read feeds the PmtInf header and the do-while begins
+                    // with the same row. A while loop here would lose the first transaction.
+                    rdrDetail.Read();
 
-                    Chilkat.Xml XMLDoc = new Chilkat.Xml();
-                    Chilkat.Xml CstmrDrctDbtInit = null;
-                    Chilkat.Xml GrpHdr = null;
-                    Chilkat.Xml PmtInf = null;
-                    Chilkat.Xml DrctDbtTx = null;
-                    Chilkat.Xml InitgPty = null;
-                    Chilkat.Xml ID2 = null;
-                    Chilkat.Xml OrgId = null;
-                    Chilkat.Xml Othr = null;
-                    Chilkat.Xml PmtTpInf = null;
-                    Chilkat.Xml SvcLvl = null;
-                    Chilkat.Xml LclInstrm = null;
-                    Chilkat.Xml Cdtr = null;
-                    Chilkat.Xml CdtrAcct = null;
-                    Chilkat.Xml ID1 = null;
-                    Chilkat.Xml CdtrAgt = null;
-                    Chilkat.Xml FinInstnId = null;
-                    Chilkat.Xml PmtID = null;
-                    Chilkat.Xml InstdAmt = null;
-                    Chilkat.Xml MndtRltdInfo = null;
-                    Chilkat.Xml MndtRltdInf = null;
-                    Chilkat.Xml CdtrSchmeId = null;
-                    Chilkat.Xml Id1 = null;
-                    Chilkat.Xml PrvtId = null;
-                    Chilkat.Xml othr = null;
-                    Chilkat.Xml SchmeNm = null;
-                    Chilkat.Xml DbtrAgt = null;
-                    Chilkat.Xml Dbtr = null;
-                    Chilkat.Xml DbtrAcct = null;
-
-                    XMLDoc.Tag = "Document";
-                    XMLDoc.AddAttribute("xmlns", "urn:iso:std:iso:20022:tech:xsd:pain.008.001.02");
-                    XMLDoc.AddAttribute("xmlns:xsi", "http://www.w3.org/2001/XMLSchema-instance");
-
-                    CstmrDrctDbtInit = XMLDoc.NewChild("CstmrDrctDbtInitn", "");
-                    GrpHdr = CstmrDrctDbtInit.NewChild("GrpHdr", "");
-                    // The -R suffix marks the recurring file; the rest is built as in the
-                    // first-time MsgId.
-                    GrpHdr.NewChild("MsgId", DateTime.Now.ToString("yyyyMMdd") + "-" + (int)rdrHead["RunNo"] + "-" + DateTime.Now.ToString("hhmmssfff")+"-R");
-                    GrpHdr.NewChild("CreDtTm", (DateTime.Now.ToString("yyyy-MM-dd") + "T" + DateTime.Now.ToString("HH:mm:ss")));
-                    GrpHdr.NewChild("NbOfTxs", Convert.ToString(rdrHead["TotalTrans"]));
-                    GrpHdr.NewChild("CtrlSum", Convert.ToDecimal(rdrHead["DDTotal"].ToString()).ToString("F"));
-
-                    InitgPty = GrpHdr.NewChild("InitgPty", "");
-                    ID2 = InitgPty.NewChild("Id", "");
-
-                    string SEPA = rdrHead["SEPA_BankName"] is System.DBNull ? "" : (string)rdrHead["SEPA_BankName"];
-
-                    switch (SEPA)
+                    if (rdrHead.HasRows)
                     {
-                       
-                            case "AIB":
-                                OrgId = ID2.NewChild("OrgId", "");
-                                Othr = OrgId.NewChild("Othr", "");
-                                Othr.NewChild("Id", (string)rdrHead["SEPA_UserID"]);
-                                break;
-                            case "Bank of Ireland":
-                                OrgId = ID2.NewChild("PrvtId", "");
-                                Othr = OrgId.NewChild("Othr", "");
-                                Othr.NewChild("Id", (string)rdrHead["SEPA_UserID"]);
-                                break;
-                            default:
-                                OrgId = ID2.NewChild("OrgId", "");
-                                Othr = OrgId.NewChild("Othr", "");
-                                Othr.NewChild("Id", (string)rdrHead["SEPA_UserID"]);
-                                break;
-                    }
+                        rdrHead.Read();
+                        bool success = false;
+                        decimal CtrlSum = 0;
 
+                        Chilkat.Xml XMLDoc = new Chilkat.Xml();
+                        Chilkat.Xml CstmrDrctDbtInit = null;
+                        Chilkat.Xml GrpHdr = null;
+                        Chilkat.Xml PmtInf = null;
+                        Chilkat.Xml DrctDbtTx = null;
+                        Chilkat.Xml InitgPty = null;
+                        Chilkat.Xml ID2 = null;
+                        Chilkat.Xml OrgId = null;
+                        Chilkat.Xml Othr = null;
+                        Chilkat.Xml PmtTpInf = null;
+                        Chilkat.Xml SvcLvl = null;
+                        Chilkat.Xml LclInstrm = null;
+                        Chilkat.Xml Cdtr = null;
+                        Chilkat.Xml CdtrAcct = null;
+                        Chilkat.Xml ID1 = null;
+                        Chilkat.Xml CdtrAgt = null;
+                        Chilkat.Xml FinInstnId = null;
+                        Chilkat.Xml PmtID = null;
+                        Chilkat.Xml InstdAmt = null;
+                        Chilkat.Xml MndtRltdInfo = null;
+                        Chilkat.Xml MndtRltdInf = null;
+                        Chilkat.Xml CdtrSchmeId = null;
+                        Chilkat.Xml Id1 = null;
+                        Chilkat.Xml PrvtId = null;
+                        Chilkat.Xml othr = null;
+                        Chilkat.Xml SchmeNm = null;
+                        Chilkat.Xml DbtrAgt = null;
+                        Chilkat.Xml Dbtr = null;
+                        Chilkat.Xml DbtrAcct = null;
 
-                    PmtInf = CstmrDrctDbtInit.NewChild("PmtInf", "");
-                    PmtInf.NewChild("PmtInfId", rdrDetail["TransID"].ToString());
-                    PmtInf.NewChild("PmtMtd", "DD");
-                    PmtInf.NewChild("BtchBookg", "true");
-                    PmtInf.NewChild("NbOfTxs", rdrHead["TotalTrans"].ToString());
-                    PmtInf.NewChild("CtrlSum", Convert.ToDecimal(rdrHead["DDTotal"].ToString()).ToString("F"));
-                    PmtTpInf = PmtInf.NewChild("PmtTpInf", "");
-                    SvcLvl = PmtTpInf.NewChild("SvcLvl", "");
-                    SvcLvl.NewChild("Cd", "SEPA");
-                    LclInstrm = PmtTpInf.NewChild("LclInstrm", "");
-                    LclInstrm.NewChild("Cd", "CORE");
-                    PmtTpInf.NewChild("SeqTp", (string)rdrDetail["Seq"]);
-                    PmtInf.NewChild("ReqdColltnDt", DateTime.Parse(CollectionDate).ToString("yyyy-MM-dd"));
-                    Cdtr = PmtInf.NewChild("Cdtr", "");
-                    Cdtr.NewChild("Nm", (string)rdrHead["SEPA_Name"]);
-                    CdtrAcct = PmtInf.NewChild("CdtrAcct", "");
-                    ID1 = CdtrAcct.NewChild("Id", "");
-                    ID1.NewChild("IBAN", (string)rdrHead["SEPA_IBAN"]);
-                    CdtrAgt = PmtInf.NewChild("CdtrAgt", "");
-                    FinInstnId = CdtrAgt.NewChild("FinInstnId", "");
-                    FinInstnId.NewChild("BIC", (string)rdrHead["SEPA_BIC"]);
+                        XMLDoc.Tag = "Document";
+                        XMLDoc.AddAttribute("xmlns", "urn:iso:std:iso:20022:tech:xsd:pain.008.001.02");
+                        XMLDoc.AddAttribute("xmlns:xsi", "http://www.w3.org/2001/XMLSchema-instance");
 
-                    do
-                    {
-                        DrctDbtTx = PmtInf.NewChild("DrctDbtTxInf", "");
-                        PmtID = DrctDbtTx.NewChild("PmtId", "");
+                        CstmrDrctDbtInit = XMLDoc.NewChild("CstmrDrctDbtInitn", "");
+                        GrpHdr = CstmrDrctDbtInit.NewChild("GrpHdr", "");
+                        // The -R suffix marks the recurring file; the rest is built as in the
+                        // first-time MsgId.
+                        GrpHdr.NewChild("MsgId", DateTime.Now.ToString("yyyyMMdd") + "-" + (int)rdrHead["RunNo"] + "-" + DateTime.Now.ToString("hhmmssfff")+"-R");
+                        GrpHdr.NewChild("CreDtTm", (DateTime.Now.ToString("yyyy-MM-dd") + "T" + DateTime.Now.ToString("HH:mm:ss")));
+                        GrpHdr.NewChild("NbOfTxs", Convert.ToString(rdrHead["TotalTrans"]));
+                        GrpHdr.NewChild("CtrlSum", Convert.ToDecimal(rdrHead["DDTotal"].ToString()).ToString("F"));
 
-                        // add unique ID 
-                        PmtID.NewChild("EndToEndId", DateTime.Now.ToString("yyyyMMdd") + "T" + rdrDetail["TransID"].ToString() + DateTime.Now.ToString("hhmmss"));
+                        InitgPty = GrpHdr.NewChild("InitgPty", "");
+                        ID2 = InitgPty.NewChild("Id", "");
 
-                        string Amount = Convert.ToDecimal(rdrDetail["Amount"].ToString()).ToString("F");
-                        CtrlSum += Convert.ToDecimal(Amount);
-                        InstdAmt = DrctDbtTx.NewChild("InstdAmt", Amount);
-                        InstdAmt.AddAttribute("Ccy", "EUR");
-                        MndtRltdInfo = DrctDbtTx.NewChild("DrctDbtTx", "");
-                        MndtRltdInf = MndtRltdInfo.NewChild("MndtRltdInf", "");
+                        string SEPA = rdrHead["SEPA_BankName"] is System.DBNull ? "" : (string)rdrHead["SEPA_BankName"];
 
-                        MndtRltdInf.NewChild("MndtId", (string)rdrDetail["MandateId"]);
-
-                        MndtRltdInf.NewChild("DtOfSgntr", DateTime.Parse(rdrDetail["MandateDate"].ToString()).ToString("yyyy-MM-dd"));
-
-                        CdtrSchmeId = MndtRltdInfo.NewChild("CdtrSchmeId", "");
-                        Id1 = CdtrSchmeId.NewChild("Id", "");
-                        PrvtId = Id1.NewChild("PrvtId", "");
-                        othr = PrvtId.NewChild("Othr", "");
-                        othr.NewChild("Id", (string)rdrHead["SEPA_UserID"]);
-                        SchmeNm = othr.NewChild("SchmeNm", "");
-                        SchmeNm.NewChild("Prtry", "SEPA");
-
-                        DbtrAgt = DrctDbtTx.NewChild("DbtrAgt", "");
-                        FinInstnId = DbtrAgt.NewChild("FinInstnId", "");
-                        FinInstnId.NewChild("BIC", (string)rdrDetail["BIC"]);
-                        Dbtr = DrctDbtTx.NewChild("Dbtr", "");
-                        Dbtr.NewChild("Nm", ((string)rdrDetail["DebtorsName"]).Replace("&", "+"));
-                        DbtrAcct = DrctDbtTx.NewChild("DbtrAcct", "");
-                        ID1 = DbtrAcct.NewChild("Id", "");
-                        ID1.NewChild("IBAN", (string)rdrDetail["IBAN"]);
-                    }
-                    while (rdrDetail.Read());
-
-
-                    success = XMLDoc.SaveXml(RecFile);
-                    if (success != true)
-                    {
-                        MessageBox.Show(XMLDoc.LastErrorText);
-                        Success = false;
-                    }
-                    else
-                    {
-                        // Same re-save as in CreateFirst, so the declaration names utf-8 and the
-                        // control sums total the amounts written.
-                        System.Xml.XmlDocument xNode = new System.Xml.XmlDocument();
-                        xNode.Load(RecFile);
-                        foreach (XmlNode Sum in xNode.GetElementsByTagName("CtrlSum"))
-                            Sum.InnerText = CtrlSum.ToString("F");
-
-                        if (xNode.FirstChild.NodeType == XmlNodeType.XmlDeclaration)
+                        switch (SEPA)
                         {
-                            XmlDeclaration xFirstNode1 = (XmlDeclaration)xNode.FirstChild;
-
-                            xFirstNode1.Encoding = "utf-8";
+                       
+                                case "AIB":
+                                    OrgId = ID2.NewChild("OrgId", "");
+                                    Othr = OrgId.NewChild("Othr", "");
+                                    Othr.NewChild("Id", (string)rdrHead["SEPA_UserID"]);
+                                    break;
+                                case "Bank of Ireland":
+                                    OrgId = ID2.NewChild("PrvtId", "");
+                                    Othr = OrgId.NewChild("Othr", "");
+                                    Othr.NewChild("Id", (string)rdrHead["SEPA_UserID"]);
+                                    break;
+                                default:
+                                    OrgId = ID2.NewChild("OrgId", "");
+                                    Othr = OrgId.NewChild("Othr", "");
+                                    Othr.NewChild("Id", (string)rdrHead["SEPA_UserID"]);
+                                    break;
                         }
 
-                        xNode.Save(RecFile);
-                        Success= true; 
+
+                        PmtInf = CstmrDrctDbtInit.NewChild("PmtInf", "");
+                        PmtInf.NewChild("PmtInfId", rdrDetail["TransID"].ToString());
+                        PmtInf.NewChild("PmtMtd", "DD");
+                        PmtInf.NewChild("BtchBookg", "true");
+                        PmtInf.NewChild("NbOfTxs", rdrHead["TotalTrans"].ToString());
+                        PmtInf.NewChild("CtrlSum", Convert.ToDecimal(rdrHead["DDTotal"].ToString()).ToString("F"));
+                        PmtTpInf = PmtInf.NewChild("PmtTpInf", "");
+                        SvcLvl = PmtTpInf.NewChild("SvcLvl", "");
+                        SvcLvl.NewChild("Cd", "SEPA");
+                        LclInstrm = PmtTpInf.NewChild("LclInstrm", "");
+                        LclInstrm.NewChild("Cd", "CORE");
+                        PmtTpInf.NewChild("SeqTp", (string)rdrDetail["Seq"]);
+                        PmtInf.NewChild("ReqdColltnDt", DateTime.Parse(CollectionDate).ToString("yyyy-MM-dd"));
+                        Cdtr = PmtInf.NewChild("Cdtr", "");
+                        Cdtr.NewChild("Nm", (string)rdrHead["SEPA_Name"]);
+                        CdtrAcct = PmtInf.NewChild("CdtrAcct", "");
+                        ID1 = CdtrAcct.NewChild("Id", "");
+                        ID1.NewChild("IBAN", (string)rdrHead["SEPA_IBAN"]);
+                        CdtrAgt = PmtInf.NewChild("CdtrAgt", "");
+                        FinInstnId = CdtrAgt.NewChild("FinInstnId", "");
+                        FinInstnId.NewChild("BIC", (string)rdrHead["SEPA_BIC"]);
+
+                        do
+                        {
+                            DrctDbtTx = PmtInf.NewChild("DrctDbtTxInf", "");
+                            PmtID = DrctDbtTx.NewChild("PmtId", "");
+
+                            // add unique ID 
+                            PmtID.NewChild("EndToEndId", DateTime.Now.ToString("yyyyMMdd") + "T" + rdrDetail["TransID"].ToString() + DateTime.Now.ToString("hhmmss"));
+
+                            string Amount = Convert.ToDecimal(rdrDetail["Amount"].ToString()).ToString("F");
+                            CtrlSum += Convert.ToDecimal(Amount);
+                            InstdAmt = DrctDbtTx.NewChild("InstdAmt", Amount);
+                            InstdAmt.AddAttribute("Ccy", "EUR");
+                            MndtRltdInfo = DrctDbtTx.NewChild("DrctDbtTx", "");
+                            MndtRltdInf = MndtRltdInfo.NewChild("MndtRltdInf", "");
+
+                            MndtRltdInf.NewChild("MndtId", (string)rdrDetail["MandateId"]);
+
+                            MndtRltdInf.NewChild("DtOfSgntr", DateTime.Parse(rdrDetail["MandateDate"].ToString()).ToString("yyyy-MM-dd"));
+
+                            CdtrSchmeId = MndtRltdInfo.NewChild("CdtrSchmeId", "");
+                            Id1 = CdtrSchmeId.NewChild("Id", "");
+                            PrvtId = Id1.NewChild("PrvtId", "");
+                            othr = PrvtId.NewChild("Othr", "");
+                            othr.NewChild("Id", (string)rdrHead["SEPA_UserID"]);
+                            SchmeNm = othr.NewChild("SchmeNm", "");
+                            SchmeNm.NewChild("Prtry", "SEPA");
+
+                            DbtrAgt = DrctDbtTx.NewChild("DbtrAgt", "");
+                            FinInstnId = DbtrAgt.NewChild("FinInstnId", "");
+                            FinInstnId.NewChild("BIC", (string)rdrDetail["BIC"]);
+                            Dbtr = DrctDbtTx.NewChild("Dbtr", "");
+                            Dbtr.NewChild("Nm", ((string)rdrDetail["DebtorsName"]).Replace("&", "+"));
+                            DbtrAcct = DrctDbtTx.NewChild("DbtrAcct", "");
+                            ID1 = DbtrAcct.NewChild("Id", "");
+                            ID1.NewChild("IBAN", (string)rdrDetail["IBAN"]);
+                        }
+                        while (rdrDetail.Read());
+
+
+                        success = XMLDoc.SaveXml(RecFile);
+                        if (success != true)
+                        {
+                            MessageBox.Show(XMLDoc.LastErrorText);
+                            Success = false;
+                        }
+                        else
+                        {
+                            // Same re-save as in CreateFirst, so the declaration names utf-8 and the
+                            // control sums total the amounts written.
+                            System.Xml.XmlDocument xNode = new System.Xml.XmlDocument();
+                            xNode.Load(RecFile);
+                            foreach (XmlNode Sum in xNode.GetElementsByTagName("CtrlSum"))
+                                Sum.InnerText = CtrlSum.ToString("F");
+
+                            if (xNode.FirstChild.NodeType == XmlNodeType.XmlDeclaration)
+                            {
+                                XmlDeclaration xFirstNode1 = (XmlDeclaration)xNode.FirstChild;
+
+                                xFirstNode1.Encoding = "utf-8";
+                            }
+
+                            xNode.Save(RecFile);
+                            Success= true; 
+                        }
+
                     }
-
                 }
+                else
+                {
+                    Success = false;
+                }
+
+                rdrHead.Close();
+
+                rdrDetail.Close();
+
+                IXVARIXCon.Close();
+
+                return Success;
             }
-            else
+            finally
             {
-                Success = false;
+                IXVARIXCon.Close();
             }
-
-            rdrHead.Close();
-
-            rdrDetail.Close();
-
-            IXVARIXCon.Close();
-
-            return Success;
         }
 
         /// <summary>
