@@ -15,12 +15,19 @@ namespace SEPA_DD
             InitializeComponent();
             OleDbConnection cn = new OleDbConnection(GVSEPA.StrCon);
             cn.Open();
-            detailTable = new DataTable();
-            string sSQL = string.Format("SELECT * from tblCustType");
-            OleDbDataAdapter adapter = new OleDbDataAdapter(sSQL, cn);
-            if (adapter != null) adapter.Fill(detailTable);
-            dgvCustType.DataSource = detailTable;
-            cn.Close();
+            try
+            {
+                detailTable = new DataTable();
+                string sSQL = string.Format("SELECT * from tblCustType");
+                OleDbDataAdapter adapter = new OleDbDataAdapter(sSQL, cn);
+                if (adapter != null) adapter.Fill(detailTable);
+                dgvCustType.DataSource = detailTable;
+                cn.Close();
+            }
+            finally
+            {
+                cn.Close();
+            }
         }
 
         private void frmCustType_Load(object sender, EventArgs e)
@@ -64,9 +71,9 @@ namespace SEPA_DD
 
         private void cmdSave_Click(object sender, EventArgs e)
         {
+            OleDbConnection cn = new OleDbConnection(GVSEPA.StrCon);
             try
             {
-                OleDbConnection cn = new OleDbConnection(GVSEPA.StrCon);
                 cn.Open();
 
                 OleDbDataAdapter oOleDbDataAdapter = new OleDbDataAdapter();
@@ -80,6 +87,10 @@ namespace SEPA_DD
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                cn.Close();
             }
         }
     }
