@@ -49,6 +49,7 @@ namespace SEPA_DD
         /// </summary>
         private void btnAddNew_Click(object sender, EventArgs e)
         {
+            OleDbConnection connection = new OleDbConnection(GVSEPA.StrCon);
             try
             {
                 // Fields are checked in form order. The first empty one shows its message and
@@ -79,7 +80,6 @@ namespace SEPA_DD
                 }
                 else
                 {
-                    OleDbConnection connection = new OleDbConnection(GVSEPA.StrCon);
                     connection.Open();
                     string cmdText = "SELECT * from tblCustDD where Cust_Code = @Cust_Code";
                     OleDbCommand command = new OleDbCommand(cmdText, connection);
@@ -200,6 +200,10 @@ namespace SEPA_DD
             catch (Exception exception)
             {
                 MessageBox.Show(exception.Message);
+            }
+            finally
+            {
+                connection.Close();
             }
         }
 
