@@ -12,6 +12,7 @@ namespace SEPA_DD
 
         private void frmPref_Load(object sender, EventArgs e)
         {
+            System.Data.OleDb.OleDbConnection objCon = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
             try
             {
                 txtDBLoc.Text = GVSEPA.dbsepa;
@@ -28,7 +29,6 @@ namespace SEPA_DD
 
                 string strSql = null;
                 strSql = "Select * from tblSEPA";
-                System.Data.OleDb.OleDbConnection objCon = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
                 objCon.Open();
                 System.Data.OleDb.OleDbCommand objCmd = new System.Data.OleDb.OleDbCommand(strSql, objCon);
                 System.Data.OleDb.OleDbDataReader dr = objCmd.ExecuteReader();
@@ -64,6 +64,10 @@ namespace SEPA_DD
             {
                 // Any failure stops loading, so fields after the failing step stay empty.
                 MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                objCon.Close();
             }
 
         }
@@ -185,38 +189,53 @@ namespace SEPA_DD
             System.Data.OleDb.OleDbConnection objCon = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
             objCon.Open();
 
-            // There is no WHERE clause, so every row in tblSEPA gets these values. The load
-            // routine only ever shows the first row.
-            string strSql = "Update tblSEPA Set SEPA_UserID=@SEPA_UserID, SEPA_RunNo=@SEPA_RunNo, SEPA_Name=@SEPA_Name, SEPA_IBAN=@SEPA_IBAN, SEPA_BIC=@SEPA_BIC, SEPA_BankName=@SEPA_BankName";
-            System.Data.OleDb.OleDbCommand objCmd = new System.Data.OleDb.OleDbCommand(strSql, objCon);
+            try
+            {
+                // There is no WHERE clause, so every row in tblSEPA gets these values. The load
+                // routine only ever shows the first row.
+                string strSql = "Update tblSEPA Set SEPA_UserID=@SEPA_UserID, SEPA_RunNo=@SEPA_RunNo, SEPA_Name=@SEPA_Name, SEPA_IBAN=@SEPA_IBAN, SEPA_BIC=@SEPA_BIC, SEPA_BankName=@SEPA_BankName";
+                System.Data.OleDb.OleDbCommand objCmd = new System.Data.OleDb.OleDbCommand(strSql, objCon);
 
-            // OLE DB binds parameters by position, not by name. Add them in the same order as they
-            // appear in the SET list above.
-            objCmd.Parameters.Add("@SEPA_UserID", System.Data.OleDb.OleDbType.VarChar, 50);
-            objCmd.Parameters.Add("@SEPA_RunNo", System.Data.OleDb.OleDbType.Integer);
-            objCmd.Parameters.Add("@SEPA_Name", System.Data.OleDb.OleDbType.VarChar, 150);
-            objCmd.Parameters.Add("@SEPA_IBAN", System.Data.OleDb.OleDbType.VarChar, 50);
-            objCmd.Parameters.Add("@SEPA_BIC", System.Data.OleDb.OleDbType.VarChar, 50);
-            objCmd.Parameters.Add("@SEPA_BankName", System.Data.OleDb.OleDbType.VarChar, 100);
+                // OLE DB binds parameters by position, not by name. Add them in the same order as they
+                // appear in the SET list above.
+                objCmd.Parameters.Add("@SEPA_UserID", System.Data.OleDb.OleDbType.VarChar, 50);
+                objCmd.Parameters.Add("@SEPA_RunNo", System.Data.OleDb.OleDbType.Integer);
+                objCmd.Parameters.Add("@SEPA_Name", System.Data.OleDb.OleDbType.VarChar, 150);
+                objCmd.Parameters.Add("@SEPA_IBAN", System.Data.OleDb.OleDbType.VarChar, 50);
+                objCmd.Parameters.Add("@SEPA_BIC", System.Data.OleDb.OleDbType.VarChar, 50);
+                objCmd.Parameters.Add("@SEPA_BankName", System.Data.OleDb.OleDbType.VarChar, 100);
 
-            int sepaRunNo;
-            // If the text is not a whole number, TryParse leaves 0. That 0 is what gets written as
-            // the run number.
-            Int32.TryParse(txtSEPANextRun.Text, out sepaRunNo);
+                int sepaRunNo;
+                // Text that is not a whole number is refused, so it cannot overwrite the run number.
+                if (!Int32.TryParse(txtSEPANextRun.Text, out sepaRunNo))
+                {
+                    MessageBox.Show("Please enter a whole number as the next run number");
+                    return;
+                }
 
-            objCmd.Parameters["@SEPA_UserID"].Value = txtSEPAUserID.Text != "" ? txtSEPAUserID.Text : (object)DBNull.Value;
-            objCmd.Parameters["@SEPA_RunNo"].Value = sepaRunNo;
-            objCmd.Parameters["@SEPA_Name"].Value = txtSEPAName.Text != "" ? txtSEPAName.Text : (object)DBNull.Value;
-            objCmd.Parameters["@SEPA_IBAN"].Value = txtSEPAIBAN.Text != "" ? txtSEPAIBAN.Text : (object)DBNull.Value;
-            objCmd.Parameters["@SEPA_BIC"].Value = txtSEPABIC.Text != "" ? txtSEPABIC.Text : (object)DBNull.Value;
-            // An empty bank name is stored as DBNull, and the load routine shows it again as an
-            // empty box.
-            objCmd.Parameters["@SEPA_BankName"].Value = cobBankName.Text != "" ? cobBankName.Text : (object)DBNull.Value;
+                objCmd.Parameters["@SEPA_UserID"].Value = txtSEPAUserID.Text != "" ? txtSEPAUserID.Text : (object)DBNull.Value;
+                objCmd.Parameters["@SEPA_RunNo"].Value = sepaRunNo;
+                objCmd.Parameters["@SEPA_Name"].Value = txtSEPAName.Text != "" ? txtSEPAName.Text : (object)DBNull.Value;
+                objCmd.Parameters["@SEPA_IBAN"].Value = txtSEPAIBAN.Text != "" ? txtSEPAIBAN.Text : (object)DBNull.Value;
+                objCmd.Parameters["@SEPA_BIC"].Value = txtSEPABIC.Text != "" ? txtSEPABIC.Text : (object)DBNull.Value;
+                // An empty bank name is stored as DBNull, and the load routine shows it again as an
+                // empty box.
+                objCmd.Parameters["@SEPA_BankName"].Value = cobBankName.Text != "" ? cobBankName.Text : (object)DBNull.Value;
 
-            objCmd.ExecuteNonQuery();
-            objCon.Close();
+                // With no row in tblSEPA nothing is updated, and that is not reported as saved.
+                if (objCmd.ExecuteNonQuery() == 0)
+                {
+                    MessageBox.Show("No SEPA details found in the database, nothing saved");
+                    return;
+                }
+                objCon.Close();
 
-            MessageBox.Show("Details saved successfully");
+                MessageBox.Show("Details saved successfully");
+            }
+            finally
+            {
+                objCon.Close();
+            }
         }
 
         private void btnWrapSave_Click(object sender, EventArgs e)
