@@ -158,140 +158,146 @@ namespace SEPA_DD
 
 			OleDbConnection con = new OleDbConnection(GVSEPA.StrCon);
 			con.Open();
-		
-			OleDbCommand cmd = new OleDbCommand(query,con);
-			// OLE DB binds parameters by position, not by name, so these must be added in the
-			// order the placeholders appear in the query.
-			cmd.Parameters.Add("@Cust_Type", OleDbType.VarChar, 50);
-			cmd.Parameters.Add("@T_Date", OleDbType.Date, 50);
-
-			cmd.Parameters["@Cust_Type"].Value = (cobCustType.Text != "All" ? "%" + cobCustType.Text + "%" : "%");
-			cmd.Parameters["@T_Date"].Value = Convert.ToDateTime(dtpProcessDate.Text).ToString("dd/MM/yyyy");
-
-			OleDbDataReader dr = cmd.ExecuteReader();
-
-			int runNum;
-			// runNum stays 0 when the label does not hold a number, for example when tblSEPA had
-			// no row at load.
-			int.TryParse(lblRun.Text, out runNum);
-
-			if (dr.HasRows)
+			try
 			{
-				query = "Insert into tblTrans (D_CCode, D_TDate, D_Value, D_BankName, D_BIC, D_IBAN, D_SEPARunNumber, D_TransCode) Values (@D_CCode, @D_TDate, @D_Value, @D_BankName, @D_BIC, @D_IBAN, @D_SEPARunNumber, @D_TransCode)";
+				OleDbCommand cmd = new OleDbCommand(query,con);
+				// OLE DB binds parameters by position, not by name, so these must be added in the
+				// order the placeholders appear in the query.
+				cmd.Parameters.Add("@Cust_Type", OleDbType.VarChar, 50);
+				cmd.Parameters.Add("@T_Date", OleDbType.Date, 50);
 
-				cmd = new OleDbCommand(query, con);
-				cmd.Parameters.Add("@D_CCode", OleDbType.VarChar, 50);
-				cmd.Parameters.Add("@D_TDate", OleDbType.Date);
-				cmd.Parameters.Add("@D_Value", OleDbType.Double);
-				cmd.Parameters.Add("@D_BankName", OleDbType.VarChar, 50);
-				cmd.Parameters.Add("@D_BIC", OleDbType.VarChar, 50);
-				cmd.Parameters.Add("@D_IBAN", OleDbType.VarChar, 50);
-				cmd.Parameters.Add("@D_SEPARunNumber", OleDbType.Integer);
-				cmd.Parameters.Add("@D_TransCode", OleDbType.VarChar, 50);
+				cmd.Parameters["@Cust_Type"].Value = (cobCustType.Text != "All" ? "%" + cobCustType.Text + "%" : "%");
+				cmd.Parameters["@T_Date"].Value = Convert.ToDateTime(dtpProcessDate.Text).ToString("dd/MM/yyyy");
 
-				while (dr.Read())
+				OleDbDataReader dr = cmd.ExecuteReader();
+
+				int runNum;
+				// runNum stays 0 when the label does not hold a number, for example when tblSEPA had
+				// no row at load.
+				int.TryParse(lblRun.Text, out runNum);
+
+				if (dr.HasRows)
 				{
-					double bal = 0;
+					query = "Insert into tblTrans (D_CCode, D_TDate, D_Value, D_BankName, D_BIC, D_IBAN, D_SEPARunNumber, D_TransCode) Values (@D_CCode, @D_TDate, @D_Value, @D_BankName, @D_BIC, @D_IBAN, @D_SEPARunNumber, @D_TransCode)";
 
-					frmMain.SendStatusMessage("Porcessing Customer: " + (string)dr["T_CCode"]);
-					// bal stays 0 when Balance is null or cannot be parsed.
-					double.TryParse(dr["Balance"].ToString(), out bal);
+					cmd = new OleDbCommand(query, con);
+					cmd.Parameters.Add("@D_CCode", OleDbType.VarChar, 50);
+					cmd.Parameters.Add("@D_TDate", OleDbType.Date);
+					cmd.Parameters.Add("@D_Value", OleDbType.Double);
+					cmd.Parameters.Add("@D_BankName", OleDbType.VarChar, 50);
+					cmd.Parameters.Add("@D_BIC", OleDbType.VarChar, 50);
+					cmd.Parameters.Add("@D_IBAN", OleDbType.VarChar, 50);
+					cmd.Parameters.Add("@D_SEPARunNumber", OleDbType.Integer);
+					cmd.Parameters.Add("@D_TransCode", OleDbType.VarChar, 50);
 
-					cmd.Parameters["@D_CCode"].Value = (string)dr["T_CCode"];
-					cmd.Parameters["@D_TDate"].Value = dtpProcessDate.Text;
-					// Rounded to two places before storing, so 10.006 becomes 10.01.
-					cmd.Parameters["@D_Value"].Value = Math.Round(bal,2);
-					// Empty or null bank fields are stored as NULL instead of an empty string.
-					cmd.Parameters["@D_BankName"].Value = (dr["Cust_BankName"].ToString().Length > 0 ? dr["Cust_BankName"].ToString() : (object)DBNull.Value);
-					cmd.Parameters["@D_BIC"].Value = (dr["Cust_BIC"].ToString().Length > 0 ? dr["Cust_BIC"].ToString() : (object)DBNull.Value);
-					cmd.Parameters["@D_IBAN"].Value = (dr["Cust_IBAN"].ToString().Length > 0 ? dr["Cust_IBAN"].ToString() : (object)DBNull.Value);
-					cmd.Parameters["@D_SEPARunNumber"].Value = runNum;
-					// A customer flagged as first-time gets code "01"; every other customer gets
-					// "17".
-					cmd.Parameters["@D_TransCode"].Value = ((bool)dr["Cust_FirstDD"] ? "01" : "17");
+					while (dr.Read())
+					{
+						double bal = 0;
 
-					cmd.ExecuteNonQuery();
+						frmMain.SendStatusMessage("Porcessing Customer: " + (string)dr["T_CCode"]);
+						// bal stays 0 when Balance is null or cannot be parsed.
+						double.TryParse(dr["Balance"].ToString(), out bal);
+
+						cmd.Parameters["@D_CCode"].Value = (string)dr["T_CCode"];
+						cmd.Parameters["@D_TDate"].Value = dtpProcessDate.Text;
+						// Rounded to two places before storing, so 10.006 becomes 10.01.
+						cmd.Parameters["@D_Value"].Value = Math.Round(bal,2);
+						// Empty or null bank fields are stored as NULL instead of an empty string.
+						cmd.Parameters["@D_BankName"].Value = (dr["Cust_BankName"].ToString().Length > 0 ? dr["Cust_BankName"].ToString() : (object)DBNull.Value);
+						cmd.Parameters["@D_BIC"].Value = (dr["Cust_BIC"].ToString().Length > 0 ? dr["Cust_BIC"].ToString() : (object)DBNull.Value);
+						cmd.Parameters["@D_IBAN"].Value = (dr["Cust_IBAN"].ToString().Length > 0 ? dr["Cust_IBAN"].ToString() : (object)DBNull.Value);
+						cmd.Parameters["@D_SEPARunNumber"].Value = runNum;
+						// A customer flagged as first-time gets code "01"; every other customer gets
+						// "17".
+						cmd.Parameters["@D_TransCode"].Value = ((bool)dr["Cust_FirstDD"] ? "01" : "17");
+
+						cmd.ExecuteNonQuery();
+					}
 				}
-			}
-			dr.Close();
+				dr.Close();
 
-			// This query returns one row per transaction rather than per customer. Its filter is
-			// <> 0, so lines with a negative balance are kept, unlike the customer totals above,
-			// which need > 0.
-			query = "SELECT tblSalTrans.T_BID, tblSalTrans.T_CCode, tblSalTrans.T_Date, tblSalTrans.T_InvRef, tblSalTrans.T_Type, tblSalTrans.T_Desc, tblSalTrans.T_Amount, " +
-					"                        Sum([T_Amount]-[T_AmountPaid]) AS Balance FROM tblCustDD INNER JOIN tblSalTrans ON tblCustDD.Cust_Code = tblSalTrans.T_CCode" +
-					"                        WHERE (((tblCustDD.Cust_Type) Like @Cust_Type) AND ((tblCustDD.Cust_Active)=Yes)) GROUP BY tblSalTrans.T_BID, tblSalTrans.T_CCode, tblSalTrans.T_Date, " +
-					"                        tblSalTrans.T_InvRef, tblSalTrans.T_Type, tblSalTrans.T_Desc, tblSalTrans.T_Amount HAVING (((tblSalTrans.T_Date)<=@T_Date) AND " +
-					"                        ((Sum(tblSalTrans.T_Balance))<>0)) ORDER BY tblSalTrans.T_CCode";
-
-			cmd = new OleDbCommand(query, con);
-			cmd.Parameters.Add("@Cust_Type", OleDbType.VarChar, 50);
-			cmd.Parameters.Add("@T_Date", OleDbType.Date, 50);
-
-			cmd.Parameters["@Cust_Type"].Value = (cobCustType.Text != "All" ? "%" + cobCustType.Text + "%" : "%");
-			cmd.Parameters["@T_Date"].Value = dtpProcessDate.Text;
-
-			dr = cmd.ExecuteReader();
-			if (dr.HasRows)
-			{
-				query = "Insert into tblSEPATrans (S_CCode, S_BIB, S_TDate, S_Ref, S_Type, S_Details, S_Value, S_IBalance, S_RunNumber) Values (@S_CCode, @S_BIB, @S_TDate, @S_Ref, @S_Type, @S_Details, @S_Value, @S_IBalance, @S_RunNumber)";
+				// This query returns one row per transaction rather than per customer. Its filter is
+				// <> 0, so lines with a negative balance are kept, unlike the customer totals above,
+				// which need > 0.
+				query = "SELECT tblSalTrans.T_BID, tblSalTrans.T_CCode, tblSalTrans.T_Date, tblSalTrans.T_InvRef, tblSalTrans.T_Type, tblSalTrans.T_Desc, tblSalTrans.T_Amount, " +
+						"                        Sum([T_Amount]-[T_AmountPaid]) AS Balance FROM tblCustDD INNER JOIN tblSalTrans ON tblCustDD.Cust_Code = tblSalTrans.T_CCode" +
+						"                        WHERE (((tblCustDD.Cust_Type) Like @Cust_Type) AND ((tblCustDD.Cust_Active)=Yes)) GROUP BY tblSalTrans.T_BID, tblSalTrans.T_CCode, tblSalTrans.T_Date, " +
+						"                        tblSalTrans.T_InvRef, tblSalTrans.T_Type, tblSalTrans.T_Desc, tblSalTrans.T_Amount HAVING (((tblSalTrans.T_Date)<=@T_Date) AND " +
+						"                        ((Sum(tblSalTrans.T_Balance))<>0)) ORDER BY tblSalTrans.T_CCode";
 
 				cmd = new OleDbCommand(query, con);
-				cmd.Parameters.Add("@S_CCode", OleDbType.VarChar, 50);
-				cmd.Parameters.Add("@S_BIB", OleDbType.Integer);
-				cmd.Parameters.Add("@S_TDate", OleDbType.Date);
-				cmd.Parameters.Add("@S_Ref", OleDbType.VarChar, 50);
-				cmd.Parameters.Add("@S_Type", OleDbType.VarChar, 50);
-				cmd.Parameters.Add("@S_Details", OleDbType.VarChar, 100);
-				cmd.Parameters.Add("@S_Value", OleDbType.Double);
-				cmd.Parameters.Add("@S_IBalance", OleDbType.Double);
-				cmd.Parameters.Add("@S_RunNumber", OleDbType.Integer);
+				cmd.Parameters.Add("@Cust_Type", OleDbType.VarChar, 50);
+				cmd.Parameters.Add("@T_Date", OleDbType.Date, 50);
 
-				while (dr.Read())
+				cmd.Parameters["@Cust_Type"].Value = (cobCustType.Text != "All" ? "%" + cobCustType.Text + "%" : "%");
+				cmd.Parameters["@T_Date"].Value = dtpProcessDate.Text;
+
+				dr = cmd.ExecuteReader();
+				if (dr.HasRows)
 				{
-					double bal = 0;
+					query = "Insert into tblSEPATrans (S_CCode, S_BIB, S_TDate, S_Ref, S_Type, S_Details, S_Value, S_IBalance, S_RunNumber) Values (@S_CCode, @S_BIB, @S_TDate, @S_Ref, @S_Type, @S_Details, @S_Value, @S_IBalance, @S_RunNumber)";
+
+					cmd = new OleDbCommand(query, con);
+					cmd.Parameters.Add("@S_CCode", OleDbType.VarChar, 50);
+					cmd.Parameters.Add("@S_BIB", OleDbType.Integer);
+					cmd.Parameters.Add("@S_TDate", OleDbType.Date);
+					cmd.Parameters.Add("@S_Ref", OleDbType.VarChar, 50);
+					cmd.Parameters.Add("@S_Type", OleDbType.VarChar, 50);
+					cmd.Parameters.Add("@S_Details", OleDbType.VarChar, 100);
+					cmd.Parameters.Add("@S_Value", OleDbType.Double);
+					cmd.Parameters.Add("@S_IBalance", OleDbType.Double);
+					cmd.Parameters.Add("@S_RunNumber", OleDbType.Integer);
+
+					while (dr.Read())
+					{
+						double bal = 0;
 					
-					frmMain.SendStatusMessage("Porcessing transaction: " + (string)dr["T_CCode"]);
-					double.TryParse(dr["Balance"].ToString(), out bal);
+						frmMain.SendStatusMessage("Porcessing transaction: " + (string)dr["T_CCode"]);
+						double.TryParse(dr["Balance"].ToString(), out bal);
 
-					cmd.Parameters["@S_CCode"].Value = (dr["T_CCode"].ToString().Length > 0 ? dr["T_CCode"].ToString() : (object)DBNull.Value);
-					// Unboxing needs the exact stored type, so T_BID must come back as Int32 and
-					// T_Amount as Double.
-					cmd.Parameters["@S_BIB"].Value = (dr["T_BID"].ToString().Length > 0 ? (int)dr["T_BID"] : (object)DBNull.Value); 
-					cmd.Parameters["@S_TDate"].Value = (dr["T_Date"].ToString().Length > 0 ? (DateTime)dr["T_Date"] : (object)DBNull.Value);
-					cmd.Parameters["@S_Ref"].Value = (dr["T_InvRef"].ToString().Length > 0 ? (string)dr["T_InvRef"] : (object)DBNull.Value);
-					cmd.Parameters["@S_Type"].Value = (dr["T_Type"].ToString().Length > 0 ? dr["T_Type"].ToString() : (object)DBNull.Value);
-					cmd.Parameters["@S_Details"].Value = (dr["T_Desc"].ToString().Length > 0 ? dr["T_Desc"].ToString() : (object)DBNull.Value);
-					cmd.Parameters["@S_Value"].Value = (dr["T_Amount"].ToString().Length > 0 ? (double)dr["T_Amount"] : (object)DBNull.Value);
-					cmd.Parameters["@S_IBalance"].Value = Math.Round(bal,2);
-					cmd.Parameters["@S_RunNumber"].Value = runNum ;
+						cmd.Parameters["@S_CCode"].Value = (dr["T_CCode"].ToString().Length > 0 ? dr["T_CCode"].ToString() : (object)DBNull.Value);
+						// Unboxing needs the exact stored type, so T_BID must come back as Int32 and
+						// T_Amount as Double.
+						cmd.Parameters["@S_BIB"].Value = (dr["T_BID"].ToString().Length > 0 ? (int)dr["T_BID"] : (object)DBNull.Value); 
+						cmd.Parameters["@S_TDate"].Value = (dr["T_Date"].ToString().Length > 0 ? (DateTime)dr["T_Date"] : (object)DBNull.Value);
+						cmd.Parameters["@S_Ref"].Value = (dr["T_InvRef"].ToString().Length > 0 ? (string)dr["T_InvRef"] : (object)DBNull.Value);
+						cmd.Parameters["@S_Type"].Value = (dr["T_Type"].ToString().Length > 0 ? dr["T_Type"].ToString() : (object)DBNull.Value);
+						cmd.Parameters["@S_Details"].Value = (dr["T_Desc"].ToString().Length > 0 ? dr["T_Desc"].ToString() : (object)DBNull.Value);
+						cmd.Parameters["@S_Value"].Value = (dr["T_Amount"].ToString().Length > 0 ? (double)dr["T_Amount"] : (object)DBNull.Value);
+						cmd.Parameters["@S_IBalance"].Value = Math.Round(bal,2);
+						cmd.Parameters["@S_RunNumber"].Value = runNum ;
 
 
 
-					cmd.ExecuteNonQuery();
+						cmd.ExecuteNonQuery();
 
+					}
 				}
+				dr.Close();
+
+				MessageBox.Show("Process Finished Successfully"+Environment.NewLine+Environment.NewLine+"SEPA Run Number :"+ runNum+Environment.NewLine+"Note this number, you will need it to create SEPA file");
+
+				frmMain.SendStatusMessage("Processing finished");
+
+
+				// This runs whether or not any rows were written above, so the counter moves on even
+				// for an empty run.
+				query = "Update tblSEPA set SEPA_RunNo = SEPA_RunNo + 1";
+				cmd = new OleDbCommand(query, con);
+				cmd.ExecuteNonQuery();
+
+				// This must follow the tblTrans inserts, since the join only finds customers that
+				// received a row under this run number.
+				query = "UPDATE tblCustDD INNER JOIN tblTrans ON tblCustDD.Cust_Code = tblTrans.D_CCode SET tblCustDD.Cust_FirstDD = 0 WHERE tblTrans.D_SEPARunNumber ="+runNum;
+				cmd = new OleDbCommand(query, con);
+				cmd.ExecuteNonQuery();
+
+				con.Close();
 			}
-			dr.Close();
-
-			MessageBox.Show("Process Finished Successfully"+Environment.NewLine+Environment.NewLine+"SEPA Run Number :"+ runNum+Environment.NewLine+"Note this number, you will need it to create SEPA file");
-
-			frmMain.SendStatusMessage("Processing finished");
-
-
-			// This runs whether or not any rows were written above, so the counter moves on even
-			// for an empty run.
-			query = "Update tblSEPA set SEPA_RunNo = SEPA_RunNo + 1";
-			cmd = new OleDbCommand(query, con);
-			cmd.ExecuteNonQuery();
-
-			// This must follow the tblTrans inserts, since the join only finds customers that
-			// received a row under this run number.
-			query = "UPDATE tblCustDD INNER JOIN tblTrans ON tblCustDD.Cust_Code = tblTrans.D_CCode SET tblCustDD.Cust_FirstDD = 0 WHERE tblTrans.D_SEPARunNumber ="+runNum;
-			cmd = new OleDbCommand(query, con);
-			cmd.ExecuteNonQuery();
-
-			con.Close();
+			finally
+			{
+				con.Close();
+			}
 
 			frmProcess_Load(this,null);
 			this.Close();
