@@ -22,6 +22,7 @@ namespace SEPA_DD
 
         private void frmSepaRunEdit_Load(object sender, EventArgs e)
         {
+            System.Data.OleDb.OleDbConnection conn = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
             try
             {
                 string strSQL = null;
@@ -29,7 +30,6 @@ namespace SEPA_DD
                 // GetInt32 below requires D_SEPARunNumber to be an integer column.
                 strSQL = "Select D_SEPARunNumber from tblTrans WHERE D_Processed=0 GROUP BY D_SEPARunNumber ORDER BY D_SEPARunNumber DESC";
 
-                System.Data.OleDb.OleDbConnection conn = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
                 conn.Open();
 
                 System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand(strSQL, conn);
@@ -56,6 +56,10 @@ namespace SEPA_DD
             catch (Exception excgen)
             {
                 MessageBox.Show(excgen.Message, "General Error");
+            }
+            finally
+            {
+                conn.Close();
             }
         }
 
@@ -158,6 +162,7 @@ namespace SEPA_DD
 
         private void dgvSEPARun_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
+            System.Data.OleDb.OleDbConnection conn = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
             try
             {
                 // A RowIndex of -1 means the header was clicked, so it is ignored.
@@ -165,7 +170,6 @@ namespace SEPA_DD
                 {
                     if (MessageBox.Show("This will cancel the payment for this customer, continue ?", "Payment Delete", MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
-                        System.Data.OleDb.OleDbConnection conn = new System.Data.OleDb.OleDbConnection(GVSEPA.StrCon);
                         conn.Open();
                         string ccode = dgvSEPARun.Rows[e.RowIndex].Cells[1].Value.ToString();
                         int runnumber = 0;
@@ -251,6 +255,10 @@ namespace SEPA_DD
             catch (Exception exc)
             {
                 MessageBox.Show(exc.Message);
+            }
+            finally
+            {
+                conn.Close();
             }
         }
 
