@@ -79,16 +79,23 @@ namespace SEPA_DD
         {
             OleDbConnection dataConnection = new OleDbConnection(GVSEPA.StrCon);
             dataConnection.Open();
-            string strSQL = "SELECT DataText from tblPreferences Where Name=@Name";
-            OleDbCommand dataCommand = new OleDbCommand(strSQL, dataConnection);
-            dataCommand.Parameters.Add("@Name", OleDbType.VarChar, 100);
-            dataCommand.Parameters["@Name"].Value = PrefName;
-            OleDbDataReader dataReader = dataCommand.ExecuteReader();
-            if (dataReader.Read())
+            try
             {
-                return dataReader["DataText"].ToString();
+                string strSQL = "SELECT DataText from tblPreferences Where Name=@Name";
+                OleDbCommand dataCommand = new OleDbCommand(strSQL, dataConnection);
+                dataCommand.Parameters.Add("@Name", OleDbType.VarChar, 100);
+                dataCommand.Parameters["@Name"].Value = PrefName;
+                OleDbDataReader dataReader = dataCommand.ExecuteReader();
+                if (dataReader.Read())
+                {
+                    return dataReader["DataText"].ToString();
+                }
+                return PrefName;
             }
-            return PrefName;
+            finally
+            {
+                dataConnection.Close();
+            }
         }
 
         public static string SageTransType(int TType)
