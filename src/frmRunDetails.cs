@@ -213,67 +213,74 @@ namespace SEPA_DD
                     OleDbConnection conV = new OleDbConnection(GVSEPA.StrCon);
                     conV.Open();
 
-                    String strD = dgvSepaDetails.Rows[e.RowIndex].Cells[0].Value.ToString();
-                    int ID;
-                    int.TryParse(strD, out ID);
-                    String strV = dgvSepaDetails.Rows[e.RowIndex].Cells[6].Value.ToString();
-                    double NewBal;
-                    Double.TryParse(strV, out NewBal);
-
-                    String strV11 = "Select * from tblSEPATrans where S_ID = @S_ID";
-                    OleDbCommand cmd11 = new OleDbCommand(strV11, conV);
-                    cmd11.Parameters.Add("@S_ID", OleDbType.Integer);
-                    cmd11.Parameters["@S_ID"].Value = ID;
-                    double SepaBal;
-                    using (OleDbDataReader dr = cmd11.ExecuteReader())
+                    try
                     {
-                        if (dr.Read())
+                        String strD = dgvSepaDetails.Rows[e.RowIndex].Cells[0].Value.ToString();
+                        int ID;
+                        int.TryParse(strD, out ID);
+                        String strV = dgvSepaDetails.Rows[e.RowIndex].Cells[6].Value.ToString();
+                        double NewBal;
+                        Double.TryParse(strV, out NewBal);
+
+                        String strV11 = "Select * from tblSEPATrans where S_ID = @S_ID";
+                        OleDbCommand cmd11 = new OleDbCommand(strV11, conV);
+                        cmd11.Parameters.Add("@S_ID", OleDbType.Integer);
+                        cmd11.Parameters["@S_ID"].Value = ID;
+                        double SepaBal;
+                        using (OleDbDataReader dr = cmd11.ExecuteReader())
                         {
-                            // The same cast applies here, but this handler has no catch around it.
-                            SepaBal = (double)dr["S_IBalance"];
+                            if (dr.Read())
+                            {
+                                // The same cast applies here, but this handler has no catch around it.
+                                SepaBal = (double)dr["S_IBalance"];
+                            }
+                            else
+                            {
+                                dr.Close();
+                                conV.Close();
+                                MessageBox.Show("Record not found");
+                                return;
+                            }
                         }
-                        else
-                        {
-                            dr.Close();
-                            conV.Close();
-                            MessageBox.Show("Record not found");
-                            return;
-                        }
+
+                        double Dtot;
+                        Double.TryParse(lblTotal.Text.Substring(7), out Dtot);
+                        // The new total comes from the label, not the database. A label of 300.00 with
+                        // an old balance of 100 and a new one of 80 gives 280. The label holds two
+                        // decimals, so any finer part of the earlier total is lost.
+                        double NewTotal = Dtot - SepaBal + NewBal;
+
+                        // D_Value is set outright here rather than adjusted, so the label-derived
+                        // total replaces the stored value for every row of this customer and run.
+                        strV11 = "Update tblTrans Set D_Value = @D_Value where D_CCode = @D_CCode and D_SEPARunNumber = @D_SEPARunNumber";
+                        OleDbCommand cmdV12 = new OleDbCommand(strV11, conV);
+                        // The same positional rule applies here: D_Value first, then customer code and
+                        // run number.
+                        cmdV12.Parameters.Add("@D_Value", OleDbType.Double);
+                        cmdV12.Parameters.Add("@D_CCode", OleDbType.VarChar, 50);
+                        cmdV12.Parameters.Add("@D_SEPARunNumber", OleDbType.Integer);
+                        cmdV12.Parameters["@D_Value"].Value = NewTotal;
+                        cmdV12.Parameters["@D_CCode"].Value = SepaCust;
+                        cmdV12.Parameters["@D_SEPARunNumber"].Value = SepaRun;
+                        cmdV12.ExecuteNonQuery();
+
+
+                        strV11 = "Update tblSEPATrans Set S_IBalance = @S_IBalance where S_ID = @S_ID";
+                        OleDbCommand cmd12 = new OleDbCommand(strV11, conV);
+                        // S_IBalance comes before S_ID because SET precedes WHERE in the statement.
+                        cmd12.Parameters.Add("@S_IBalance", OleDbType.Double);
+                        cmd12.Parameters.Add("@S_ID", OleDbType.Integer);
+                        cmd12.Parameters["@S_IBalance"].Value = NewBal;
+                        cmd12.Parameters["@S_ID"].Value = ID;
+                        cmd12.ExecuteNonQuery();
+
+                        conV.Close();
+                        lblTotal.Text = "Total: " + String.Format("{0:n}", NewTotal);
                     }
-
-                    double Dtot;
-                    Double.TryParse(lblTotal.Text.Substring(7), out Dtot);
-                    // The new total comes from the label, not the database. A label of 300.00 with
-                    // an old balance of 100 and a new one of 80 gives 280. The label holds two
-                    // decimals, so any finer part of the earlier total is lost.
-                    double NewTotal = Dtot - SepaBal + NewBal;
-
-                    // D_Value is set outright here rather than adjusted, so the label-derived
-                    // total replaces the stored value for every row of this customer and run.
-                    strV11 = "Update tblTrans Set D_Value = @D_Value where D_CCode = @D_CCode and D_SEPARunNumber = @D_SEPARunNumber";
-                    OleDbCommand cmdV12 = new OleDbCommand(strV11, conV);
-                    // The same positional rule applies here: D_Value first, then customer code and
-                    // run number.
-                    cmdV12.Parameters.Add("@D_Value", OleDbType.Double);
-                    cmdV12.Parameters.Add("@D_CCode", OleDbType.VarChar, 50);
-                    cmdV12.Parameters.Add("@D_SEPARunNumber", OleDbType.Integer);
-                    cmdV12.Parameters["@D_Value"].Value = NewTotal;
-                    cmdV12.Parameters["@D_CCode"].Value = SepaCust;
-                    cmdV12.Parameters["@D_SEPARunNumber"].Value = SepaRun;
-                    cmdV12.ExecuteNonQuery();
-
-
-                    strV11 = "Update tblSEPATrans Set S_IBalance = @S_IBalance where S_ID = @S_ID";
-                    OleDbCommand cmd12 = new OleDbCommand(strV11, conV);
-                    // S_IBalance comes before S_ID because SET precedes WHERE in the statement.
-                    cmd12.Parameters.Add("@S_IBalance", OleDbType.Double);
-                    cmd12.Parameters.Add("@S_ID", OleDbType.Integer);
-                    cmd12.Parameters["@S_IBalance"].Value = NewBal;
-                    cmd12.Parameters["@S_ID"].Value = ID;
-                    cmd12.ExecuteNonQuery();
-
-                    conV.Close();
-                    lblTotal.Text = "Total: " + String.Format("{0:n}", NewTotal);
+                    finally
+                    {
+                        conV.Close();
+                    }
                 }
 
             }
