@@ -160,6 +160,21 @@ namespace SEPA_DD.Tests
         }
 
         [Fact]
+        public void CreateFileControlSumTotalsTheRoundedAmounts()
+        {
+            AddRun(false);
+            Exec("UPDATE tblTrans SET D_Value=50.004; UPDATE tblTrans SET D_TransCode='01' WHERE D_CCode='BRO01'");
+            GVSEPA.SetXMLLoc(Dir);
+            var create = Show(new frmCreateFile());
+            ChooseRun(create, 5);
+            Click(create, "btnCreate");
+
+            var doc = new XmlDocument();
+            doc.Load(Directory.GetFiles(Dir, "*FRSTPAIN008.xml").Single());
+            Assert.Equal(new[] { "100.00", "100.00", "50.00", "50.00" }, doc.SelectNodes("//p:CtrlSum|//p:InstdAmt", Ns(doc)).Cast<XmlNode>().Select(n => n.InnerText));
+        }
+
+        [Fact]
         public void CreateFileRefusesARunWithMissingInformation()
         {
             AddRun(true);
@@ -168,8 +183,10 @@ namespace SEPA_DD.Tests
             var create = Show(new frmCreateFile());
             ChooseRun(create, 5);
             Click(create, "btnCreate");
+            Exec("UPDATE tblCustDD SET Cust_IBAN='IE02BOFI90001712345679' WHERE Cust_Code='CAR01'; UPDATE tblCustomers SET NAME=NULL WHERE ACCOUNT_REF='CAR01'");
+            Click(create, "btnCreate");
 
-            Assert.Equal("Essential Information missing please review the report under SEPA -> SEPA Maintenance", Messages.Single());
+            Assert.Equal(Enumerable.Repeat("Essential Information missing please review the report under SEPA -> SEPA Maintenance", 2), Messages);
             Assert.Empty(Directory.GetFiles(GVSEPA.XMLLoc));
         }
     }
