@@ -61,23 +61,23 @@ namespace SEPA_DD
 				// The do/while loop processes the record that MoveFirst landed on before MoveNext
 				// is called, and runs only when MoveFirst found one.
 				if (hasCustomers)
-				do
-				{
-					frmMain.SendStatusMessage("Refreshing Customer: " + salesRecord.Fields["ACCOUNT_REF"].Value);
+					do
+					{
+						frmMain.SendStatusMessage("Refreshing Customer: " + salesRecord.Fields["ACCOUNT_REF"].Value);
 
-					insertCommand.Parameters["@ACCOUNT_REF"].Value = (salesRecord.Fields["ACCOUNT_REF"].Value == "") ? System.DBNull.Value : salesRecord.Fields["ACCOUNT_REF"].Value;
-					// An empty name becomes a single space rather than null. The other empty text
-					// fields are stored as null.
-					insertCommand.Parameters["@NAME"].Value = (salesRecord.Fields["NAME"].Value == "") ? " " : salesRecord.Fields["NAME"].Value;
-					insertCommand.Parameters["@ADDRESS_1"].Value = (salesRecord.Fields["ADDRESS_1"].Value == "") ? System.DBNull.Value : salesRecord.Fields["ADDRESS_1"].Value;
-					insertCommand.Parameters["@ADDRESS_2"].Value = (salesRecord.Fields["ADDRESS_2"].Value == "") ? System.DBNull.Value : salesRecord.Fields["ADDRESS_2"].Value;
-					insertCommand.Parameters["@ADDRESS_3"].Value = (salesRecord.Fields["ADDRESS_3"].Value == "") ? System.DBNull.Value : salesRecord.Fields["ADDRESS_3"].Value;
-					insertCommand.Parameters["@ADDRESS_4"].Value = (salesRecord.Fields["ADDRESS_4"].Value == "") ? System.DBNull.Value : salesRecord.Fields["ADDRESS_4"].Value;
-					insertCommand.Parameters["@ADDRESS_5"].Value = (salesRecord.Fields["ADDRESS_5"].Value == "") ? System.DBNull.Value : salesRecord.Fields["ADDRESS_5"].Value;
-					insertCommand.ExecuteNonQuery();
+						insertCommand.Parameters["@ACCOUNT_REF"].Value = (salesRecord.Fields["ACCOUNT_REF"].Value == "") ? System.DBNull.Value : salesRecord.Fields["ACCOUNT_REF"].Value;
+						// An empty name becomes a single space rather than null. The other empty text
+						// fields are stored as null.
+						insertCommand.Parameters["@NAME"].Value = (salesRecord.Fields["NAME"].Value == "") ? " " : salesRecord.Fields["NAME"].Value;
+						insertCommand.Parameters["@ADDRESS_1"].Value = (salesRecord.Fields["ADDRESS_1"].Value == "") ? System.DBNull.Value : salesRecord.Fields["ADDRESS_1"].Value;
+						insertCommand.Parameters["@ADDRESS_2"].Value = (salesRecord.Fields["ADDRESS_2"].Value == "") ? System.DBNull.Value : salesRecord.Fields["ADDRESS_2"].Value;
+						insertCommand.Parameters["@ADDRESS_3"].Value = (salesRecord.Fields["ADDRESS_3"].Value == "") ? System.DBNull.Value : salesRecord.Fields["ADDRESS_3"].Value;
+						insertCommand.Parameters["@ADDRESS_4"].Value = (salesRecord.Fields["ADDRESS_4"].Value == "") ? System.DBNull.Value : salesRecord.Fields["ADDRESS_4"].Value;
+						insertCommand.Parameters["@ADDRESS_5"].Value = (salesRecord.Fields["ADDRESS_5"].Value == "") ? System.DBNull.Value : salesRecord.Fields["ADDRESS_5"].Value;
+						insertCommand.ExecuteNonQuery();
 
-				}
-				while (salesRecord.MoveNext());
+					}
+					while (salesRecord.MoveNext());
 
 				//Sage Transactions Query
 				bool hasHeaders = salesHeaderData.MoveFirst();
@@ -97,53 +97,53 @@ namespace SEPA_DD
 				insertCommand.Parameters.Add("@T_AmountPaid", OleDbType.Double);
 				insertCommand.Parameters.Add("@T_Balance", OleDbType.Double);
 				if (hasHeaders)
-				do
-				{
-					double tbGross = salesHeaderData.Fields["NET_AMOUNT"].Value;
-					double tbPaid = (salesHeaderData.Fields["AMOUNT_PAID"].Value == 0) ? 0 : salesHeaderData.Fields["AMOUNT_PAID"].Value;
-					int tbDeleted = salesHeaderData.Fields["DELETED_FLAG"].Value;
-					int tbType = 0;
-					tbType = salesHeaderData.Fields["TYPE"].Value;
-					double tbTax = (salesHeaderData.Fields["TAX_AMOUNT"].Value == 0) ? 0 : salesHeaderData.Fields["TAX_AMOUNT"].Value;
-					// The net and tax amounts are added together to give the gross amount.
-					tbGross += tbTax;
-
-					// Types 2 to 5 are stored with the sign flipped, so credits and payments
-					// reduce a balance. For example, net 100, tax 20 and paid 50 gives amount
-					// -120, paid -50 and balance -70.
-					if (tbType > 1 && tbType < 6)
+					do
 					{
-						tbGross = -tbGross;
-						tbPaid = -tbPaid;
+						double tbGross = salesHeaderData.Fields["NET_AMOUNT"].Value;
+						double tbPaid = (salesHeaderData.Fields["AMOUNT_PAID"].Value == 0) ? 0 : salesHeaderData.Fields["AMOUNT_PAID"].Value;
+						int tbDeleted = salesHeaderData.Fields["DELETED_FLAG"].Value;
+						int tbType = 0;
+						tbType = salesHeaderData.Fields["TYPE"].Value;
+						double tbTax = (salesHeaderData.Fields["TAX_AMOUNT"].Value == 0) ? 0 : salesHeaderData.Fields["TAX_AMOUNT"].Value;
+						// The net and tax amounts are added together to give the gross amount.
+						tbGross += tbTax;
+
+						// Types 2 to 5 are stored with the sign flipped, so credits and payments
+						// reduce a balance. For example, net 100, tax 20 and paid 50 gives amount
+						// -120, paid -50 and balance -70.
+						if (tbType > 1 && tbType < 6)
+						{
+							tbGross = -tbGross;
+							tbPaid = -tbPaid;
+						}
+
+						// The values are rounded to pence before the open-balance test, so tiny
+						// floating-point remainders don't make a settled item look outstanding.
+						tbGross = Math.Round(tbGross, 2);
+						tbPaid = Math.Round(tbPaid, 2);
+						double tbBalance = Math.Round(tbGross - tbPaid, 2);
+
+						// Only rows with an open balance are copied: not fully paid, not flagged
+						// deleted, and of type 1 to 5. For type 1 with net 100, tax 20 and paid 50,
+						// the row stores amount 120, paid 50 and balance 70. For the same figures as a
+						// type that is flipped, the row stores -120, -50 and -70.
+						if (tbGross != tbPaid && tbDeleted != 1 && tbType > 0 && tbType < 6)
+						{
+							frmMain.SendStatusMessage("Refreshing Transaction: " + salesHeaderData.Fields["INV_REF"].Value + " for Customer: " + salesHeaderData.Fields["ACCOUNT_REF"].Value);
+
+							insertCommand.Parameters["@T_CCode"].Value = (salesHeaderData.Fields["ACCOUNT_REF"].Value == "") ? System.DBNull.Value : salesHeaderData.Fields["ACCOUNT_REF"].Value;
+							insertCommand.Parameters["@T_Date"].Value = salesHeaderData.Fields["DATE"].Value;
+							// An empty invoice reference is stored as 0, not as null.
+							insertCommand.Parameters["@T_InvRef"].Value = (salesHeaderData.Fields["INV_REF"].Value == "") ? 0 : salesHeaderData.Fields["INV_REF"].Value;
+							insertCommand.Parameters["@T_Desc"].Value = (salesHeaderData.Fields["DETAILS"].Value == "") ? System.DBNull.Value : salesHeaderData.Fields["DETAILS"].Value;
+							insertCommand.Parameters["@T_Type"].Value = GVSEPA.SageTransType(salesHeaderData.Fields["TYPE"].Value);
+							insertCommand.Parameters["@T_Amount"].Value = tbGross;
+							insertCommand.Parameters["@T_AmountPaid"].Value = tbPaid;
+							insertCommand.Parameters["@T_Balance"].Value = tbBalance;
+							insertCommand.ExecuteNonQuery();
+						}
 					}
-
-					// The values are rounded to pence before the open-balance test, so tiny
-					// floating-point remainders don't make a settled item look outstanding.
-					tbGross = Math.Round(tbGross, 2);
-					tbPaid = Math.Round(tbPaid, 2);
-					double tbBalance = Math.Round(tbGross - tbPaid, 2);
-
-					// Only rows with an open balance are copied: not fully paid, not flagged
-					// deleted, and of type 1 to 5. For type 1 with net 100, tax 20 and paid 50,
-					// the row stores amount 120, paid 50 and balance 70. For the same figures as a
-					// type that is flipped, the row stores -120, -50 and -70.
-					if (tbGross != tbPaid && tbDeleted != 1 && tbType > 0 && tbType < 6)
-					{
-						frmMain.SendStatusMessage("Refreshing Transaction: " + salesHeaderData.Fields["INV_REF"].Value + " for Customer: " + salesHeaderData.Fields["ACCOUNT_REF"].Value);
-
-						insertCommand.Parameters["@T_CCode"].Value = (salesHeaderData.Fields["ACCOUNT_REF"].Value == "") ? System.DBNull.Value : salesHeaderData.Fields["ACCOUNT_REF"].Value;
-						insertCommand.Parameters["@T_Date"].Value = salesHeaderData.Fields["DATE"].Value;
-						// An empty invoice reference is stored as 0, not as null.
-						insertCommand.Parameters["@T_InvRef"].Value = (salesHeaderData.Fields["INV_REF"].Value == "") ? 0 : salesHeaderData.Fields["INV_REF"].Value;
-						insertCommand.Parameters["@T_Desc"].Value = (salesHeaderData.Fields["DETAILS"].Value == "") ? System.DBNull.Value : salesHeaderData.Fields["DETAILS"].Value;
-						insertCommand.Parameters["@T_Type"].Value = GVSEPA.SageTransType(salesHeaderData.Fields["TYPE"].Value);
-						insertCommand.Parameters["@T_Amount"].Value = tbGross;
-						insertCommand.Parameters["@T_AmountPaid"].Value = tbPaid;
-						insertCommand.Parameters["@T_Balance"].Value = tbBalance;
-						insertCommand.ExecuteNonQuery();
-					}
-				}
-				while (salesHeaderData.MoveNext());
+					while (salesHeaderData.MoveNext());
 
 				frmMain.SendStatusMessage("Refresh Finished");
 				// The connection and workspace are closed here on success, and by the finally

@@ -62,24 +62,24 @@ namespace SEPA_DD
 
                 // The loops run only when MoveFirst finds a record.
                 if (hasCustomers)
-                do
-                {
+                    do
+                    {
 
-                    frmMain.SendStatusMessage(("Refreshing Customer: " + objCus.Fields.Item("ACCOUNT_REF").Value));
+                        frmMain.SendStatusMessage(("Refreshing Customer: " + objCus.Fields.Item("ACCOUNT_REF").Value));
 
-                    // An empty field is stored as NULL, but NAME is stored as a single space so
-                    // every row has a name.
-                    cmdInsert.Parameters["@ACCOUNT_REF"].Value = objCus.Fields.Item("ACCOUNT_REF").Value == "" ? System.DBNull.Value : objCus.Fields.Item("ACCOUNT_REF").Value;
-                    cmdInsert.Parameters["@NAME"].Value = objCus.Fields.Item("NAME").Value == "" ? " " : objCus.Fields.Item("NAME").Value;
-                    cmdInsert.Parameters["@ADDRESS_1"].Value = objCus.Fields.Item("ADDRESS_1").Value == "" ? System.DBNull.Value : objCus.Fields.Item("ADDRESS_1").Value;
-                    cmdInsert.Parameters["@ADDRESS_2"].Value = objCus.Fields.Item("ADDRESS_2").Value == "" ? System.DBNull.Value : objCus.Fields.Item("ADDRESS_2").Value;
-                    cmdInsert.Parameters["@ADDRESS_3"].Value = objCus.Fields.Item("ADDRESS_3").Value == "" ? System.DBNull.Value : objCus.Fields.Item("ADDRESS_3").Value;
-                    cmdInsert.Parameters["@ADDRESS_4"].Value = objCus.Fields.Item("ADDRESS_4").Value == "" ? System.DBNull.Value : objCus.Fields.Item("ADDRESS_4").Value;
-                    cmdInsert.Parameters["@ADDRESS_5"].Value = objCus.Fields.Item("ADDRESS_5").Value == "" ? System.DBNull.Value : objCus.Fields.Item("ADDRESS_5").Value;
+                        // An empty field is stored as NULL, but NAME is stored as a single space so
+                        // every row has a name.
+                        cmdInsert.Parameters["@ACCOUNT_REF"].Value = objCus.Fields.Item("ACCOUNT_REF").Value == "" ? System.DBNull.Value : objCus.Fields.Item("ACCOUNT_REF").Value;
+                        cmdInsert.Parameters["@NAME"].Value = objCus.Fields.Item("NAME").Value == "" ? " " : objCus.Fields.Item("NAME").Value;
+                        cmdInsert.Parameters["@ADDRESS_1"].Value = objCus.Fields.Item("ADDRESS_1").Value == "" ? System.DBNull.Value : objCus.Fields.Item("ADDRESS_1").Value;
+                        cmdInsert.Parameters["@ADDRESS_2"].Value = objCus.Fields.Item("ADDRESS_2").Value == "" ? System.DBNull.Value : objCus.Fields.Item("ADDRESS_2").Value;
+                        cmdInsert.Parameters["@ADDRESS_3"].Value = objCus.Fields.Item("ADDRESS_3").Value == "" ? System.DBNull.Value : objCus.Fields.Item("ADDRESS_3").Value;
+                        cmdInsert.Parameters["@ADDRESS_4"].Value = objCus.Fields.Item("ADDRESS_4").Value == "" ? System.DBNull.Value : objCus.Fields.Item("ADDRESS_4").Value;
+                        cmdInsert.Parameters["@ADDRESS_5"].Value = objCus.Fields.Item("ADDRESS_5").Value == "" ? System.DBNull.Value : objCus.Fields.Item("ADDRESS_5").Value;
 
-                    cmdInsert.ExecuteNonQuery();
+                        cmdInsert.ExecuteNonQuery();
 
-                } while (objCus.MoveNext() == true);
+                    } while (objCus.MoveNext() == true);
 
                 // The VALUES list is matched to the parameters in the order they are added, not by
                 // name, because OleDb binds positionally; the first added (@T_CCode) fills
@@ -103,56 +103,56 @@ namespace SEPA_DD
                 int IsPaid, TrType;
 
                 if (hasTrans)
-                do
-                {
-                    // The gross amount is net plus tax, e.g. 100.00 net + 20.00 tax = 120.00.
-                    TB = objTrans.Fields.Item("NET_AMOUNT").Value;
-                    TT = objTrans.Fields.Item("AMOUNT_PAID").Value == 0 ? 0 : objTrans.Fields.Item("AMOUNT_PAID").Value;
-                    IsPaid = objTrans.Fields.Item("DELETED_FLAG").Value;
-                    TrType = 0;
-                    TrType = objTrans.Fields.Item("TYPE").Value;
-
-                    TC = objTrans.Fields.Item("TAX_AMOUNT").Value == 0 ? 0 : objTrans.Fields.Item("TAX_AMOUNT").Value;
-                    TB += TC;
-
-                    // Types 2 to 5 are stored with amount and paid portion negated, so an
-                    // outstanding value of 50.00 with 20.00 paid becomes -50.00 and -20.00, giving
-                    // a balance of -30.00.
-                    if (TrType > 1 && TrType < 6)
+                    do
                     {
-                        TB = -TB;
-                        TT = -TT;
-                    }
+                        // The gross amount is net plus tax, e.g. 100.00 net + 20.00 tax = 120.00.
+                        TB = objTrans.Fields.Item("NET_AMOUNT").Value;
+                        TT = objTrans.Fields.Item("AMOUNT_PAID").Value == 0 ? 0 : objTrans.Fields.Item("AMOUNT_PAID").Value;
+                        IsPaid = objTrans.Fields.Item("DELETED_FLAG").Value;
+                        TrType = 0;
+                        TrType = objTrans.Fields.Item("TYPE").Value;
 
-                    // Amount and paid portion are rounded to two places before they are compared,
-                    // so floating-point residue after adding tax does not make a settled item look
-                    // open.
-                    TB = Math.Round(TB, 2);
-                    TT = Math.Round(TT, 2);
-                    TD = Math.Round((TB - TT), 2);
+                        TC = objTrans.Fields.Item("TAX_AMOUNT").Value == 0 ? 0 : objTrans.Fields.Item("TAX_AMOUNT").Value;
+                        TB += TC;
 
-                    // Only items still owing, not flagged deleted and of types 1 to 5 are copied;
-                    // every other record is skipped without a status message.
-                    if (TB != TT && IsPaid != 1 && TrType > 0 && TrType < 6)
-                    {
-                        frmMain.SendStatusMessage(("Refreshing Transaction: " + objTrans.Fields.Item("INV_REF").Value + " for Customer: " + objTrans.Fields.Item("ACCOUNT_REF").Value));
+                        // Types 2 to 5 are stored with amount and paid portion negated, so an
+                        // outstanding value of 50.00 with 20.00 paid becomes -50.00 and -20.00, giving
+                        // a balance of -30.00.
+                        if (TrType > 1 && TrType < 6)
+                        {
+                            TB = -TB;
+                            TT = -TT;
+                        }
 
-                        cmdInsert.Parameters["@T_CCode"].Value = objTrans.Fields.Item("ACCOUNT_REF").Value == "" ? System.DBNull.Value : objTrans.Fields.Item("ACCOUNT_REF").Value;
+                        // Amount and paid portion are rounded to two places before they are compared,
+                        // so floating-point residue after adding tax does not make a settled item look
+                        // open.
+                        TB = Math.Round(TB, 2);
+                        TT = Math.Round(TT, 2);
+                        TD = Math.Round((TB - TT), 2);
 
-                        cmdInsert.Parameters["@T_Date"].Value = objTrans.Fields.Item("DATE").Value;
-                        // An empty invoice reference is stored as 0 rather than NULL.
-                        cmdInsert.Parameters["@T_InvRef"].Value = objTrans.Fields.Item("INV_REF").Value == "" ? 0 : objTrans.Fields.Item("INV_REF").Value;
-                        cmdInsert.Parameters["@T_Desc"].Value = objTrans.Fields.Item("DETAILS").Value == "" ? System.DBNull.Value : objTrans.Fields.Item("DETAILS").Value;
-                        cmdInsert.Parameters["@T_Type"].Value = GVSEPA.SageTransType(objTrans.Fields.Item("TYPE").Value);
+                        // Only items still owing, not flagged deleted and of types 1 to 5 are copied;
+                        // every other record is skipped without a status message.
+                        if (TB != TT && IsPaid != 1 && TrType > 0 && TrType < 6)
+                        {
+                            frmMain.SendStatusMessage(("Refreshing Transaction: " + objTrans.Fields.Item("INV_REF").Value + " for Customer: " + objTrans.Fields.Item("ACCOUNT_REF").Value));
 
-                        cmdInsert.Parameters["@T_Amount"].Value = TB;
-                        cmdInsert.Parameters["@T_AmountPaid"].Value = TT;
-                        cmdInsert.Parameters["@T_Balance"].Value = TD;
+                            cmdInsert.Parameters["@T_CCode"].Value = objTrans.Fields.Item("ACCOUNT_REF").Value == "" ? System.DBNull.Value : objTrans.Fields.Item("ACCOUNT_REF").Value;
 
-                        cmdInsert.ExecuteNonQuery();
-                    }
+                            cmdInsert.Parameters["@T_Date"].Value = objTrans.Fields.Item("DATE").Value;
+                            // An empty invoice reference is stored as 0 rather than NULL.
+                            cmdInsert.Parameters["@T_InvRef"].Value = objTrans.Fields.Item("INV_REF").Value == "" ? 0 : objTrans.Fields.Item("INV_REF").Value;
+                            cmdInsert.Parameters["@T_Desc"].Value = objTrans.Fields.Item("DETAILS").Value == "" ? System.DBNull.Value : objTrans.Fields.Item("DETAILS").Value;
+                            cmdInsert.Parameters["@T_Type"].Value = GVSEPA.SageTransType(objTrans.Fields.Item("TYPE").Value);
 
-                } while (objTrans.MoveNext() == true);
+                            cmdInsert.Parameters["@T_Amount"].Value = TB;
+                            cmdInsert.Parameters["@T_AmountPaid"].Value = TT;
+                            cmdInsert.Parameters["@T_Balance"].Value = TD;
+
+                            cmdInsert.ExecuteNonQuery();
+                        }
+
+                    } while (objTrans.MoveNext() == true);
 
                 frmMain.SendStatusMessage(("Refresh Finished"));
 

@@ -57,22 +57,22 @@ namespace SEPA_DD
                 cmd.Parameters.Add("@ADDRESS_4", OleDbType.VarChar, 60);
                 cmd.Parameters.Add("@ADDRESS_5", OleDbType.VarChar, 60);
                 if (anyCus)
-                do
-                {
-                    frmMain.SendStatusMessage("Refreshing Customer: " + cus.Fields.Item("ACCOUNT_REF").Value);
+                    do
+                    {
+                        frmMain.SendStatusMessage("Refreshing Customer: " + cus.Fields.Item("ACCOUNT_REF").Value);
 
-                    // An empty source field is stored as DBNull. NAME gets a single space instead,
-                    // so it is never null.
-                    cmd.Parameters["@ACCOUNT_REF"].Value = (cus.Fields.Item("ACCOUNT_REF").Value != "") ? cus.Fields.Item("ACCOUNT_REF").Value : System.DBNull.Value;
-                    cmd.Parameters["@NAME"].Value = (cus.Fields.Item("NAME").Value != "") ? cus.Fields.Item("NAME").Value : " ";
+                        // An empty source field is stored as DBNull. NAME gets a single space instead,
+                        // so it is never null.
+                        cmd.Parameters["@ACCOUNT_REF"].Value = (cus.Fields.Item("ACCOUNT_REF").Value != "") ? cus.Fields.Item("ACCOUNT_REF").Value : System.DBNull.Value;
+                        cmd.Parameters["@NAME"].Value = (cus.Fields.Item("NAME").Value != "") ? cus.Fields.Item("NAME").Value : " ";
 
-                    cmd.Parameters["@ADDRESS_1"].Value = (cus.Fields.Item("ADDRESS_1").Value != "") ? cus.Fields.Item("ADDRESS_1").Value : System.DBNull.Value;
-                    cmd.Parameters["@ADDRESS_2"].Value = (cus.Fields.Item("ADDRESS_2").Value != "") ? cus.Fields.Item("ADDRESS_2").Value : System.DBNull.Value;
-                    cmd.Parameters["@ADDRESS_3"].Value = (cus.Fields.Item("ADDRESS_3").Value != "") ? cus.Fields.Item("ADDRESS_3").Value : System.DBNull.Value;
-                    cmd.Parameters["@ADDRESS_4"].Value = (cus.Fields.Item("ADDRESS_4").Value != "") ? cus.Fields.Item("ADDRESS_4").Value : System.DBNull.Value;
-                    cmd.Parameters["@ADDRESS_5"].Value = (cus.Fields.Item("ADDRESS_5").Value != "") ? cus.Fields.Item("ADDRESS_5").Value : System.DBNull.Value;
-                    cmd.ExecuteNonQuery();
-                }  while (cus.MoveNext());
+                        cmd.Parameters["@ADDRESS_1"].Value = (cus.Fields.Item("ADDRESS_1").Value != "") ? cus.Fields.Item("ADDRESS_1").Value : System.DBNull.Value;
+                        cmd.Parameters["@ADDRESS_2"].Value = (cus.Fields.Item("ADDRESS_2").Value != "") ? cus.Fields.Item("ADDRESS_2").Value : System.DBNull.Value;
+                        cmd.Parameters["@ADDRESS_3"].Value = (cus.Fields.Item("ADDRESS_3").Value != "") ? cus.Fields.Item("ADDRESS_3").Value : System.DBNull.Value;
+                        cmd.Parameters["@ADDRESS_4"].Value = (cus.Fields.Item("ADDRESS_4").Value != "") ? cus.Fields.Item("ADDRESS_4").Value : System.DBNull.Value;
+                        cmd.Parameters["@ADDRESS_5"].Value = (cus.Fields.Item("ADDRESS_5").Value != "") ? cus.Fields.Item("ADDRESS_5").Value : System.DBNull.Value;
+                        cmd.ExecuteNonQuery();
+                    }  while (cus.MoveNext());
 
                 bool anySls = sls.MoveFirst();
 
@@ -89,53 +89,53 @@ namespace SEPA_DD
                 cmd.Parameters.Add("@T_Balance", OleDbType.Double);
 
                 if (anySls)
-                do
-                {
-                    // The stored amount is gross: net plus tax.
-                    double amt = sls.Fields.Item("NET_AMOUNT").Value;
-                    double paid = (sls.Fields.Item("AMOUNT_PAID").Value != 0) ? sls.Fields.Item("AMOUNT_PAID").Value : 0;
-                    int del = sls.Fields.Item("DELETED_FLAG").Value;
-                    int typ = 0;
-                    typ = sls.Fields.Item("TYPE").Value;
-
-                    double vat = (sls.Fields.Item("TAX_AMOUNT").Value != 0) ? sls.Fields.Item("TAX_AMOUNT").Value : 0;
-                    amt = amt + vat;
-
-                    // Types 2 to 5 have their signs flipped. For example, net 100, tax 20 and paid
-                    // 50 become amount -120, paid -50 and balance -70.
-                    if (typ > 1 && typ < 6)
+                    do
                     {
-                        amt = -amt;
-                        paid = -paid;
-                    }
+                        // The stored amount is gross: net plus tax.
+                        double amt = sls.Fields.Item("NET_AMOUNT").Value;
+                        double paid = (sls.Fields.Item("AMOUNT_PAID").Value != 0) ? sls.Fields.Item("AMOUNT_PAID").Value : 0;
+                        int del = sls.Fields.Item("DELETED_FLAG").Value;
+                        int typ = 0;
+                        typ = sls.Fields.Item("TYPE").Value;
 
-                    // Rounding to 2 places before the amt != paid test keeps floating-point
-                    // residue from making a settled item look open. For example, 100.00000001 and
-                    // 100 both become 100.
-                    amt = Math.Round(amt, 2);
-                    paid = Math.Round(paid, 2);
-                    double bal = Math.Round(amt-paid, 2);
-                    // Rows are skipped when fully paid, when DELETED_FLAG is 1, or when TYPE is
-                    // outside 1 to 5. Only types 1 to 5 reach the table.
-                    if (amt != paid && del!=1 && typ > 0 && typ < 6)
-                    {
-                        frmMain.SendStatusMessage("Refreshing Transaction: " + sls.Fields.Item("INV_REF").Value + " for Customer: " + sls.Fields.Item("ACCOUNT_REF").Value);
-                        cmd.Parameters["@T_CCode"].Value = (sls.Fields.Item("ACCOUNT_REF").Value != "") ? sls.Fields.Item("ACCOUNT_REF").Value : System.DBNull.Value;
-                        cmd.Parameters["@T_Date"].Value = sls.Fields.Item("DATE").Value;
-                        // An empty INV_REF is stored as 0, not null.
-                        cmd.Parameters["@T_InvRef"].Value = (sls.Fields.Item("INV_REF").Value != "") ? sls.Fields.Item("INV_REF").Value : 0;
-                        cmd.Parameters["@T_Desc"].Value = (sls.Fields.Item("DETAILS").Value != "") ? sls.Fields.Item("DETAILS").Value : System.DBNull.Value;
-                        // The type is stored as the text returned by GVSEPA.SageTransType, not as
-                        // the raw number.
-                        cmd.Parameters["@T_Type"].Value = GVSEPA.SageTransType(sls.Fields.Item("TYPE").Value);
-                        cmd.Parameters["@T_Amount"].Value = amt;
-                        cmd.Parameters["@T_AmountPaid"].Value = paid;
-                        cmd.Parameters["@T_Balance"].Value = bal;
+                        double vat = (sls.Fields.Item("TAX_AMOUNT").Value != 0) ? sls.Fields.Item("TAX_AMOUNT").Value : 0;
+                        amt = amt + vat;
+
+                        // Types 2 to 5 have their signs flipped. For example, net 100, tax 20 and paid
+                        // 50 become amount -120, paid -50 and balance -70.
+                        if (typ > 1 && typ < 6)
+                        {
+                            amt = -amt;
+                            paid = -paid;
+                        }
+
+                        // Rounding to 2 places before the amt != paid test keeps floating-point
+                        // residue from making a settled item look open. For example, 100.00000001 and
+                        // 100 both become 100.
+                        amt = Math.Round(amt, 2);
+                        paid = Math.Round(paid, 2);
+                        double bal = Math.Round(amt-paid, 2);
+                        // Rows are skipped when fully paid, when DELETED_FLAG is 1, or when TYPE is
+                        // outside 1 to 5. Only types 1 to 5 reach the table.
+                        if (amt != paid && del!=1 && typ > 0 && typ < 6)
+                        {
+                            frmMain.SendStatusMessage("Refreshing Transaction: " + sls.Fields.Item("INV_REF").Value + " for Customer: " + sls.Fields.Item("ACCOUNT_REF").Value);
+                            cmd.Parameters["@T_CCode"].Value = (sls.Fields.Item("ACCOUNT_REF").Value != "") ? sls.Fields.Item("ACCOUNT_REF").Value : System.DBNull.Value;
+                            cmd.Parameters["@T_Date"].Value = sls.Fields.Item("DATE").Value;
+                            // An empty INV_REF is stored as 0, not null.
+                            cmd.Parameters["@T_InvRef"].Value = (sls.Fields.Item("INV_REF").Value != "") ? sls.Fields.Item("INV_REF").Value : 0;
+                            cmd.Parameters["@T_Desc"].Value = (sls.Fields.Item("DETAILS").Value != "") ? sls.Fields.Item("DETAILS").Value : System.DBNull.Value;
+                            // The type is stored as the text returned by GVSEPA.SageTransType, not as
+                            // the raw number.
+                            cmd.Parameters["@T_Type"].Value = GVSEPA.SageTransType(sls.Fields.Item("TYPE").Value);
+                            cmd.Parameters["@T_Amount"].Value = amt;
+                            cmd.Parameters["@T_AmountPaid"].Value = paid;
+                            cmd.Parameters["@T_Balance"].Value = bal;
                         
-                        cmd.ExecuteNonQuery();
-                    }
+                            cmd.ExecuteNonQuery();
+                        }
                     
-                } while (sls.MoveNext());
+                    } while (sls.MoveNext());
                 frmMain.SendStatusMessage("Refresh Finished");
                 tran.Commit();
                 conn.Close();

@@ -59,21 +59,21 @@ namespace SEPA_DD
                 // When MoveFirst finds a record, the body runs once before MoveNext is first
                 // tested, so the record reached by MoveFirst is written.
                 if (HasCustomers)
-                do
-                {
-                    frmMain.SendStatusMessage("Refreshing Customer: " + objSalesView.Fields["ACCOUNT_REF"].Value);
-                    // Empty Sage strings are stored as NULL, except NAME, which gets a single
-                    // space instead.
-                    Command.Parameters["@ACCOUNT_REF"].Value = (objSalesView.Fields["ACCOUNT_REF"].Value != "" ? objSalesView.Fields["ACCOUNT_REF"].Value : DBNull.Value);
-                    Command.Parameters["@NAME"].Value = (objSalesView.Fields["NAME"].Value != "" ? objSalesView.Fields["NAME"].Value : " ");
-                    Command.Parameters["@ADDRESS_1"].Value = (objSalesView.Fields["ADDRESS_1"].Value != "" ? objSalesView.Fields["ADDRESS_1"].Value : DBNull.Value);
-                    Command.Parameters["@ADDRESS_2"].Value = (objSalesView.Fields["ADDRESS_2"].Value != "" ? objSalesView.Fields["ADDRESS_2"].Value : DBNull.Value);
-                    Command.Parameters["@ADDRESS_3"].Value = (objSalesView.Fields["ADDRESS_3"].Value != "" ? objSalesView.Fields["ADDRESS_3"].Value : DBNull.Value);
-                    Command.Parameters["@ADDRESS_4"].Value = (objSalesView.Fields["ADDRESS_4"].Value != "" ? objSalesView.Fields["ADDRESS_4"].Value : DBNull.Value);
-                    Command.Parameters["@ADDRESS_5"].Value = (objSalesView.Fields["ADDRESS_5"].Value != "" ? objSalesView.Fields["ADDRESS_5"].Value : DBNull.Value);
-                    Command.ExecuteNonQuery();
-                }
-                while (objSalesView.MoveNext());
+                    do
+                    {
+                        frmMain.SendStatusMessage("Refreshing Customer: " + objSalesView.Fields["ACCOUNT_REF"].Value);
+                        // Empty Sage strings are stored as NULL, except NAME, which gets a single
+                        // space instead.
+                        Command.Parameters["@ACCOUNT_REF"].Value = (objSalesView.Fields["ACCOUNT_REF"].Value != "" ? objSalesView.Fields["ACCOUNT_REF"].Value : DBNull.Value);
+                        Command.Parameters["@NAME"].Value = (objSalesView.Fields["NAME"].Value != "" ? objSalesView.Fields["NAME"].Value : " ");
+                        Command.Parameters["@ADDRESS_1"].Value = (objSalesView.Fields["ADDRESS_1"].Value != "" ? objSalesView.Fields["ADDRESS_1"].Value : DBNull.Value);
+                        Command.Parameters["@ADDRESS_2"].Value = (objSalesView.Fields["ADDRESS_2"].Value != "" ? objSalesView.Fields["ADDRESS_2"].Value : DBNull.Value);
+                        Command.Parameters["@ADDRESS_3"].Value = (objSalesView.Fields["ADDRESS_3"].Value != "" ? objSalesView.Fields["ADDRESS_3"].Value : DBNull.Value);
+                        Command.Parameters["@ADDRESS_4"].Value = (objSalesView.Fields["ADDRESS_4"].Value != "" ? objSalesView.Fields["ADDRESS_4"].Value : DBNull.Value);
+                        Command.Parameters["@ADDRESS_5"].Value = (objSalesView.Fields["ADDRESS_5"].Value != "" ? objSalesView.Fields["ADDRESS_5"].Value : DBNull.Value);
+                        Command.ExecuteNonQuery();
+                    }
+                    while (objSalesView.MoveNext());
 
                 // Refresh Sage Transactions
                 bool HasHeaders = objSalesViewHdr.MoveFirst();
@@ -102,58 +102,58 @@ namespace SEPA_DD
                 // Every header record is read, and the filter below decides which ones are
                 // written.
                 if (HasHeaders)
-                do
-                {
-                    T_Amount = objSalesViewHdr.Fields["NET_AMOUNT"].Value;
-                    T_AmountPaid = (objSalesViewHdr.Fields["AMOUNT_PAID"].Value != 0 ? objSalesViewHdr.Fields["AMOUNT_PAID"].Value : 0);
-
-                    Deleted = objSalesViewHdr.Fields["DELETED_FLAG"].Value;
-                    T_Type = 0; T_Type = objSalesViewHdr.Fields["TYPE"].Value;
-                    T_Tax = (objSalesViewHdr.Fields["TAX_AMOUNT"].Value != 0 ? objSalesViewHdr.Fields["TAX_AMOUNT"].Value : 0);
-                    // The stored amount is gross, meaning net plus tax.
-                    T_Amount = T_Amount + T_Tax;
-
-                    // Types 2 to 5 are stored with both amount and amount paid negated, so their
-                    // balances carry the opposite sign. For example, net 100 plus tax 20 with type
-                    // 3 gives an amount of -120.
-                    if (T_Type > 1 && T_Type < 6)
-                    { 
-                        T_Amount = -T_Amount;
-                        T_AmountPaid = -T_AmountPaid;
-                    }
-
-                    // Rounding to two places before the open-item test keeps floating-point
-                    // residue from making a settled record look unpaid. For example, 99.999999
-                    // rounds to 100.00.
-                    T_Amount = Math.Round(T_Amount, 2);
-                    T_AmountPaid = Math.Round(T_AmountPaid, 2);
-
-                    // Balance is taken from the already signed and rounded values. For example, an
-                    // amount of -120.00 with -20.00 paid gives -100.00.
-                    T_Balance = Math.Round(T_Amount - T_AmountPaid, 2);
-
-                    // Only open items are kept: the rounded amount differs from the rounded amount
-                    // paid, the record is not flagged deleted, and the type is 1 to 5. Fully paid,
-                    // deleted or other-typed records are skipped.
-                    if (T_Amount != T_AmountPaid && Deleted != 1 && T_Type > 0 && T_Type < 6)
+                    do
                     {
-                        frmMain.SendStatusMessage("Refreshing Transaction: " + objSalesViewHdr.Fields["INV_REF"].Value + " for Customer: " + objSalesViewHdr.Fields["ACCOUNT_REF"].Value);
-                        Command.Parameters["@T_CCode"].Value = (objSalesViewHdr.Fields["ACCOUNT_REF"].Value != "" ? objSalesViewHdr.Fields["ACCOUNT_REF"].Value : DBNull.Value);
-                        Command.Parameters["@T_Date"].Value = objSalesViewHdr.Fields["DATE"].Value;
-                        // An empty invoice reference is stored as 0 rather than NULL.
-                        Command.Parameters["@T_InvRef"].Value = (objSalesViewHdr.Fields["INV_REF"].Value != "" ? objSalesViewHdr.Fields["INV_REF"].Value : 0);
-                        Command.Parameters["@T_Desc"].Value = (objSalesViewHdr.Fields["DETAILS"].Value != "" ? objSalesViewHdr.Fields["DETAILS"].Value : DBNull.Value);
-                        // The numeric type is converted to its text form by GVSEPA.SageTransType
-                        // before it is stored.
-                        Command.Parameters["@T_Type"].Value = GVSEPA.SageTransType(objSalesViewHdr.Fields["TYPE"].Value);
-                        Command.Parameters["@T_Amount"].Value = T_Amount;
-                        Command.Parameters["@T_AmountPaid"].Value = T_AmountPaid;
-                        Command.Parameters["@T_Balance"].Value = T_Balance;
-                        Command.ExecuteNonQuery();
-                    }
+                        T_Amount = objSalesViewHdr.Fields["NET_AMOUNT"].Value;
+                        T_AmountPaid = (objSalesViewHdr.Fields["AMOUNT_PAID"].Value != 0 ? objSalesViewHdr.Fields["AMOUNT_PAID"].Value : 0);
 
-                }
-                while (objSalesViewHdr.MoveNext());
+                        Deleted = objSalesViewHdr.Fields["DELETED_FLAG"].Value;
+                        T_Type = 0; T_Type = objSalesViewHdr.Fields["TYPE"].Value;
+                        T_Tax = (objSalesViewHdr.Fields["TAX_AMOUNT"].Value != 0 ? objSalesViewHdr.Fields["TAX_AMOUNT"].Value : 0);
+                        // The stored amount is gross, meaning net plus tax.
+                        T_Amount = T_Amount + T_Tax;
+
+                        // Types 2 to 5 are stored with both amount and amount paid negated, so their
+                        // balances carry the opposite sign. For example, net 100 plus tax 20 with type
+                        // 3 gives an amount of -120.
+                        if (T_Type > 1 && T_Type < 6)
+                        { 
+                            T_Amount = -T_Amount;
+                            T_AmountPaid = -T_AmountPaid;
+                        }
+
+                        // Rounding to two places before the open-item test keeps floating-point
+                        // residue from making a settled record look unpaid. For example, 99.999999
+                        // rounds to 100.00.
+                        T_Amount = Math.Round(T_Amount, 2);
+                        T_AmountPaid = Math.Round(T_AmountPaid, 2);
+
+                        // Balance is taken from the already signed and rounded values. For example, an
+                        // amount of -120.00 with -20.00 paid gives -100.00.
+                        T_Balance = Math.Round(T_Amount - T_AmountPaid, 2);
+
+                        // Only open items are kept: the rounded amount differs from the rounded amount
+                        // paid, the record is not flagged deleted, and the type is 1 to 5. Fully paid,
+                        // deleted or other-typed records are skipped.
+                        if (T_Amount != T_AmountPaid && Deleted != 1 && T_Type > 0 && T_Type < 6)
+                        {
+                            frmMain.SendStatusMessage("Refreshing Transaction: " + objSalesViewHdr.Fields["INV_REF"].Value + " for Customer: " + objSalesViewHdr.Fields["ACCOUNT_REF"].Value);
+                            Command.Parameters["@T_CCode"].Value = (objSalesViewHdr.Fields["ACCOUNT_REF"].Value != "" ? objSalesViewHdr.Fields["ACCOUNT_REF"].Value : DBNull.Value);
+                            Command.Parameters["@T_Date"].Value = objSalesViewHdr.Fields["DATE"].Value;
+                            // An empty invoice reference is stored as 0 rather than NULL.
+                            Command.Parameters["@T_InvRef"].Value = (objSalesViewHdr.Fields["INV_REF"].Value != "" ? objSalesViewHdr.Fields["INV_REF"].Value : 0);
+                            Command.Parameters["@T_Desc"].Value = (objSalesViewHdr.Fields["DETAILS"].Value != "" ? objSalesViewHdr.Fields["DETAILS"].Value : DBNull.Value);
+                            // The numeric type is converted to its text form by GVSEPA.SageTransType
+                            // before it is stored.
+                            Command.Parameters["@T_Type"].Value = GVSEPA.SageTransType(objSalesViewHdr.Fields["TYPE"].Value);
+                            Command.Parameters["@T_Amount"].Value = T_Amount;
+                            Command.Parameters["@T_AmountPaid"].Value = T_AmountPaid;
+                            Command.Parameters["@T_Balance"].Value = T_Balance;
+                            Command.ExecuteNonQuery();
+                        }
+
+                    }
+                    while (objSalesViewHdr.MoveNext());
 
                 // Close Up	
                 frmMain.SendStatusMessage("Refresh Finished");

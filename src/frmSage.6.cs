@@ -57,23 +57,23 @@ namespace SEPA_DD
                 // The loop body runs for the current record before MoveNext is checked, so the
                 // first record is processed; it runs only when MoveFirst found one.
                 if (hasCustomer)
-                do
-                {
-                    frmMain.SendStatusMessage("Refreshing Customer: " + customer.Fields.Item("ACCOUNT_REF").Value);
-                    // Empty strings from the company data are stored as nulls in the local table.
-                    cmdInsCus.Parameters["@ACCOUNT_REF"].Value = customer.Fields.Item("ACCOUNT_REF").Value == "" ? DBNull.Value : customer.Fields.Item("ACCOUNT_REF").Value;
-                    // An empty name is stored as a single space rather than null, so NAME always
-                    // holds a value.
-                    cmdInsCus.Parameters["@NAME"].Value = customer.Fields.Item("NAME").Value == "" ? " " : customer.Fields.Item("NAME").Value;
-                    cmdInsCus.Parameters["@ADDRESS_1"].Value = customer.Fields.Item("ADDRESS_1").Value == "" ? DBNull.Value : customer.Fields.Item("ADDRESS_1").Value;
-                    cmdInsCus.Parameters["@ADDRESS_2"].Value = customer.Fields.Item("ADDRESS_2").Value == "" ? DBNull.Value : customer.Fields.Item("ADDRESS_2").Value;
-                    cmdInsCus.Parameters["@ADDRESS_3"].Value = customer.Fields.Item("ADDRESS_3").Value == "" ? DBNull.Value : customer.Fields.Item("ADDRESS_3").Value;
-                    cmdInsCus.Parameters["@ADDRESS_4"].Value = customer.Fields.Item("ADDRESS_4").Value == "" ? DBNull.Value : customer.Fields.Item("ADDRESS_4").Value;
-                    cmdInsCus.Parameters["@ADDRESS_5"].Value = customer.Fields.Item("ADDRESS_5").Value == "" ? DBNull.Value : customer.Fields.Item("ADDRESS_5").Value;
+                    do
+                    {
+                        frmMain.SendStatusMessage("Refreshing Customer: " + customer.Fields.Item("ACCOUNT_REF").Value);
+                        // Empty strings from the company data are stored as nulls in the local table.
+                        cmdInsCus.Parameters["@ACCOUNT_REF"].Value = customer.Fields.Item("ACCOUNT_REF").Value == "" ? DBNull.Value : customer.Fields.Item("ACCOUNT_REF").Value;
+                        // An empty name is stored as a single space rather than null, so NAME always
+                        // holds a value.
+                        cmdInsCus.Parameters["@NAME"].Value = customer.Fields.Item("NAME").Value == "" ? " " : customer.Fields.Item("NAME").Value;
+                        cmdInsCus.Parameters["@ADDRESS_1"].Value = customer.Fields.Item("ADDRESS_1").Value == "" ? DBNull.Value : customer.Fields.Item("ADDRESS_1").Value;
+                        cmdInsCus.Parameters["@ADDRESS_2"].Value = customer.Fields.Item("ADDRESS_2").Value == "" ? DBNull.Value : customer.Fields.Item("ADDRESS_2").Value;
+                        cmdInsCus.Parameters["@ADDRESS_3"].Value = customer.Fields.Item("ADDRESS_3").Value == "" ? DBNull.Value : customer.Fields.Item("ADDRESS_3").Value;
+                        cmdInsCus.Parameters["@ADDRESS_4"].Value = customer.Fields.Item("ADDRESS_4").Value == "" ? DBNull.Value : customer.Fields.Item("ADDRESS_4").Value;
+                        cmdInsCus.Parameters["@ADDRESS_5"].Value = customer.Fields.Item("ADDRESS_5").Value == "" ? DBNull.Value : customer.Fields.Item("ADDRESS_5").Value;
 
-                    cmdInsCus.ExecuteNonQuery();
+                        cmdInsCus.ExecuteNonQuery();
 
-                } while (customer.MoveNext()); // moves to next record in table
+                    } while (customer.MoveNext()); // moves to next record in table
 
                 bool hasTrans = salTrans.MoveFirst();
 
@@ -94,56 +94,56 @@ namespace SEPA_DD
                 cmdInsSalTrans.Parameters.Add("@T_Balance", OleDbType.Double);
 
                 if (hasTrans)
-                do
-                {
-                    double TranAmt = salTrans.Fields.Item("NET_AMOUNT").Value;
-                    double TranAmtPaid = salTrans.Fields.Item("AMOUNT_PAID").Value == 0 ? 0 : salTrans.Fields.Item("AMOUNT_PAID").Value;
-                    int Deleted = salTrans.Fields.Item("DELETED_FLAG").Value;
-                    int TranType = 0;
-
-                    TranType = salTrans.Fields.Item("TYPE").Value;
-
-                    double tax = salTrans.Fields.Item("TAX_AMOUNT").Value == 0 ? 0 : salTrans.Fields.Item("TAX_AMOUNT").Value;
-                    // Tax is added to the net figure so the stored amount is the gross value.
-                    TranAmt += tax;
-
-                    // TYPE 2 to 5 are stored as negative amounts, so their balances offset TYPE 1
-                    // rows. For example, net 100, tax 20 and paid 50 give amount 120, paid 50 and
-                    // balance 70 for TYPE 1, or -120, -50 and -70 for TYPE 3.
-                    if (TranType > 1 && TranType < 6) // = -ive trans
+                    do
                     {
-                        TranAmt = -TranAmt;
-                        TranAmtPaid = -TranAmtPaid;
-                    }
+                        double TranAmt = salTrans.Fields.Item("NET_AMOUNT").Value;
+                        double TranAmtPaid = salTrans.Fields.Item("AMOUNT_PAID").Value == 0 ? 0 : salTrans.Fields.Item("AMOUNT_PAID").Value;
+                        int Deleted = salTrans.Fields.Item("DELETED_FLAG").Value;
+                        int TranType = 0;
 
-                    // Amount and paid are rounded to pence before they are compared. This stops
-                    // leftover fractions from making a settled item look unpaid.
-                    TranAmt = Math.Round(TranAmt, 2);
-                    TranAmtPaid = Math.Round(TranAmtPaid, 2);
-                    double TranBalance = Math.Round(TranAmt - TranAmtPaid, 2);
+                        TranType = salTrans.Fields.Item("TYPE").Value;
 
-                    // Only rows with an open balance are kept: not fully paid, not flagged deleted
-                    // (DELETED_FLAG 1), and TYPE from 1 to 5. TYPE 0 and TYPE 6 or above are
-                    // skipped.
-                    if (TranAmt != TranAmtPaid & Deleted != 1 & TranType > 0 & TranType < 6)
-                    {
-                        frmMain.SendStatusMessage("Refreshing Transaction: " + salTrans.Fields.Item("INV_REF").Value +
-                            " for Customer: " + salTrans.Fields.Item("ACCOUNT_REF").Value);
+                        double tax = salTrans.Fields.Item("TAX_AMOUNT").Value == 0 ? 0 : salTrans.Fields.Item("TAX_AMOUNT").Value;
+                        // Tax is added to the net figure so the stored amount is the gross value.
+                        TranAmt += tax;
 
-                        cmdInsSalTrans.Parameters["@T_CCode"].Value = salTrans.Fields.Item("ACCOUNT_REF").Value == "" ? DBNull.Value : salTrans.Fields.Item("ACCOUNT_REF").Value;
-                        cmdInsSalTrans.Parameters["@T_Date"].Value = salTrans.Fields.Item("DATE").Value;
-                        // An empty invoice reference is stored as 0.
-                        cmdInsSalTrans.Parameters["@T_InvRef"].Value = salTrans.Fields.Item("INV_REF").Value == "" ? 0 : salTrans.Fields.Item("INV_REF").Value;
-                        cmdInsSalTrans.Parameters["@T_Desc"].Value = salTrans.Fields.Item("DETAILS").Value == "" ? DBNull.Value : salTrans.Fields.Item("DETAILS").Value;
-                        // The numeric TYPE is stored as the text returned by GVSEPA.SageTransType.
-                        cmdInsSalTrans.Parameters["@T_Type"].Value = GVSEPA.SageTransType(salTrans.Fields.Item("TYPE").Value);
-                        cmdInsSalTrans.Parameters["@T_Amount"].Value = TranAmt;
-                        cmdInsSalTrans.Parameters["@T_AmountPaid"].Value = TranAmtPaid;
-                        cmdInsSalTrans.Parameters["@T_Balance"].Value = TranBalance;
+                        // TYPE 2 to 5 are stored as negative amounts, so their balances offset TYPE 1
+                        // rows. For example, net 100, tax 20 and paid 50 give amount 120, paid 50 and
+                        // balance 70 for TYPE 1, or -120, -50 and -70 for TYPE 3.
+                        if (TranType > 1 && TranType < 6) // = -ive trans
+                        {
+                            TranAmt = -TranAmt;
+                            TranAmtPaid = -TranAmtPaid;
+                        }
 
-                        cmdInsSalTrans.ExecuteNonQuery();
-                    }
-                } while (salTrans.MoveNext()); // moves to next transaction in table
+                        // Amount and paid are rounded to pence before they are compared. This stops
+                        // leftover fractions from making a settled item look unpaid.
+                        TranAmt = Math.Round(TranAmt, 2);
+                        TranAmtPaid = Math.Round(TranAmtPaid, 2);
+                        double TranBalance = Math.Round(TranAmt - TranAmtPaid, 2);
+
+                        // Only rows with an open balance are kept: not fully paid, not flagged deleted
+                        // (DELETED_FLAG 1), and TYPE from 1 to 5. TYPE 0 and TYPE 6 or above are
+                        // skipped.
+                        if (TranAmt != TranAmtPaid & Deleted != 1 & TranType > 0 & TranType < 6)
+                        {
+                            frmMain.SendStatusMessage("Refreshing Transaction: " + salTrans.Fields.Item("INV_REF").Value +
+                                " for Customer: " + salTrans.Fields.Item("ACCOUNT_REF").Value);
+
+                            cmdInsSalTrans.Parameters["@T_CCode"].Value = salTrans.Fields.Item("ACCOUNT_REF").Value == "" ? DBNull.Value : salTrans.Fields.Item("ACCOUNT_REF").Value;
+                            cmdInsSalTrans.Parameters["@T_Date"].Value = salTrans.Fields.Item("DATE").Value;
+                            // An empty invoice reference is stored as 0.
+                            cmdInsSalTrans.Parameters["@T_InvRef"].Value = salTrans.Fields.Item("INV_REF").Value == "" ? 0 : salTrans.Fields.Item("INV_REF").Value;
+                            cmdInsSalTrans.Parameters["@T_Desc"].Value = salTrans.Fields.Item("DETAILS").Value == "" ? DBNull.Value : salTrans.Fields.Item("DETAILS").Value;
+                            // The numeric TYPE is stored as the text returned by GVSEPA.SageTransType.
+                            cmdInsSalTrans.Parameters["@T_Type"].Value = GVSEPA.SageTransType(salTrans.Fields.Item("TYPE").Value);
+                            cmdInsSalTrans.Parameters["@T_Amount"].Value = TranAmt;
+                            cmdInsSalTrans.Parameters["@T_AmountPaid"].Value = TranAmtPaid;
+                            cmdInsSalTrans.Parameters["@T_Balance"].Value = TranBalance;
+
+                            cmdInsSalTrans.ExecuteNonQuery();
+                        }
+                    } while (salTrans.MoveNext()); // moves to next transaction in table
 
                 frmMain.SendStatusMessage("Refresh Finished");
                 tran.Commit();

@@ -55,21 +55,21 @@ namespace SEPA_DD
 				Cmd.Parameters.Add("@ADDRESS_5", System.Data.OleDb.OleDbType.VarChar, 60);
 				// The loops run only when MoveFirst finds a record.
 				if (hasSalesRecord)
-				do
-				{
-					frmMain.SendStatusMessage("Refreshing Customer: " + mySalesRecord.Fields["ACCOUNT_REF"].Value);
+					do
+					{
+						frmMain.SendStatusMessage("Refreshing Customer: " + mySalesRecord.Fields["ACCOUNT_REF"].Value);
 
-					Cmd.Parameters["@ACCOUNT_REF"].Value = (mySalesRecord.Fields["ACCOUNT_REF"].Value == "" ? (object)DBNull.Value : mySalesRecord.Fields["ACCOUNT_REF"].Value);
-					// An empty name is stored as a single space rather than null. Every other
-					// empty text field becomes null.
-					Cmd.Parameters["@NAME"].Value = (mySalesRecord.Fields["NAME"].Value == "" ? (object)" " : mySalesRecord.Fields["NAME"].Value);
-					Cmd.Parameters["@ADDRESS_1"].Value = (mySalesRecord.Fields["ADDRESS_1"].Value == "" ? (object)DBNull.Value : mySalesRecord.Fields["ADDRESS_1"].Value);
-					Cmd.Parameters["@ADDRESS_2"].Value = (mySalesRecord.Fields["ADDRESS_2"].Value == "" ? (object)DBNull.Value : mySalesRecord.Fields["ADDRESS_2"].Value);
-					Cmd.Parameters["@ADDRESS_3"].Value = (mySalesRecord.Fields["ADDRESS_3"].Value == "" ? (object)DBNull.Value : mySalesRecord.Fields["ADDRESS_3"].Value);
-					Cmd.Parameters["@ADDRESS_4"].Value = (mySalesRecord.Fields["ADDRESS_4"].Value == "" ? (object)DBNull.Value : mySalesRecord.Fields["ADDRESS_4"].Value);
-					Cmd.Parameters["@ADDRESS_5"].Value = (mySalesRecord.Fields["ADDRESS_5"].Value == "" ? (object)DBNull.Value : mySalesRecord.Fields["ADDRESS_5"].Value);
-					Cmd.ExecuteNonQuery();
-				} while (!(mySalesRecord.MoveNext() == false));
+						Cmd.Parameters["@ACCOUNT_REF"].Value = (mySalesRecord.Fields["ACCOUNT_REF"].Value == "" ? (object)DBNull.Value : mySalesRecord.Fields["ACCOUNT_REF"].Value);
+						// An empty name is stored as a single space rather than null. Every other
+						// empty text field becomes null.
+						Cmd.Parameters["@NAME"].Value = (mySalesRecord.Fields["NAME"].Value == "" ? (object)" " : mySalesRecord.Fields["NAME"].Value);
+						Cmd.Parameters["@ADDRESS_1"].Value = (mySalesRecord.Fields["ADDRESS_1"].Value == "" ? (object)DBNull.Value : mySalesRecord.Fields["ADDRESS_1"].Value);
+						Cmd.Parameters["@ADDRESS_2"].Value = (mySalesRecord.Fields["ADDRESS_2"].Value == "" ? (object)DBNull.Value : mySalesRecord.Fields["ADDRESS_2"].Value);
+						Cmd.Parameters["@ADDRESS_3"].Value = (mySalesRecord.Fields["ADDRESS_3"].Value == "" ? (object)DBNull.Value : mySalesRecord.Fields["ADDRESS_3"].Value);
+						Cmd.Parameters["@ADDRESS_4"].Value = (mySalesRecord.Fields["ADDRESS_4"].Value == "" ? (object)DBNull.Value : mySalesRecord.Fields["ADDRESS_4"].Value);
+						Cmd.Parameters["@ADDRESS_5"].Value = (mySalesRecord.Fields["ADDRESS_5"].Value == "" ? (object)DBNull.Value : mySalesRecord.Fields["ADDRESS_5"].Value);
+						Cmd.ExecuteNonQuery();
+					} while (!(mySalesRecord.MoveNext() == false));
 
 				bool hasHeader = myHeader.MoveFirst();
 
@@ -85,48 +85,48 @@ namespace SEPA_DD
 				Cmd.Parameters.Add("@T_Balance", System.Data.OleDb.OleDbType.Double);
 
 				if (hasHeader)
-				do
-				{
-					double dblAmount = myHeader.Fields["NET_AMOUNT"].Value;
-					double dblAmountPaid = (myHeader.Fields["AMOUNT_PAID"].Value != 0 ? myHeader.Fields["AMOUNT_PAID"].Value : 0);
-					int intDeleted = myHeader.Fields["DELETED_FLAG"].Value;
-					int intType = 0;
-					intType = myHeader.Fields["TYPE"].Value;
-					double tax = (myHeader.Fields["TAX_AMOUNT"].Value != 0 ? myHeader.Fields["TAX_AMOUNT"].Value : 0);
-					// The collected amount is gross: net plus tax.
-					dblAmount = dblAmount + tax;
-					// Types 2 to 5 are stored negative. For example, net 100 plus tax 20 on type 3
-					// gives -120; paid 50 gives -50, so the balance is -70.
-					if (intType > 1 && intType < 6)
+					do
 					{
-						dblAmount = -dblAmount;
-						dblAmountPaid = -dblAmountPaid;
-					}
-					// Both amounts are rounded before the balance and the paid test use them, so
-					// float noise from adding the tax cannot leave a settled item looking open.
-					dblAmount = Math.Round(dblAmount, 2);
-					dblAmountPaid = Math.Round(dblAmountPaid, 2);
-					double Balance = Math.Round(dblAmount - dblAmountPaid,2);
-					// Keeps only types 1 to 5 that are not deleted and not fully paid. The amounts
-					// were rounded first, so a difference below half a penny counts as paid.
-					if ((dblAmount != dblAmountPaid) && (intDeleted != 1) && (intType > 0 && intType < 6))
-					{
+						double dblAmount = myHeader.Fields["NET_AMOUNT"].Value;
+						double dblAmountPaid = (myHeader.Fields["AMOUNT_PAID"].Value != 0 ? myHeader.Fields["AMOUNT_PAID"].Value : 0);
+						int intDeleted = myHeader.Fields["DELETED_FLAG"].Value;
+						int intType = 0;
+						intType = myHeader.Fields["TYPE"].Value;
+						double tax = (myHeader.Fields["TAX_AMOUNT"].Value != 0 ? myHeader.Fields["TAX_AMOUNT"].Value : 0);
+						// The collected amount is gross: net plus tax.
+						dblAmount = dblAmount + tax;
+						// Types 2 to 5 are stored negative. For example, net 100 plus tax 20 on type 3
+						// gives -120; paid 50 gives -50, so the balance is -70.
+						if (intType > 1 && intType < 6)
+						{
+							dblAmount = -dblAmount;
+							dblAmountPaid = -dblAmountPaid;
+						}
+						// Both amounts are rounded before the balance and the paid test use them, so
+						// float noise from adding the tax cannot leave a settled item looking open.
+						dblAmount = Math.Round(dblAmount, 2);
+						dblAmountPaid = Math.Round(dblAmountPaid, 2);
+						double Balance = Math.Round(dblAmount - dblAmountPaid,2);
+						// Keeps only types 1 to 5 that are not deleted and not fully paid. The amounts
+						// were rounded first, so a difference below half a penny counts as paid.
+						if ((dblAmount != dblAmountPaid) && (intDeleted != 1) && (intType > 0 && intType < 6))
+						{
 						
-						frmMain.SendStatusMessage("Refreshing Transaction: " + myHeader.Fields["INV_REF"].Value + " for Customer: " + myHeader.Fields["ACCOUNT_REF"].Value);
-						Cmd.Parameters["@T_CCode"].Value = (myHeader.Fields["ACCOUNT_REF"].Value == "" ? (object)DBNull.Value : myHeader.Fields["ACCOUNT_REF"].Value);
-						Cmd.Parameters["@T_Date"].Value = myHeader.Fields["DATE"].Value;
-						// An empty invoice reference is stored as 0 instead of null.
-						Cmd.Parameters["@T_InvRef"].Value = (myHeader.Fields["INV_REF"].Value == "" ? (object)0 : myHeader.Fields["INV_REF"].Value);
-						Cmd.Parameters["@T_Desc"].Value = (myHeader.Fields["DETAILS"].Value == "" ? (object)DBNull.Value : myHeader.Fields["DETAILS"].Value);
-						// The numeric type is turned into its text label for storage, while the
-						// sign and filter logic above use the number.
-						Cmd.Parameters["@T_Type"].Value = GVSEPA.SageTransType(myHeader.Fields["TYPE"].Value);
-						Cmd.Parameters["@T_Amount"].Value = dblAmount;
-						Cmd.Parameters["@T_AmountPaid"].Value = dblAmountPaid;
-						Cmd.Parameters["@T_Balance"].Value = Balance;
-						Cmd.ExecuteNonQuery();
-					}
-				} while (!(myHeader.MoveNext() == false));
+							frmMain.SendStatusMessage("Refreshing Transaction: " + myHeader.Fields["INV_REF"].Value + " for Customer: " + myHeader.Fields["ACCOUNT_REF"].Value);
+							Cmd.Parameters["@T_CCode"].Value = (myHeader.Fields["ACCOUNT_REF"].Value == "" ? (object)DBNull.Value : myHeader.Fields["ACCOUNT_REF"].Value);
+							Cmd.Parameters["@T_Date"].Value = myHeader.Fields["DATE"].Value;
+							// An empty invoice reference is stored as 0 instead of null.
+							Cmd.Parameters["@T_InvRef"].Value = (myHeader.Fields["INV_REF"].Value == "" ? (object)0 : myHeader.Fields["INV_REF"].Value);
+							Cmd.Parameters["@T_Desc"].Value = (myHeader.Fields["DETAILS"].Value == "" ? (object)DBNull.Value : myHeader.Fields["DETAILS"].Value);
+							// The numeric type is turned into its text label for storage, while the
+							// sign and filter logic above use the number.
+							Cmd.Parameters["@T_Type"].Value = GVSEPA.SageTransType(myHeader.Fields["TYPE"].Value);
+							Cmd.Parameters["@T_Amount"].Value = dblAmount;
+							Cmd.Parameters["@T_AmountPaid"].Value = dblAmountPaid;
+							Cmd.Parameters["@T_Balance"].Value = Balance;
+							Cmd.ExecuteNonQuery();
+						}
+					} while (!(myHeader.MoveNext() == false));
 
 				frmMain.SendStatusMessage("Refresh Finished");
 				MyTransaction.Commit();

@@ -54,20 +54,20 @@ namespace SEPA_DD
                 SQLCommand.Parameters.Add("@ADDRESS_4", OleDbType.VarChar, 60);
                 SQLCommand.Parameters.Add("@ADDRESS_5", OleDbType.VarChar, 60);
                 if (HasCustomers)
-                do
-                {
-                    frmMain.SendStatusMessage("Refreshing Customer: " + CustRecord.Fields["ACCOUNT_REF"].Value);
-                    // Empty Sage strings are stored as NULL, except NAME, which becomes a single
-                    // space so that it is never null.
-                    SQLCommand.Parameters["@ACCOUNT_REF"].Value = (CustRecord.Fields["ACCOUNT_REF"].Value == "" ? (Object)DBNull.Value : CustRecord.Fields["ACCOUNT_REF"].Value);
-                    SQLCommand.Parameters["@NAME"].Value = (CustRecord.Fields["NAME"].Value == "" ? (Object)" " : CustRecord.Fields["NAME"].Value);
-                    SQLCommand.Parameters["@ADDRESS_1"].Value = (CustRecord.Fields["ADDRESS_1"].Value == "" ? (Object)DBNull.Value : CustRecord.Fields["ADDRESS_1"].Value);
-                    SQLCommand.Parameters["@ADDRESS_2"].Value = (CustRecord.Fields["ADDRESS_2"].Value == "" ? (Object)DBNull.Value : CustRecord.Fields["ADDRESS_2"].Value);
-                    SQLCommand.Parameters["@ADDRESS_3"].Value = (CustRecord.Fields["ADDRESS_3"].Value == "" ? (Object)DBNull.Value : CustRecord.Fields["ADDRESS_3"].Value);
-                    SQLCommand.Parameters["@ADDRESS_4"].Value = (CustRecord.Fields["ADDRESS_4"].Value == "" ? (Object)DBNull.Value : CustRecord.Fields["ADDRESS_4"].Value);
-                    SQLCommand.Parameters["@ADDRESS_5"].Value = (CustRecord.Fields["ADDRESS_5"].Value == "" ? (Object)DBNull.Value : CustRecord.Fields["ADDRESS_5"].Value);
-                    SQLCommand.ExecuteNonQuery();
-                } while (CustRecord.MoveNext());
+                    do
+                    {
+                        frmMain.SendStatusMessage("Refreshing Customer: " + CustRecord.Fields["ACCOUNT_REF"].Value);
+                        // Empty Sage strings are stored as NULL, except NAME, which becomes a single
+                        // space so that it is never null.
+                        SQLCommand.Parameters["@ACCOUNT_REF"].Value = (CustRecord.Fields["ACCOUNT_REF"].Value == "" ? (Object)DBNull.Value : CustRecord.Fields["ACCOUNT_REF"].Value);
+                        SQLCommand.Parameters["@NAME"].Value = (CustRecord.Fields["NAME"].Value == "" ? (Object)" " : CustRecord.Fields["NAME"].Value);
+                        SQLCommand.Parameters["@ADDRESS_1"].Value = (CustRecord.Fields["ADDRESS_1"].Value == "" ? (Object)DBNull.Value : CustRecord.Fields["ADDRESS_1"].Value);
+                        SQLCommand.Parameters["@ADDRESS_2"].Value = (CustRecord.Fields["ADDRESS_2"].Value == "" ? (Object)DBNull.Value : CustRecord.Fields["ADDRESS_2"].Value);
+                        SQLCommand.Parameters["@ADDRESS_3"].Value = (CustRecord.Fields["ADDRESS_3"].Value == "" ? (Object)DBNull.Value : CustRecord.Fields["ADDRESS_3"].Value);
+                        SQLCommand.Parameters["@ADDRESS_4"].Value = (CustRecord.Fields["ADDRESS_4"].Value == "" ? (Object)DBNull.Value : CustRecord.Fields["ADDRESS_4"].Value);
+                        SQLCommand.Parameters["@ADDRESS_5"].Value = (CustRecord.Fields["ADDRESS_5"].Value == "" ? (Object)DBNull.Value : CustRecord.Fields["ADDRESS_5"].Value);
+                        SQLCommand.ExecuteNonQuery();
+                    } while (CustRecord.MoveNext());
                 // The do-while loop processes the record at MoveFirst before testing MoveNext, the
                 // same as the customer loop, and likewise runs only when there is one.
                 bool HasHeaders = HeaderDataObject.MoveFirst();
@@ -88,45 +88,45 @@ namespace SEPA_DD
                 int intDelFlag, intType;
                 double dblVAT, dblBalance;
                 if (HasHeaders)
-                do
-                {
-                    dblOnInvoice = HeaderDataObject.Fields["NET_AMOUNT"].Value;
-                    dblPayments = (HeaderDataObject.Fields["AMOUNT_PAID"].Value != 0 ? HeaderDataObject.Fields["AMOUNT_PAID"].Value : 0);
-                    intDelFlag = HeaderDataObject.Fields["DELETED_FLAG"].Value;
-                    intType = 0;
-                    intType = HeaderDataObject.Fields["TYPE"].Value;
-                    dblVAT = (HeaderDataObject.Fields["TAX_AMOUNT"].Value != 0 ? HeaderDataObject.Fields["TAX_AMOUNT"].Value : 0);
-                    dblOnInvoice += dblVAT;
-                    // Types 2 to 5 are stored negated, so their amount, payment and balance share
-                    // one sign. For example, net 100, tax 20 and paid 50 give 120, 50 and 70 for
-                    // type 1, but -120, -50 and -70 for type 3.
-                    if (intType >= 2 && intType <= 5)
+                    do
                     {
-                        dblOnInvoice = -dblOnInvoice;
-                        dblPayments = -dblPayments;
-                    }
-                    // Both figures are rounded to 2 places before being compared, so float residue
-                    // after adding VAT cannot make a settled item look unpaid.
-                    dblOnInvoice = Math.Round(dblOnInvoice, 2);
-                    dblPayments = Math.Round(dblPayments, 2);
-                    dblBalance = Math.Round(dblOnInvoice - dblPayments, 2);
-                    // Only undeleted types 1 to 5 with money still outstanding are copied, so
-                    // fully settled, deleted and other transaction types never reach tblSalTrans.
-                    if (dblOnInvoice != dblPayments && intDelFlag != 1 && intType > 0 && intType < 6)
-                    {
-                        frmMain.SendStatusMessage("Refreshing Transaction: " + HeaderDataObject.Fields["INV_REF"].Value + " for Customer: " + HeaderDataObject.Fields["ACCOUNT_REF"].Value);
-                        SQLCommand.Parameters["@T_CCode"].Value = (HeaderDataObject.Fields["ACCOUNT_REF"].Value == "" ? (Object)DBNull.Value : HeaderDataObject.Fields["ACCOUNT_REF"].Value);
-                        SQLCommand.Parameters["@T_Date"].Value = HeaderDataObject.Fields["DATE"].Value;
-                        // An empty invoice reference is stored as 0 rather than NULL.
-                        SQLCommand.Parameters["@T_InvRef"].Value = (HeaderDataObject.Fields["INV_REF"].Value == "" ? (Object)0 : HeaderDataObject.Fields["INV_REF"].Value);
-                        SQLCommand.Parameters["@T_Desc"].Value = (HeaderDataObject.Fields["DETAILS"].Value == "" ? (Object)DBNull.Value : HeaderDataObject.Fields["DETAILS"].Value);
-                        SQLCommand.Parameters["@T_Type"].Value = GVSEPA.SageTransType(HeaderDataObject.Fields["TYPE"].Value);
-                        SQLCommand.Parameters["@T_Amount"].Value = dblOnInvoice;
-                        SQLCommand.Parameters["@T_AmountPaid"].Value = dblPayments;
-                        SQLCommand.Parameters["@T_Balance"].Value = dblBalance;
-                        SQLCommand.ExecuteNonQuery();
-                    }
-                } while (HeaderDataObject.MoveNext());
+                        dblOnInvoice = HeaderDataObject.Fields["NET_AMOUNT"].Value;
+                        dblPayments = (HeaderDataObject.Fields["AMOUNT_PAID"].Value != 0 ? HeaderDataObject.Fields["AMOUNT_PAID"].Value : 0);
+                        intDelFlag = HeaderDataObject.Fields["DELETED_FLAG"].Value;
+                        intType = 0;
+                        intType = HeaderDataObject.Fields["TYPE"].Value;
+                        dblVAT = (HeaderDataObject.Fields["TAX_AMOUNT"].Value != 0 ? HeaderDataObject.Fields["TAX_AMOUNT"].Value : 0);
+                        dblOnInvoice += dblVAT;
+                        // Types 2 to 5 are stored negated, so their amount, payment and balance share
+                        // one sign. For example, net 100, tax 20 and paid 50 give 120, 50 and 70 for
+                        // type 1, but -120, -50 and -70 for type 3.
+                        if (intType >= 2 && intType <= 5)
+                        {
+                            dblOnInvoice = -dblOnInvoice;
+                            dblPayments = -dblPayments;
+                        }
+                        // Both figures are rounded to 2 places before being compared, so float residue
+                        // after adding VAT cannot make a settled item look unpaid.
+                        dblOnInvoice = Math.Round(dblOnInvoice, 2);
+                        dblPayments = Math.Round(dblPayments, 2);
+                        dblBalance = Math.Round(dblOnInvoice - dblPayments, 2);
+                        // Only undeleted types 1 to 5 with money still outstanding are copied, so
+                        // fully settled, deleted and other transaction types never reach tblSalTrans.
+                        if (dblOnInvoice != dblPayments && intDelFlag != 1 && intType > 0 && intType < 6)
+                        {
+                            frmMain.SendStatusMessage("Refreshing Transaction: " + HeaderDataObject.Fields["INV_REF"].Value + " for Customer: " + HeaderDataObject.Fields["ACCOUNT_REF"].Value);
+                            SQLCommand.Parameters["@T_CCode"].Value = (HeaderDataObject.Fields["ACCOUNT_REF"].Value == "" ? (Object)DBNull.Value : HeaderDataObject.Fields["ACCOUNT_REF"].Value);
+                            SQLCommand.Parameters["@T_Date"].Value = HeaderDataObject.Fields["DATE"].Value;
+                            // An empty invoice reference is stored as 0 rather than NULL.
+                            SQLCommand.Parameters["@T_InvRef"].Value = (HeaderDataObject.Fields["INV_REF"].Value == "" ? (Object)0 : HeaderDataObject.Fields["INV_REF"].Value);
+                            SQLCommand.Parameters["@T_Desc"].Value = (HeaderDataObject.Fields["DETAILS"].Value == "" ? (Object)DBNull.Value : HeaderDataObject.Fields["DETAILS"].Value);
+                            SQLCommand.Parameters["@T_Type"].Value = GVSEPA.SageTransType(HeaderDataObject.Fields["TYPE"].Value);
+                            SQLCommand.Parameters["@T_Amount"].Value = dblOnInvoice;
+                            SQLCommand.Parameters["@T_AmountPaid"].Value = dblPayments;
+                            SQLCommand.Parameters["@T_Balance"].Value = dblBalance;
+                            SQLCommand.ExecuteNonQuery();
+                        }
+                    } while (HeaderDataObject.MoveNext());
                 frmMain.SendStatusMessage("Refresh Finished");
                 thisTransaction.Commit();
                 thisConnection.Close();

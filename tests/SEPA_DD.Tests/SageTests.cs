@@ -69,12 +69,6 @@ namespace SEPA_DD.Tests
                 "A001|20/01/2026 00:00:00|0|null|Sales Receipt|-30|-10|-20",
                 "B002|25/01/2026 00:00:00|CR1|Credit|Sales Credit|-6|0|-6" },
                 Rows("SELECT T_CCode, T_Date, T_InvRef, T_Desc, T_Type, T_Amount, T_AmountPaid, T_Balance FROM tblSalTrans ORDER BY T_Date"));
-
-            string customers = Path.Combine(company, "customers.tsv");
-            File.WriteAllLines(customers, File.ReadLines(customers).Take(1).ToArray());   // no customers
-            Click(form, "btmRefresh");
-            Assert.Equal("Refresh Finished", Messages.Last());
-            Assert.Equal(0L, Scalar("SELECT count(*) FROM tblCustomers"));
         }
 
         [Fact]

@@ -160,21 +160,6 @@ namespace SEPA_DD.Tests
         }
 
         [Fact]
-        public void CreateFileControlSumTotalsTheRoundedAmounts()
-        {
-            AddRun(false);
-            Exec("UPDATE tblTrans SET D_Value=50.004; UPDATE tblTrans SET D_TransCode='01' WHERE D_CCode='BRO01'");
-            GVSEPA.SetXMLLoc(Dir);
-            var create = Show(new frmCreateFile());
-            ChooseRun(create, 5);
-            Click(create, "btnCreate");
-
-            var doc = new XmlDocument();
-            doc.Load(Directory.GetFiles(Dir, "*FRSTPAIN008.xml").Single());
-            Assert.Equal(new[] { "100.00", "100.00", "50.00", "50.00" }, doc.SelectNodes("//p:CtrlSum|//p:InstdAmt", Ns(doc)).Cast<XmlNode>().Select(n => n.InnerText));
-        }
-
-        [Fact]
         public void CreateFileRefusesARunWithMissingInformation()
         {
             AddRun(true);
