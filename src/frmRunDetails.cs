@@ -231,7 +231,7 @@ namespace SEPA_DD
                         {
                             if (dr.Read())
                             {
-                                // The same cast applies here, but this handler has no catch around it.
+                                // The same cast applies here, and the catch below shows its failure.
                                 SepaBal = (double)dr["S_IBalance"];
                             }
                             else
@@ -276,6 +276,10 @@ namespace SEPA_DD
 
                         conV.Close();
                         lblTotal.Text = "Total: " + String.Format("{0:n}", NewTotal);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message);
                     }
                     finally
                     {
